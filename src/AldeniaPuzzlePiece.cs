@@ -1,0 +1,6 @@
+public class AldeniaPuzzlePiece {
+    public int status = -1;
+    public int data = -1;
+    public AldeniaPuzzlePiece() {
+    }
+}

@@ -1,0 +1,24 @@
+/*
+ * On Start, sets the world Euler angles to random values between min and max on each axis. The
+ * defaults only turn y.
+ */
+using UnityEngine;
+
+
+public class CFX_Demo_RandomDir : MonoBehaviour
+{
+
+
+    public Vector3 min = new Vector3(0, 0, 0);
+    public Vector3 max = new Vector3(0, 360, 0);
+
+    void Start()
+    {
+        transform.eulerAngles = new Vector3(
+          Random.Range(min.x, max.x),
+          Random.Range(min.y, max.y),
+          Random.Range(min.z, max.z));
+    }
+
+
+}

@@ -1,0 +1,86 @@
+using LitJson;
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+public class ExpManager : MonoBehaviour
+{
+	private int[] expConfig;
+
+	private int curExp;
+
+	public int curLevel;
+
+	public static ExpManager self;
+
+	public TextAsset exp;
+
+	private void Start()
+	{
+		ExpManager.self = this;
+		this.ReadData();
+		this.ReadExpConfigData();
+		this.GetCurLevel();
+	}
+
+	private void ReadData()
+	{
+		this.curLevel = RoleManager.self.GetRoleLevel(RoleManager.self.roleId);
+		this.curExp = RoleManager.self.GetRoleExp(RoleManager.self.roleId);
+	}
+
+	private void Update()
+	{
+	}
+
+	private void ReadExpConfigData()
+	{
+		int i = 0;
+		this.expConfig = new int[100];
+		string text = this.exp.text;
+		char[] separator = new char[]
+		{
+			"\r"[0]
+		};
+		string[] array = text.Split(separator);
+		i = 0;
+		while (i < array.Length)
+		{
+			JsonData jsonData = JsonMapper.ToObject(this.uncode(array[i]));
+			this.expConfig[i] = int.Parse(jsonData["exps"].ToString());
+			i += 2;
+		}
+	}
+
+	public string uncode(string str)
+	{
+		string text = string.Empty;
+		Regex regex = new Regex("(?i)\\\\u([0-9a-f]{4})");
+		return regex.Replace(str, (Match m1) => ((char)Convert.ToInt32(m1.Groups[1].Value, 16)).ToString());
+	}
+
+	public int GetCurLevel()
+	{
+		return this.curLevel;
+	}
+
+	public void AddExp(float exp)
+	{
+		int num = this.expConfig[this.curLevel];
+		this.curExp += Mathf.FloorToInt(exp);
+		while (this.curExp >= num)
+		{
+			this.curLevel++;
+			this.curExp -= num;
+			num = this.expConfig[this.curLevel];
+		}
+		PlayerPrefs.SetInt("roleLevel" + RoleManager.self.roleId, this.curLevel);
+		PlayerPrefs.SetInt("roleExp" + RoleManager.self.roleId, this.curExp);
+	}
+
+	public float GetCurLevelPercent()
+	{
+		float num = (float)this.expConfig[this.curLevel];
+		return Mathf.Min(1f, (float)this.curExp / num);
+	}
+}

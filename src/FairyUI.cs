@@ -1,0 +1,270 @@
+using System;
+using UnityEngine;
+
+public class FairyUI : MonoBehaviour
+{
+	public static FairyUI self;
+
+	public GameObject petPanel;
+
+	public GameObject coinGroup;
+
+	public GameObject diamondGroup;
+
+	public UILabel skillLabel1;
+
+	public GameObject coinPrice;
+
+	public GameObject diamondPrice;
+
+	public UILabel nameLabel;
+
+	public GameObject ShowPetBtn;
+
+	public GameObject hideBtn;
+
+	public GameObject showBtn;
+
+	public GameObject nextBtn;
+
+	public GameObject lastBtn;
+
+	public Transform petParentTrans;
+
+	private Transform[] pets;
+
+	private Transform[] jianyingPets;
+
+	private int curSelectPet;
+
+	private PetInfo curPetInfo;
+
+	private PetEggManager petEggManager;
+
+	public System.Collections.Generic.List<int> petsList;
+
+	public Vector3[] petPos;
+
+	public Vector3[] petScale;
+
+	public int DeltaMove;
+
+	private void OnEnable()
+	{
+		petEggManager = PetEggManager.GetInstance();
+		self = this;
+		pets = FairyManager.self.pets;
+		jianyingPets = FairyManager.self.jianyingPets;
+		petParentTrans.gameObject.SetActive(true);
+		petsList.Clear();
+		int num = FairyManager.self.pets.Length;
+		for (int i = 0; i < num; i++)
+		{
+			FairyManager.self.jianyingPets[i].localPosition = new Vector3(i * DeltaMove, FairyManager.self.jianyingPets[i].localPosition.y, FairyManager.self.jianyingPets[i].localPosition.z);
+			petsList.Add(i);
+		}
+		curSelectPet = FairyManager.self.getCurPet();
+		CheckPet(curSelectPet);
+		curPetInfo = FairyManager.self.petInfos[curSelectPet];
+		updatePetInfo();
+	}
+
+	private void OnDisable()
+	{
+		int num = FairyManager.self.pets.Length;
+		for (int i = 0; i < num; i++)
+		{
+			if (FairyManager.self.pets[i] != null)
+			{
+				UnityEngine.Object.Destroy(FairyManager.self.pets[i].gameObject);
+			}
+			FairyManager.self.jianyingPets[i].renderer.enabled = false;
+			FairyManager.self.jianyingPets[i].renderer.material.mainTexture = null;
+		}
+	}
+
+	private void OnGetModel(string modelId, GameObject model)
+	{
+		string[] array = modelId.Split('_');
+		int num = int.Parse(array[0].ToString().Substring(array[0].ToString().Length - 1, 1));
+		model.transform.parent = petParentTrans;
+		model.transform.localPosition = new Vector3((num - 1) * DeltaMove, -24f, 211f);
+		model.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+		model.transform.localScale = Vector3.one;
+		FairyControl.self.ChangeLayer(model.transform, "Pet");
+		FairyManager.self.pets[num - 1] = model.transform;
+	}
+
+	private void CheckPet(int petId)
+	{
+		PetEggNode petEgg = petEggManager.GetPetEgg(string.Empty + (petId + 1));
+		if (petEgg.is2Hatched == 1)
+		{
+			if (FairyManager.self.pets[petId] == null)
+			{
+				new GameObject().AddComponent<NetLoader>().getModel(petEgg.petModelId, petEgg.petVersion, OnGetModel);
+			}
+		}
+		else if (((Component)FairyManager.self.jianyingPets[petId]).renderer.material.mainTexture == null)
+		{
+			((Component)FairyManager.self.jianyingPets[petId]).renderer.enabled = true;
+			((Component)FairyManager.self.jianyingPets[petId]).renderer.material.mainTexture = (Texture)Resources.Load("PetEggs/petjianying" + (petId + 1));
+		}
+	}
+
+	public void OnClose()
+	{
+		petParentTrans.gameObject.SetActive(false);
+		UIManager.self.ShowPanel(UIManager.self.FairyInfoUI, false);
+	}
+
+	private void OnPet()
+	{
+		UIManager.self.ShowPanel(UIManager.self.FairyInfoUI, false);
+		UIManager.self.ShowPanel(UIManager.self.NewPetUI, true);
+		UIManager.self.NewPetUI.SendMessage("showPageById", curSelectPet + 1, SendMessageOptions.DontRequireReceiver);
+	}
+
+	public void onShowClick()
+	{
+		PetEggNode petEgg = petEggManager.GetPetEgg(string.Empty + (curSelectPet + 1));
+		if (petEgg.level < 1)
+		{
+			UIManager.self.showAlertTip("需要宠物升到2级!");
+			return;
+		}
+		for (int i = 0; i < pets.Length; i++)
+		{
+			FairyManager.self.setPetVisible(i, false);
+		}
+		FairyManager.self.setPetVisible(curSelectPet, true);
+		RoleUI.self.OnChangePetVisible();
+		updatePetInfo();
+	}
+
+	public void onHideClick()
+	{
+		FairyManager.self.setPetVisible(curSelectPet, false);
+		RoleUI.self.OnChangePetVisible();
+		updatePetInfo();
+	}
+
+	public void onBuyClick()
+	{
+		PaymentManagerDemo.instance.onPayEquips((curSelectPet != 0) ? 808 : 807);
+	}
+
+	public void onBuyPetSuccess(int id)
+	{
+		FairyManager.self.unLockPet(id);
+		updatePetInfo();
+	}
+
+	private void updatePetInfo()
+	{
+		nameLabel.text = petEggManager.GetPetEgg(curSelectPet + 1 + string.Empty).name;
+		string text = string.Empty;
+		string text2 = string.Empty;
+		string text3 = string.Empty;
+		string text4 = string.Empty;
+		PetEggNode petEgg = petEggManager.GetPetEgg(curSelectPet + 1 + string.Empty);
+		text = ((petEgg.defend != 0) ? "抵挡一次受伤\n" : string.Empty);
+		text2 = ((petEgg.revive != 0) ? "免费复活一次\n" : string.Empty);
+		text3 = ((petEgg.gold != 0) ? ("金币加成" + (petEgg.gold + petEgg.level) + "%\n") : string.Empty);
+		text4 = ((petEgg.score != 0) ? ("积分加成" + (petEgg.score + petEgg.level) + "%") : string.Empty);
+		skillLabel1.text = text + text2 + text3 + text4;
+		if (petEggManager.GetPetEgg(string.Empty + (curSelectPet + 1)).is2Hatched == 1)
+		{
+			bool active = FairyManager.self.getPetVisible(curSelectPet);
+			showBtn.SetActive(!active);
+			hideBtn.SetActive(active);
+			ShowPetBtn.SetActive(false);
+		}
+		else
+		{
+			hideBtn.SetActive(false);
+			showBtn.SetActive(false);
+			ShowPetBtn.SetActive(true);
+		}
+		if (FairyManager.self.isHasPet(curSelectPet))
+		{
+			FairyManager.self.saveCurPet(curSelectPet);
+		}
+	}
+
+	private void changePet()
+	{
+	}
+
+	public void last()
+	{
+		if (pets == null || pets.Length == 0 || petsList == null || petsList.Count == 0)
+		{
+			return;
+		}
+		int num;
+		if (curSelectPet <= 0)
+		{
+			num = pets.Length - 1;
+		}
+		else
+		{
+			num = curSelectPet - 1;
+		}
+		CheckPet(num);
+		if (curSelectPet == petsList[0])
+		{
+			int num2 = petsList[0];
+			int num3 = petsList[petsList.Count - 1];
+			if (petEggManager.GetPetEgg(string.Empty + (num3 + 1)).is2Hatched == 1)
+			{
+				pets[num3].transform.localPosition = new Vector3(pets[num3].transform.localPosition.x - (float)(DeltaMove * pets.Length), pets[num3].transform.localPosition.y, pets[num3].transform.localPosition.z);
+			}
+			jianyingPets[num3].transform.localPosition = new Vector3(jianyingPets[num2].transform.localPosition.x - (float)DeltaMove, jianyingPets[num3].transform.localPosition.y, jianyingPets[num3].transform.localPosition.z);
+			petsList.Insert(0, num3);
+			petsList.RemoveAt(petsList.Count - 1);
+		}
+		curSelectPet = num;
+		FairyManager.self.saveCurPet(curSelectPet);
+		PetModels.self.Last();
+		updatePetInfo();
+	}
+
+	public void next()
+	{
+		if (pets == null || pets.Length == 0 || petsList == null || petsList.Count == 0)
+		{
+			return;
+		}
+		int num;
+		if (curSelectPet >= pets.Length - 1)
+		{
+			num = 0;
+		}
+		else
+		{
+			num = curSelectPet + 1;
+		}
+		CheckPet(num);
+		if (curSelectPet == petsList[petsList.Count - 1])
+		{
+			int num2 = petsList[0];
+			int num3 = petsList[petsList.Count - 1];
+			if (petEggManager.GetPetEgg(string.Empty + (num2 + 1)).is2Hatched == 1)
+			{
+				pets[num2].transform.localPosition = new Vector3(pets[num2].transform.localPosition.x + (float)(DeltaMove * pets.Length), pets[num2].transform.localPosition.y, pets[num2].transform.localPosition.z);
+			}
+			jianyingPets[num2].transform.localPosition = new Vector3(jianyingPets[num3].transform.localPosition.x + (float)DeltaMove, jianyingPets[num2].transform.localPosition.y, jianyingPets[num2].transform.localPosition.z);
+			petsList.Add(petsList[0]);
+			petsList.RemoveAt(0);
+		}
+		curSelectPet = num;
+		FairyManager.self.saveCurPet(curSelectPet);
+		PetModels.self.Next();
+		updatePetInfo();
+	}
+
+	private void Awake()
+	{
+	}
+}
