@@ -9,6 +9,17 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        Commands commands = Boot(args, Console.Out);
+        if (commands == null) return 2;
+        string line;
+        while ((line = Console.ReadLine()) != null && commands.Run(line)) { }
+        return 0;
+    }
+
+    /// <summary>Takes the start's options (--data DIR, --scene NAME), loads the first scene and returns the
+    /// commands that drive the game from there.</summary>
+    public static Commands Boot(string[] args, TextWriter output)
+    {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string data = "data", scene = null;
         for (int i = 0; i + 1 < args.Length; i++)
@@ -18,19 +29,15 @@ public static class Program
         }
         Directory.CreateDirectory(data);
         Application.persistentDataPath = Path.GetFullPath(data);
-        Application.dataPath = Scenes.AssetsFolder();
+        Application.dataPath ??= Scenes.AssetsFolder();
         Scenes.Install();
         int index = scene == null ? 0 : Array.IndexOf(EngineHost.Scenes, scene);
         if (index < 0)
         {
-            Console.Error.WriteLine("no scene " + scene + "; scenes: " + string.Join(", ", EngineHost.Scenes));
-            return 2;
+            output.WriteLine("no scene " + scene + "; scenes: " + string.Join(", ", EngineHost.Scenes));
+            return null;
         }
         EngineHost.LoadLevel(index);
-        var commands = new Commands(Console.Out);
-        string line;
-        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
-            if (!commands.Run(line)) break;
-        return 0;
+        return new Commands(output);
     }
 }

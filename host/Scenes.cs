@@ -26,19 +26,24 @@ public static partial class Scenes
     public static void Install()
     {
         EngineHost.Scenes = new[] { "Loading", "Demo", "Tools" };
+        LayerMask.Names[8] = "Wall";
+        LayerMask.Names[10] = "NGUI";
+        LayerMask.Names[11] = "Pet";
         EngineHost.BuildScene = index =>
         {
             if (index == 0) Make(Loading);
-            else if (index == 1) { Make(Demo); DemoValues(); }
+            else if (index == 1) { Make(Demo()); DemoValues(); }
             else Make(Tools);
-            Wire();
+            Wire(EngineHost.SceneObjects());
         };
     }
 
-    /// <summary>Builds the objects of a table. Each entry is "path: Component Component #Tag @layer", parents
-    /// first; a leading '-' marks an object that the scene holds inactive.</summary>
-    static void Make(string[] table)
+    /// <summary>Builds the objects of a table and returns them. Each entry is "path: Component ... #Tag @layer
+    /// ~clip", parents first: a leading '-' marks an object that the scene holds inactive, "(off)" after a script
+    /// one that it holds disabled, and ~clip an animation clip of the object's Animation.</summary>
+    static List<GameObject> Make(IEnumerable<string> table)
     {
+        var made = new List<GameObject>();
         foreach (string entry in table)
         {
             string[] parts = entry.Split(':');
@@ -47,15 +52,39 @@ public static partial class Scenes
             path = path.TrimStart('-');
             int slash = path.LastIndexOf('/');
             var go = new GameObject(path.Substring(slash + 1));
-            if (slash > 0) go.transform.parent = Object(path.Substring(0, slash)).transform;
+            if (slash > 0)
+            {
+                string parent = path.Substring(0, slash);
+                go.transform.parent = (made.FirstOrDefault(g => PathOf(g) == parent) ?? Object(parent)).transform;
+            }
             foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
             {
                 if (word[0] == '#') go.tag = word.Substring(1);
                 else if (word[0] == '@') go.layer = int.Parse(word.Substring(1));
+                else if (word[0] == '~') (go.GetComponent<Animation>() ?? go.AddComponent<Animation>()).AddClip(new AnimationClip(word.Substring(1), 1f), word.Substring(1));
+                else if (word.EndsWith("(off)")) ((Behaviour)go.AddComponent(TypeOf(word.Substring(0, word.Length - 5)))).enabled = false;
                 else go.AddComponent(TypeOf(word));
             }
             if (inactive) go.SetActive(false);
+            made.Add(go);
         }
+        return made;
+    }
+
+    /// <summary>A prefab: the objects of a table built as an asset, outside the scene.</summary>
+    static GameObject Prefab(params string[] table)
+    {
+        return EngineHost.Asset(() =>
+        {
+            List<GameObject> made = Make(table);
+            Wire(made);
+            return made[0];
+        });
+    }
+
+    static IEnumerable<string> Each(string format, int count)
+    {
+        return Enumerable.Range(1, count).Select(i => string.Format(format, i));
     }
 
     static Type TypeOf(string name)
@@ -78,31 +107,47 @@ public static partial class Scenes
         return EngineHost.SceneObjects().Select(g => g.GetComponent<T>()).First(c => c != null);
     }
 
-    /// <summary>Points every public reference that is still empty at the object named after the field: under the
-    /// script's object, else in the scene, else the one object that carries that component; what the scene does
-    /// not hold becomes a blank placeholder (art and prefabs are not in the project).</summary>
-    static void Wire()
+    /// <summary>Fills what the inspector would hold. A public reference that is still empty points at the object
+    /// named after the field: under the script's object, else among the objects given, else the one object there
+    /// that carries that component; else it gets a blank child of that name (a GameObject or an engine or plugin
+    /// component), or a blank asset (art, sounds, prefabs typed Object): those are not in the project. The fields
+    /// in Unset are the game's own state and stay empty. Serialized arrays and lists start empty.</summary>
+    static void Wire(IEnumerable<GameObject> objects)
     {
-        GameObject[] scene = EngineHost.SceneObjects();
-        foreach (MonoBehaviour script in scene.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray())
+        GameObject[] all = objects.ToArray();
+        foreach (MonoBehaviour script in all.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray())
             foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (!typeof(Object).IsAssignableFrom(field.FieldType) || field.GetValue(script) as Object != null) continue;
                 Type type = field.FieldType;
-                GameObject named = script.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)
-                    .Concat(scene).FirstOrDefault(g => g.name == field.Name && (type == typeof(GameObject) || type == typeof(Object) || g.GetComponent(type) != null));
-                Object value;
-                if (named != null) value = type == typeof(GameObject) || type == typeof(Object) ? named : named.GetComponent(type);
-                else if (typeof(Component).IsAssignableFrom(type))
+                object current = field.GetValue(script);
+                if (current is Object o ? o != null : current != null) continue;
+                if (Unset.Contains(field.DeclaringType.Name + "." + field.Name)) continue;
+                if (type.IsArray && type.GetArrayRank() == 1 || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
                 {
-                    Component[] carriers = scene.Select(g => g.GetComponent(type)).Where(c => c != null).ToArray();
+                    Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                    if (Serialized(element)) field.SetValue(script, type.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(type));
+                    continue;
+                }
+                if (!typeof(Object).IsAssignableFrom(type))
+                {
+                    if (OwnSerializable(type)) field.SetValue(script, Activator.CreateInstance(type));
+                    continue;
+                }
+                bool isObject = type == typeof(GameObject) || type == typeof(Object);
+                GameObject named = script.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).Concat(all)
+                    .FirstOrDefault(g => g.name == field.Name && (isObject || g.GetComponent(type) != null));
+                Object value;
+                if (named != null) value = isObject ? named : named.GetComponent(type);
+                else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+                {
+                    Component[] carriers = isObject ? new Component[0] : all.Select(g => g.GetComponent(type)).Where(c => c != null).ToArray();
                     if (carriers.Length == 1) value = carriers[0];
                     else if (type.Assembly == typeof(MainUI).Assembly) { Debug.LogWarning("scene: " + script.GetType().Name + "." + field.Name + " not wired"); continue; }
                     else
                     {
                         var child = new GameObject(field.Name);
                         child.transform.parent = script.transform;
-                        value = child.AddComponent(type);
+                        value = isObject ? child : child.AddComponent(type);
                     }
                 }
                 else value = Placeholder(type == typeof(Object) ? typeof(GameObject) : type, field.Name);
@@ -110,12 +155,23 @@ public static partial class Scenes
             }
     }
 
+    static bool Serialized(Type t)
+    {
+        return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+            || t.IsValueType && t.Namespace == "UnityEngine" || OwnSerializable(t);
+    }
+
+    static bool OwnSerializable(Type t) { return t.Assembly == typeof(MainUI).Assembly && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false); }
+
     /// <summary>A blank asset of that kind, named after what refers to it.</summary>
     static Object Placeholder(Type type, string name)
     {
         return EngineHost.Asset(() =>
         {
-            Object asset = type == typeof(GameObject) ? new GameObject(name) : (Object)Activator.CreateInstance(type);
+            Object asset = type == typeof(GameObject) ? new GameObject(name)
+                : type == typeof(AudioClip) ? new AudioClip(name, 1f)
+                : type == typeof(Material) ? new Material(Shader.Find("Diffuse"))
+                : (Object)Activator.CreateInstance(type);
             asset.name = name;
             return asset;
         });

@@ -6,7 +6,7 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>The game's shipped data (the project's Assets folder).</summary>
-        public static string dataPath = Path.GetFullPath("Assets");
+        public static string dataPath;
         /// <summary>The device folder for saved data (the host's --data folder).</summary>
         public static string persistentDataPath = Path.GetFullPath("data");
 
