@@ -147,7 +147,7 @@ public static partial class Scenes
                     {
                         var child = new GameObject(field.Name);
                         child.transform.parent = script.transform;
-                        value = isObject ? child : child.AddComponent(type);
+                        value = isObject ? child : child.GetComponent(type) ?? child.AddComponent(type);
                     }
                 }
                 else value = Placeholder(type == typeof(Object) ? typeof(GameObject) : type, field.Name);

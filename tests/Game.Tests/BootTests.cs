@@ -1,0 +1,16 @@
+// J1: boot to the main menu through the host's scenes, and the boot's own branch on saved data.
+using Xunit;
+
+public class BootTests
+{
+    [Fact]
+    public void BootsThroughBothScenesToTheMainMenuWithANewWallet()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "screen");
+        Assert.Contains("[MainUI]", screen);
+        Assert.Contains("MainUI/BuyCoinPanel/coin: 1000", screen);
+        Assert.Contains("MainUI/BuyCoinPanel/diamond: 20", screen);
+        Assert.Contains("[sevenDayRewardUI]", screen);
+    }
+}
