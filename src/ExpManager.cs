@@ -47,7 +47,7 @@ public class ExpManager : MonoBehaviour
 		while (i < array.Length)
 		{
 			JsonData jsonData = JsonMapper.ToObject(this.uncode(array[i]));
-			this.expConfig[i] = int.Parse(jsonData["exps"].ToString());
+			this.expConfig[i / 2] = int.Parse(jsonData["exps"].ToString());
 			i += 2;
 		}
 	}

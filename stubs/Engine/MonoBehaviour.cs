@@ -51,7 +51,7 @@ namespace UnityEngine
         static FieldInfo[] SerializedFields(Type type)
         {
             return type.GetFields(BindingFlags.Instance | BindingFlags.Public)
-                .Where(f => f.DeclaringType.IsSubclassOf(typeof(MonoBehaviour)) && !f.IsInitOnly && !f.IsNotSerialized).ToArray();
+                .Where(f => f.DeclaringType.IsSubclassOf(typeof(MonoBehaviour)) && !f.IsInitOnly).ToArray();
         }
     }
 

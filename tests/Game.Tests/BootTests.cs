@@ -13,4 +13,17 @@ public class BootTests
         Assert.Contains("MainUI/BuyCoinPanel/diamond: 20", screen);
         Assert.Contains("[sevenDayRewardUI]", screen);
     }
+
+    [Fact]
+    public void ASecondStartReadsTheSavedWalletAndPetDataInsteadOfTheDefaults()
+    {
+        var first = new GameRun();
+        first.Run("wait 10", "press sevenDayRewardUI OnSure", "wait 1");
+        Assert.Contains("no file at", first.Log.ToString());
+        var second = new GameRun(first.Data);
+        string screen = second.Run("wait 10", "screen");
+        Assert.Contains("MainUI/BuyCoinPanel/coin: 1500", screen);
+        Assert.DoesNotContain("no file at", second.Log.ToString());
+        Assert.DoesNotContain("Exception", second.Log.ToString());
+    }
 }
