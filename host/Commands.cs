@@ -26,7 +26,7 @@ public sealed class Commands
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Frames(1); break;
             case "swipe": Swipe(rest); break;
             case "tap": Tap(rest); break;
-            case "type": if (!iPhoneKeyboard.Type(rest)) GUI.Type(rest); Frames(1); break;
+            case "type": if (!iPhoneKeyboard.Type(rest) && !TypeInto(rest)) GUI.Type(rest); Frames(1); break;
             case "click": GUI.Click(rest); Frames(1); break;
             case "screen": Screen(); break;
             case "quit": return false;
@@ -70,6 +70,15 @@ public sealed class Commands
         Frames(1);
     }
 
+    /// <summary>Text into the shown NGUI input field, as the phone's keyboard fills it; false when none is shown.</summary>
+    static bool TypeInto(string text)
+    {
+        UIInput input = UnityEngine.Object.FindObjectsOfType(typeof(UIInput)).Cast<UIInput>().FirstOrDefault();
+        if (input == null) return false;
+        input.text = text;
+        return true;
+    }
+
     void Swipe(string direction)
     {
         Vector2 from = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
@@ -97,7 +106,7 @@ public sealed class Commands
         Frames(1);
     }
 
-    /// <summary>Prints each shown panel and the text of the active labels under it.</summary>
+    /// <summary>Prints each shown panel and the text of the active labels under it, then the labels of OnGUI.</summary>
     void Screen()
     {
         foreach (GameObject panel in Scenes.Panels())
@@ -105,10 +114,12 @@ public sealed class Commands
             output.WriteLine("[" + panel.name + "]");
             foreach (Component label in panel.GetComponentsInChildren<Component>())
             {
-                string text = label is UILabel l ? l.text : label is UISysFontLabel s ? s.Text : null;
+                string text = label is UILabel l ? l.text : label is UISysFontLabel s ? s.Text : label is SysFontText t ? t.Text : null;
                 if (text != null) output.WriteLine(PathOf(label.gameObject) + ": " + text.Replace("\n", "\\n"));
             }
         }
+        if (GUI.Labels.Any(l => l != "")) output.WriteLine("[OnGUI]");
+        foreach (string label in GUI.Labels.Where(l => l != "")) output.WriteLine(label.Replace("\n", "\\n"));
         output.Flush();
     }
 }

@@ -33,7 +33,7 @@ public static partial class Scenes
         {
             if (index == 0) Make(Loading);
             else if (index == 1) { Make(Demo()); DemoValues(); }
-            else Make(Tools);
+            else { Make(Tools); ToolsValues(); }
             Wire(EngineHost.SceneObjects());
         };
     }

@@ -966,7 +966,7 @@ public class AldeniaSDK : MonoBehaviour
         }
         Debug.Log("onGotPuzzlePieceData:" + data);
         JsonData json = JsonMapper.ToObject(data);
-        if (json["state"] + string.Empty == "1" && json["data"] + string.Empty == "1")
+        if (json["status"] + string.Empty == "1" && json["data"] + string.Empty == "1")
         {
             ItemDropMgr.ServerCallback(true);
         }

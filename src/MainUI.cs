@@ -564,9 +564,7 @@ public class MainUI : MonoBehaviour
     void OnNotbuyRole()
     {
         UIManager.self.ShowPanel(UIManager.self.MonkeyKingUI, false);
-        // roleId is set before StartGame, but StartGame's unlock check still reads
-        // RoleUI.self.curRoleId, not roleId.
-        RoleManager.self.roleId = 0;
+        RoleUI.self.curRoleId = RoleManager.self.roleId = 0;
         StartGame();
     }
 
@@ -574,7 +572,7 @@ public class MainUI : MonoBehaviour
     {
         UIManager.self.ShowPanel(UIManager.self.MonkeyKingUI, false);
         // Same as OnNotbuyRole, but with RoleManager.monkeyKingId as the role.
-        RoleManager.self.roleId = RoleManager.monkeyKingId;
+        RoleUI.self.curRoleId = RoleManager.self.roleId = RoleManager.monkeyKingId;
         StartGame();
     }
     void OnMoreGame()

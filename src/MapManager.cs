@@ -256,7 +256,7 @@ public class MapManager : MonoBehaviour
 	{
 		if (nextMap.GetComponent<MapNode> ().ID > 3) {
 			DestroyMap (nextMap);
-			nextMap = AssetManager.self.GetNormalMapById(themeId, 0);
+			nextMap = AssetManager.self.GetNormalMapById(themeId, 1);
 			AddMapAtMap (curMap, nextMap);
 		}
 	}

@@ -22,8 +22,6 @@ public class MissionUI : MonoBehaviour {
 	
 		
 		curMission=MissionManager.self.curMission;
-		
-		CheckMission();
 	}
 	
 	void OnEnable()

@@ -251,7 +251,7 @@ public class PaymentManagerDemo : MonoBehaviour
 	private bool costDiamond(int costDiamond){
 		if(costDiamond < 0) {
 			return false;
-		}else if(PlayerData.diamond >= costDiamond){
+		}else if(PlayerData.Diamond >= costDiamond){
 			PlayerData.self.AddDiamond(-costDiamond);
 		} else {
 			return false;

@@ -1427,7 +1427,7 @@ public class PlayerControl : MonoBehaviour
 		if(reachItems.ContainsKey(id)) {
 			reachItems[id] = (int)reachItems[id] + 1;
 		} else {
-			reachItems.Add(id, 6);
+			reachItems.Add(id, 1);
 		}
 		
 		Debug.Log(reachItems);

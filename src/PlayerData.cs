@@ -436,7 +436,7 @@ public class PlayerData : MonoBehaviour {
     /// </summary>
     public string GetItemName(ItemType type) {
         Debug.Log(type);
-        return ItemNames[(int)type - 1];
+        return (int)type <= ItemNames.Length ? ItemNames[(int)type - 1] : type.ToString();
     }
 
     int GetHighestScore() {

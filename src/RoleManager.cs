@@ -19,7 +19,7 @@ public class RoleManager : MonoBehaviour {
 
 
 	//最大生命数
-	public int[] MaxLifes={5,5,5,5,5,5,5};
+	public int[] MaxLifes={5,5,5,5,5,5,5,5};
 	private bool[] boughtRoles;		//是否解锁/购买角色
 	private int[] roleLevels;	//强化级别
 	private int[] roleExps;		//强化经验

@@ -94,7 +94,7 @@ public class UpgradeUI : MonoBehaviour
         {
             if (RoleManager.self.CurLifes[RoleManager.self.roleId] == 1)
             {
-                if (PlayerData.diamond >= 5)
+                if (PlayerData.Diamond >= 5)
                 {
                     PlayerData.self.AddDiamond(-5);
                     RoleManager.self.UpCurLife(RoleManager.self.roleId);

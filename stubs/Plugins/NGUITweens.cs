@@ -1,5 +1,6 @@
 // Stand-in for NGUI 2.x's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha): each plays once over
-// duration seconds of real time (NGUI's tweens ignore Time.timeScale), then disables itself.
+// duration seconds of real time (NGUI's tweens ignore Time.timeScale), then disables itself and sends
+// callWhenFinished to eventReceiver.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -8,6 +9,8 @@ public abstract class UITweener : MonoBehaviour
 
     public Method method = Method.Linear;
     public float duration = 1f;
+    public GameObject eventReceiver;
+    public string callWhenFinished;
 
     float factor, lastTime;
 
@@ -22,6 +25,8 @@ public abstract class UITweener : MonoBehaviour
         factor = 1f;
         Sample(1f);
         enabled = false;
+        if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+            eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
     }
 
     void Sample(float f)

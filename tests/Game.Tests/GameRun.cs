@@ -44,9 +44,12 @@ public sealed class GameRun
 
     sealed class Context : AssemblyLoadContext
     {
+        // The platform's own build of a library (System.Data.Odbc's unix one), as the host's start finds it.
+        static readonly AssemblyDependencyResolver resolver = new AssemblyDependencyResolver(typeof(GameRun).Assembly.Location);
+
         protected override Assembly Load(AssemblyName name)
         {
-            return own.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+            return own.Contains(name.Name) ? LoadFromAssemblyPath(resolver.ResolveAssemblyToPath(name)) : null;
         }
     }
 }

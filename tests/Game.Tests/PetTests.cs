@@ -1,0 +1,164 @@
+// J21, J22: the pet carousel and the pet beside the runner; pet eggs paged, hatched on a timer, fed, upgraded, their food
+// shop and details, and the egg dropped after a run; and the branches they rest on: no food in stock, a timer that ends
+// while the game is closed, a server model not yet downloaded, the drop's first-egg and chance rules.
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class PetTests
+{
+    const string A = "UI Root/Camera/Anchor/";
+    const string Eggs = A + "NewPetUI/itemParent/";
+
+    static string Prefs(GameRun game) { return File.ReadAllText(Path.Combine(game.Data, "PlayerPrefs.txt")); }
+
+    static string Encode(GameRun game, string text) { return (string)game.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { text }); }
+
+    /// <summary>A game on saved data, "key=value" pairs kept as the game keeps them.</summary>
+    static GameRun Saved(params string[] pairs)
+    {
+        return new GameRun(before: g => File.WriteAllLines(Path.Combine(g.Data, "PlayerPrefs.txt"),
+            pairs.Select(p => p.Split('=')).Select(p => "s " + p[0] + "=" + Encode(g, p[1]))));
+    }
+
+    /// <summary>The saved flags of an egg's stage, e.g. Stage(1, "IsCollected") for egg 1 collected.</summary>
+    static string[] Stage(int egg, params string[] flags) { return flags.Select(f => f + egg + "=1").ToArray(); }
+
+    static float LocalX(GameRun game, string path)
+    {
+        dynamic found = game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { path });
+        return found.transform.localPosition.x;
+    }
+
+    [Fact]
+    public void CarouselTurnsThroughThePetsAndSendsAnUnhatchedOneToItsEggPage()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "screen");
+        Assert.Contains(A + "FairyInfoUI/nameLabel: Pet 2", screen);
+        screen = game.Run("press FairyInfoUI next", "press FairyInfoUI next", "wait 1", "screen");
+        Assert.Contains(A + "FairyInfoUI/nameLabel: Pet 4", screen);
+        Assert.Contains(A + "FairyInfoUI/skillLabel1: 免费复活一次\\n", screen);
+        Assert.Equal(-300, LocalX(game, "petParentTrans"));
+        screen = game.Run("press FairyInfoUI onShowClick", "screen");
+        Assert.Contains(A + "SDKLinkUI/AlertTip(Clone): 需要宠物升到2级!", screen);
+        game.Run("press FairyInfoUI last", "wait 1");
+        Assert.Equal(-200, LocalX(game, "petParentTrans"));
+        screen = game.Run("press FairyInfoUI OnPet", "screen");
+        Assert.Contains("[NewPetUI]", screen);
+        Assert.DoesNotContain("[FairyInfoUI]", screen);
+        Assert.Equal(0, LocalX(game, Eggs + "3"));
+    }
+
+    [Fact]
+    public void APetIsBoughtWithDiamondsThatBillingPaysAndComesHatchedAtTheNextStart()
+    {
+        var game = new GameRun(before: g => g.Set("AndroidStubs.PaymentJoy", "Paid", true));
+        string screen = game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "press FairyInfoUI onBuyClick", "wait 2", "screen");
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 80", screen);
+        Assert.DoesNotContain("petOwnReg_1", Prefs(game));
+        screen = game.Run("press FairyInfoUI onBuyClick", "wait 1", "press FairyInfoUI last", "press FairyInfoUI onBuyClick", "screen");
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 20", screen);
+        Assert.Contains("i petOwnReg_1=1", Prefs(game));
+        Assert.Contains("[CoinShopUI]", screen);
+        screen = new GameRun(game.Data).Run("wait 10", "press MainUI OnPet", "screen");
+        Assert.Contains(Eggs + "6/LV: lv 6", screen);
+        Assert.Contains(Eggs + "6/PropertyLabel2: 已满级", screen);
+    }
+
+    [Fact]
+    public void FairyInfoDeletesTheFairyForCoinsThenForDiamonds()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "press FairyInfoUI OnDeleteFairy", "wait 1", "screen");
+        Assert.DoesNotContain("[FairyInfoUI]", screen);
+        Assert.Contains(A + "MainUI/BuyCoinPanel/coin: 0", screen);
+        screen = game.Run("press RoleUI OnFairyClick", "press FairyInfoUI OnDeleteFairy", "wait 1", "screen");
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 10", screen);
+        Assert.Contains("deletetimes=" + Encode(game, "2"), Prefs(game));
+    }
+
+    [Fact]
+    public void EggPagesTurnTwoEggsAtATimeAndATapOnAnEggShowsItsDetails()
+    {
+        var game = Saved(Stage(5, "IsCollected"));
+        game.Run("wait 10", "press MainUI OnPet", "swipe left");
+        Assert.Equal(0, LocalX(game, Eggs + "3"));
+        game.Run("swipe right", "swipe right");
+        Assert.Equal(0, LocalX(game, Eggs + "5"));
+        Assert.Equal(0, LocalX(game, Eggs + "6"));
+        string screen = game.Run("tap biHeDan5(Clone)", "screen");
+        Assert.Contains(A + "NewPetUI/jianyingGroup/Name: 小天使", screen);
+        Assert.Contains(A + "NewPetUI/jianyingGroup/PropertyLabel: 属性\\n抵挡受伤一次\\n积分加成: 5%\\n未孵化\\n孵化需要2个蜂蜜", screen);
+    }
+
+    [Fact]
+    public void AnEggHatchesOnItsTimerIsFedHoneyAndHatchesAPet()
+    {
+        var game = Saved(Stage(1, "IsCollected"));
+        string screen = game.Run("wait 10", "press MainUI OnPet", "press NewPetUI Hatch itemParent/1/Hatch", "wait 2", "screen");
+        Assert.Contains(Eggs + "1/TimeShow: 00:00:5", screen);
+        screen = game.Run("wait 60", "screen");
+        Assert.DoesNotContain(Eggs + "1/TimeShow", screen);
+        screen = game.Run("press NewPetUI SureHatch itemParent/1/SureHatch", "wait 4", "press NewPetUI HatchFeed itemParent/1/HatchFeed", "wait 2", "screen");
+        Assert.Contains(Eggs + "1/ProportionShow: 1 / 2", screen);
+        Assert.Contains(A + "NewPetUI/honeyLabel: 4", screen);
+        screen = game.Run("press NewPetUI HatchFeed itemParent/1/HatchFeed", "wait 3", "press NewPetUI SureHatch itemParent/1/SureHatch", "wait 6", "screen");
+        Assert.Contains(Eggs + "1/PropertyLabel1: 当前属性\\n抵挡受伤一次\\n", screen);
+        Assert.Contains("Is2Hatched1=" + Encode(game, "1"), Prefs(game));
+    }
+
+    [Fact]
+    public void FeedingAndUpgradingWithNoneInStockOpenTheFoodShopWhichSellsForDiamonds()
+    {
+        var game = Saved(Stage(1, "IsCollected", "Is1Hatching", "Is1HatchEnd", "Is1Hatched")
+            .Concat(Stage(2, "IsCollected", "Is1Hatching", "Is1HatchEnd", "Is1Hatched", "Is2Hatching", "Is2HatchEnd", "Is2Hatched"))
+            .Concat(new[] { "Level2=4", "foodHoneyReg=0", "diamondReg=100" }).ToArray());
+        string screen = game.Run("wait 10", "press MainUI OnPet", "press NewPetUI HatchFeed itemParent/1/HatchFeed", "screen");
+        Assert.Contains(A + "petFoodShopUI/ownCountLabel: x0", screen);
+        screen = game.Run("press petFoodShopUI onSmallChargeClick", "press petFoodShopUI OnClose", "press NewPetUI UpGrade itemParent/2/UpGrade", "screen");
+        Assert.Contains(A + "NewPetUI/honeyLabel: 5", screen);
+        Assert.Contains(A + "petFoodShopUI/ownCountLabel: x0", screen);
+        screen = game.Run("press petFoodShopUI onBigChargeClick", "press petFoodShopUI OnClose", "press NewPetUI UpGrade itemParent/2/UpGrade",
+            "wait 2", "press NewPetUI UpGrade itemParent/2/UpGrade", "wait 3", "screen");
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 0", screen);
+        Assert.Contains(A + "NewPetUI/appleLabel: 38", screen);
+        Assert.Contains(Eggs + "2/LV: lv 6", screen);
+        Assert.Contains(Eggs + "2/PropertyLabel2: 已满级", screen);
+    }
+
+    [Fact]
+    public void AHatchTimerEndsWhileTheGameIsClosed()
+    {
+        var game = Saved(Stage(1, "IsCollected"));
+        Assert.Contains(Eggs + "1/TimeShow: 00:0", game.Run("wait 10", "press MainUI OnPet", "press NewPetUI Hatch itemParent/1/Hatch", "screen"));
+        // The game stays closed for a minute: the hatch's saved start (seconds into the month) lies 60 s further back.
+        Type prefs = game.Type("UnityEngine.PlayerPrefs");
+        string start = (string)game.Type("MD5Code").GetMethod("Decode").Invoke(null, new[] { prefs.GetMethod("GetString").Invoke(null, new object[] { "TimeCount1", "" }) });
+        prefs.GetMethod("SetString").Invoke(null, new object[] { "TimeCount1", Encode(game, (float.Parse(start) - 60).ToString()) });
+        var again = new GameRun(game.Data);
+        string screen = again.Run("wait 10", "press MainUI OnPet", "wait 1", "screen");
+        Assert.DoesNotContain(Eggs + "1/TimeShow", screen);
+        Assert.Contains("Is1HatchEnd1=" + Encode(game, "1"), Prefs(again));
+    }
+
+    [Fact]
+    public void AServerModelNotYetDownloadedShowsTheDownloadTipAndHatchesOnceTheNetworkBringsIt()
+    {
+        string server = Directory.CreateTempSubdirectory("server").FullName;
+        Directory.CreateDirectory(Path.Combine(server, "u3d"));
+        foreach (string model in new[] { "biHeDan4", "fenKaiDan4", "pet4" }) File.WriteAllText(Path.Combine(server, "u3d", model + ".unity3d"), model);
+        var game = Saved(Stage(4, "IsCollected", "Is1Hatching", "Is1HatchEnd"));
+        game.Run("wait 10", "press MainUI OnPet", "press NewPetUI SureHatch itemParent/4/SureHatch", "wait 1");
+        Assert.Contains("NetLoader: model fenKaiDan4_0 not loaded: Couldn't resolve host name", game.Log.ToString());
+        Assert.DoesNotContain("Is1Hatched4", Prefs(game));
+        game.Set("UnityEngine.WWW", "LocalServerFolder", server);
+        string screen = game.Run("press NewPetUI SureHatch itemParent/4/SureHatch", "screen");
+        dynamic ui = game.Type("UIManager").GetField("self").GetValue(null);
+        Assert.Equal("正在向萌宠星球获取宠物基因，请保持网络通畅并耐心等候！\n已获取100%", (string)ui.itemTipUI.itemTipLabel.text);
+        Assert.DoesNotContain("[itemTipUI]", screen);
+        screen = game.Run("press NewPetUI SureHatch itemParent/4/SureHatch", "wait 4", "screen");
+        Assert.Contains(Eggs + "4/ProportionShow: 0 / 2", screen);
+    }
+}

@@ -1,0 +1,116 @@
+// J16-J20: the coin and diamond shop with carrier billing, the prop shop, roles, skills and the lottery wheel, and the
+// branches they rest on: too little money, a refused charge, a paid charge, a role bought with each currency.
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class ShopTests
+{
+    const string A = "UI Root/Camera/Anchor/";
+
+    static string Prefs(GameRun game) { return File.ReadAllText(Path.Combine(game.Data, "PlayerPrefs.txt")); }
+
+    [Fact]
+    public void CoinShopOpensFromTheWalletAndBillingRefusesItsCharges()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press BuyCoinPanel BuyCoin", "screen");
+        Assert.Contains(A + "CoinShopUI/coinLabel: 1000", screen);
+        game.Run("press CoinShopUI onBuyClick 1", "wait 2", "press CoinShopUI OnClose");
+        Assert.Contains("PaymentJoy charge 2 failed", game.Log.ToString());
+        // A locked role and Play: the tip offers it, and its melons being short, billing is asked and refuses.
+        screen = game.Run("press MainUI OnRole", "key D", "wait 1.5", "press MainUI OnPlay", "screen");
+        Assert.Contains("[paymentTipUI]", screen);
+        screen = game.Run("press paymentTipUI OnSure", "wait 2", "screen");
+        Assert.Contains("PaymentJoy charge 13 failed", game.Log.ToString());
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 20", screen);
+        Assert.Contains(A + "MainUI/BuyCoinPanel/coin: 1000", screen);
+        Assert.DoesNotContain("boughtRole", Prefs(game));
+        Assert.DoesNotContain("totalPay", Prefs(game));
+    }
+
+    [Fact]
+    public void APaidChargeGrantsItsGoods()
+    {
+        var game = new GameRun(before: g => g.Set("AndroidStubs.PaymentJoy", "Paid", true));
+        string screen = game.Run("wait 10", "press BuyCoinPanel BuyDiamond", "press CoinShopUI onBuyClick 1", "wait 2", "screen");
+        Assert.Contains(A + "CoinShopUI/diamondLabel: 80", screen);
+        Assert.Contains(A + "CoinShopUI/coinLabel: 6000", screen);
+        Assert.Contains("i totalPay=5", Prefs(game));
+    }
+
+    [Fact]
+    public void PropShopSpendsDiamondsAndOpensTheCoinShopWhenShort()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press MainUI OnProp", "press PropUI BuyHelmet", "press PropUI BuyMagnet", "screen");
+        Assert.Contains(A + "PropUI/helmetNum: 已有:1", screen);
+        Assert.Contains(A + "PropUI/magnetNum: 已有:1", screen);
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 5", screen);
+        Assert.DoesNotContain("[CoinShopUI]", screen);
+        screen = game.Run("press PropUI BuyPlaytimeDouble", "screen");
+        Assert.Contains("[CoinShopUI]", screen);
+        Assert.Contains(A + "PropUI/playtimeDoubleCoinNum: 已有:0", screen);
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 5", screen);
+    }
+
+    [Fact]
+    public void RolesBrowseAndTheFirstRoleGainsALifeFree()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press MainUI OnRole", "key D", "wait 1.5", "screen");
+        Assert.Contains(A + "RoleUI/name2: Role 2", screen);
+        Assert.Contains(A + "RoleUI/cost2/price2: 50/0", screen);
+        screen = game.Run("swipe right", "wait 1.5", "press RoleUI OnUpgrade", "screen");
+        Assert.Contains(A + "RoleUI/name2: Role 1", screen);
+        Assert.Contains(A + "UpgradeUI/price: 0", screen);
+        screen = game.Run("press UpgradeUI OnUpgrade", "screen");
+        Assert.DoesNotContain("[UpgradeUI]", screen);
+        Assert.Contains("i curLife0=2", Prefs(game));
+        screen = game.Run("press UICamera ShowShopUI", "press ShopUI OnBack", "wait 2", "screen");
+        Assert.DoesNotContain("[ShopUI]", screen);
+        Assert.Contains("[MainUI]", screen);
+    }
+
+    [Fact]
+    public void ARoleIsBoughtWithEachCurrency()
+    {
+        // A saved wallet, kept as the game keeps it: 50 melons, 80 peaches, 50000 coins, 140 diamonds.
+        var game = new GameRun(before: g => File.WriteAllLines(Path.Combine(g.Data, "PlayerPrefs.txt"),
+            new[] { ("melonReg", "50"), ("peachReg", "80"), ("coinReg", "50000"), ("diamondReg", "140") }
+                .Select(p => "s " + p.Item1 + "=" + g.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { p.Item2 }))));
+        game.Run("wait 10", "press MainUI OnRole");
+        for (int role = 1; role <= 4; role++) game.Run("press RoleUI NextRole", "wait 1.5", "press RoleUI OnBuy");
+        string screen = game.Run("screen");
+        Assert.Contains(A + "MainUI/BuyCoinPanel/coin: 0", screen);
+        Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 90", screen);
+        Assert.DoesNotContain("RoleUI/buyButton/price1", screen);
+        string prefs = Prefs(game);
+        Assert.All(new[] { 1, 2, 3, 4 }, role => Assert.Contains("i boughtRole" + role + "=1", prefs));
+        Assert.DoesNotContain("PaymentJoy charge", game.Log.ToString());
+    }
+
+    [Fact]
+    public void SkillsRiseToLevelFive()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press MainUI OnShop", "press MainUI OnSkill", "press SkillUI UpMagnet", "press SkillUI UpFlyer", "screen");
+        Assert.Contains("SkillUI/skill1/buyBtn/price: 800", screen);
+        Assert.Contains("SkillUI/skill2/buyBtn/price: 800", screen);
+        Assert.Contains("SkillUI/skill3/buyBtn/price: 500", screen);
+        screen = game.Run(Enumerable.Repeat("press SkillUI UpMagnet", 5).Append("screen").ToArray());
+        Assert.DoesNotContain("skill1/buyBtn", screen);
+        Assert.Contains("i magnetLevel=5", Prefs(game));
+    }
+
+    [Fact]
+    public void LotterySpinsForCoinsThenFallsBackToBilling()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press MainUI OnLottery", "press LotteryUI OnStart", "wait 8", "screen");
+        Assert.Contains(A + "LotteryUI/coinNum: 0", screen);
+        Assert.Matches(A + "LotteryUI/awardInfo: .+\\+\\d+", screen);
+        game.Run("press LotteryUI OnStart", "wait 2");
+        Assert.Contains("PaymentJoy charge 12 failed", game.Log.ToString());
+    }
+}
