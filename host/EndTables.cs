@@ -1,5 +1,7 @@
-// The end of a run and the boss: the chest's reward slots on ScoreCountUI and the tween that opens the chest once it
-// has come down, the local rank's top three rows, and the two bosses with the bombs and weapons they throw.
+// The hazards that the roads carry beside the pick-ups, the end of a run and the boss: the walls, trip and deadly
+// kinds in the lanes that the pick-ups leave free, the boss starts, the chest's reward slots on ScoreCountUI and the
+// tween that opens the chest once it has come down, the local rank's top three rows, and the two bosses with the bombs
+// and weapons they throw.
 using System.Linq;
 using UnityEngine;
 
@@ -9,14 +11,83 @@ public static partial class Scenes
     const int Rewards = 3;
 
     /// <summary>The reward slots (ItemTipProperty for the tip, a picture, the amount) and the rank's three rows.</summary>
-    static readonly string[] EndPanels = Enumerable.Range(1, Rewards)
-        .SelectMany(i => new[] { A + "ScoreCountUI/reward_" + i + ": ItemTipProperty Renderer", A + "ScoreCountUI/reward_" + i + "/num: UILabel" })
+    static readonly string[] EndPanels = new[] { A + "RescurrectionUI/score: UILabel", A + "DropBoxUI/awardInfo: UILabel" }.Concat(Enumerable.Range(1, Rewards)
+        .SelectMany(i => new[] { A + "ScoreCountUI/reward_" + i + ": ItemTipProperty Renderer", A + "ScoreCountUI/reward_" + i + "/num: UILabel" }))
         .Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { A + "RankListUI/rank" + i, A + "RankListUI/rank" + i + "/RoleIcon: UISprite",
             A + "RankListUI/rank" + i + "/score: UILabel", A + "RankListUI/rank" + i + "/rank: UILabel" }))
         .ToArray();
 
+    /// <summary>A solid block in a lane: the runner's controller bumps into it.</summary>
+    static readonly Vector3 Block = new Vector3(10, 10, 4);
+
+    /// <summary>The hazards and boss starts, in the lanes that the pick-ups leave free. Road 2's left lane: the trip
+    /// that brings the hunter, two walls (a pass-through trigger while the runner is invincible) and a car that comes
+    /// down the lane as the runner nears. Roads 1 and 3 (theme 1): the start of BossFly in the left lane, the other
+    /// deadly kinds in the right one. Road 33 (theme 2 once the runner is on it): the start of BossShan in the left
+    /// lane, hazards that move as the runner nears in the right one.</summary>
+    static Part[] HazardParts(int theme, int id)
+    {
+        switch (theme * 100 + id)
+        {
+            case 102:
+                return new[]
+                {
+                    new Part(-1, 20, "trip: TripObstacle BoxCollider") { Y = 0 },
+                    Obstacle(-1, 60, "wall60: ObstacleTrigger BoxCollider #Dead_zhuangtou"),
+                    Obstacle(-1, 100, "wall100: ObstacleTrigger BoxCollider #Dead_zhuangtou"),
+                    new Part(-1, 250, "car", "car/body: CarControl ObstacleTrigger BoxCollider #Dead_zhuangtou")
+                    {
+                        Set = g => { Collider(g.transform.Find("body").gameObject, Block, 0, true); g.GetComponentInChildren<CarControl>().distance = 100; },
+                    },
+                };
+            case 101:
+            case 103:
+                return new[]
+                {
+                    BossStart(-1, 190),
+                    Obstacle(1, 40, "river: BoxCollider #Dead_river"),
+                    Obstacle(1, 80, "jiazi: JiaziControl BoxCollider #Dead_jiazi ~Idle ~Active"),
+                    Obstacle(1, 120, "dishu: DishuControl BoxCollider #Dead_dishu ~Idle ~Up", g =>
+                    {
+                        DishuControl mole = g.GetComponent<DishuControl>();
+                        mole.ani1 = "Idle";
+                        mole.ani2 = "Up";
+                    }),
+                    new Part(1, 160, "xiahua: BoxCollider #Dead_xiahua") { Y = 0, Size = Block },
+                    Obstacle(1, 200, "DeadFall: BoxCollider #Dead"),
+                };
+            case 133:
+                return new[]
+                {
+                    BossStart(-1, 100),
+                    Obstacle(1, 60, "bus: BusControl BoxCollider #Dead_zhuangtou ~Idle"),
+                    Obstacle(1, 120, "stone: ItemControl ObstacleTrigger BoxCollider #Dead_zhuangtou", g => g.transform.localRotation = Quaternion.Euler(0, 180, 0)),
+                    Obstacle(1, 180, "log: MoveObstacle ObstacleTrigger BoxCollider #Dead_zhuangtou", g => g.GetComponent<MoveObstacle>().speed = -20),
+                };
+            default:
+                return new Part[0];
+        }
+    }
+
+    static Part Obstacle(float lane, float z, string entry, System.Action<GameObject> set = null)
+    {
+        return new Part(lane, z, entry) { Y = 0, Size = Block, Solid = true, Set = set };
+    }
+
+    /// <summary>A ScriptPlayerAction StartBoss across one lane: BossManager sends the boss of the theme on.</summary>
+    static Part BossStart(float lane, float z)
+    {
+        return new Part(lane, z, "StartBoss" + z + ": ScriptPlayerAction BoxCollider")
+        {
+            Y = 0, Size = new Vector3(Lane, 400, 4),
+            Set = g => { g.GetComponent<ScriptPlayerAction>().action = PlayerAction.StartBoss; g.GetComponent<ScriptPlayerAction>().param = (int)BossType.BossFly; },
+        };
+    }
+
     static void EndValues()
     {
+        // The hunter's model faces back along its z: it comes in from behind the runner and goes back out.
+        Object("Player/hunter").transform.localRotation = Quaternion.Euler(0, 180, 0);
         ScoreCountPanel count = Get<ScoreCountPanel>();
         count.rewards = Enumerable.Range(1, Rewards).Select(i => Object(A + "ScoreCountUI/reward_" + i)).ToArray();
         count.rewardLabels = count.rewards.Select(r => r.transform.Find("num").GetComponent<UILabel>()).ToArray();

@@ -21,8 +21,9 @@ public static partial class Scenes
         "~Titan ~MonkeyHang ~Acc ~HighJump ~EndHighJump ~WalkSlow ~DieHithead ~DieFalloff ~SinkintuHole ~FallInRiver ~DieJiazi";
 
     /// <summary>A thing laid on a road: its table entries (paths under the road; the first is the thing itself), set
-    /// at a lane and a distance along the road. Its BoxCollider spans from the ground to Size.y: a trigger, unless
-    /// Solid (an obstacle that the runner's controller bumps into). Set gives its inspector values.</summary>
+    /// at a lane and a distance along the road (End: the farthest it reaches), at height Y. Its BoxCollider spans from
+    /// the ground to Size.y: a trigger, unless Solid (an obstacle that the runner's controller bumps into). Set gives
+    /// its inspector values.</summary>
     sealed class Part
     {
         public readonly float Lane, Z;
@@ -38,7 +39,8 @@ public static partial class Scenes
     }
 
     /// <summary>What the roads carry. The pick-ups lie on the roads that every run of theme 1 takes first (MapRandom
-    /// starts with road 2, then 1 or 3, then 33); Road_1_33 also asks for theme 2. The others carry a line of coins.</summary>
+    /// starts with road 2, then 1 or 3, then 33). On 33 the flyer swaps the next road (past 3) for road 1, and LoadMap
+    /// asks for theme 2, which follows that road. The others carry a line of coins.</summary>
     static Part[] RoadParts(int theme, int id)
     {
         switch (theme * 100 + id)
@@ -50,7 +52,7 @@ public static partial class Scenes
                     Coins(0, 25, 65, 5),
                     Pickup(70, "lottery: LotteryItem"),
                     Pickup(80, "puzzle: PuzzleItem"),
-                    new Part(0, 90, "songshu: SongshukickCtrol BoxCollider", "songshu/ani: ~Idle ~Run"),
+                    new Part(0, 90, Songshu),
                     Pickup(100, "acc: AccItem"),
                     new Part(0, 150, "highJump: HighJumpItem BoxCollider", "highJump/mogu: ~Shake"),
                     Pickup(200, "magnet: MagnetItem", g => g.GetComponent<MagnetItem>().isRandom = false),
@@ -68,17 +70,20 @@ public static partial class Scenes
             case 133:
                 return new[]
                 {
+                    Action(5, PlayerAction.LoadMap, 2),
                     Pickup(20, "monkeyStart: StartMonkeyJump"),
                     new Part(0, 26, "monkeyJump: MonkeyJump BoxCollider", "monkeyJump/monkey: ~Ready ~Idle ~Swap", "monkeyJump/monkey/monkeyHand")
                         { Y = 0, Size = Gate, Set = g => g.transform.Find("monkey").localPosition = new Vector3(0, 40, 0) },
                     Pickup(100, "flyer: FlyerItem", g => g.GetComponent<FlyerItem>().isRandom = false),
                     Pickup(230, "titan: TitanItem"),
-                    Action(250, PlayerAction.LoadMap, 2),
                 };
             default:
                 return new[] { Coins(0, 10, 50, 5) };
         }
     }
+
+    /// <summary>A kicked animal: the runner kicks it away (KickFlyaway) for 100 points.</summary>
+    static readonly string[] Songshu = { "songshu: SongshukickCtrol BoxCollider", "songshu/ani: ~Idle ~Run" };
 
     /// <summary>A pick-up in the middle lane.</summary>
     static Part Pickup(float z, string entry, Action<GameObject> set = null) { return new Part(0, z, entry + " BoxCollider") { Set = set }; }
@@ -86,7 +91,7 @@ public static partial class Scenes
     /// <summary>A ScriptPlayerAction across the road.</summary>
     static Part Action(float z, PlayerAction action, int param = 0)
     {
-        return new Part(0, z, action + ": ScriptPlayerAction BoxCollider")
+        return new Part(0, z, action.ToString() + z + ": ScriptPlayerAction BoxCollider")
         {
             Y = 0, Size = Gate,
             Set = g => { g.GetComponent<ScriptPlayerAction>().action = action; g.GetComponent<ScriptPlayerAction>().param = param; },
@@ -96,7 +101,7 @@ public static partial class Scenes
     /// <summary>A guide hint across the road: ShowGuide shows the gesture, which clears it.</summary>
     static Part Hint(float z, Gesture gesture)
     {
-        return new Part(0, z, "hint" + gesture + ": ShowGuide BoxCollider") { Y = 0, Size = Gate, Set = g => g.GetComponent<ShowGuide>().gestrue = gesture };
+        return new Part(0, z, "hint" + gesture + z + ": ShowGuide BoxCollider") { Y = 0, Size = Gate, Set = g => g.GetComponent<ShowGuide>().gestrue = gesture };
     }
 
     /// <summary>A line of coins along a lane: a spline under ObjectUtil's "coin", one coin a second of its Duration.</summary>
@@ -181,7 +186,7 @@ public static partial class Scenes
 
         MapManager maps = Get<MapManager>();
         maps.startScene = StartScene();
-        GameObject kicked = Prefab("songshu: SongshukickCtrol BoxCollider", "songshu/ani: ~Idle ~Run");
+        GameObject kicked = Prefab(Songshu);
         Collider(kicked, new Vector3(6, 6, 4), 0, false);
         maps.KickItems = new[] { kicked };
         // The puzzle piece flies from where the code puts it back to the box.
@@ -196,7 +201,8 @@ public static partial class Scenes
             "startScene/xiongEr: StartPlayerCtrl ~Bear2Run", "startScene/guangTouQiang: StartPlayerCtrl ~Run ~Start" };
         string[] splines = { "spline", "spline2", "spline3" };
         foreach (string s in splines) table.AddRange(new[] { "startScene/" + s + ": SplineController", "startScene/" + s + "/from", "startScene/" + s + "/to" });
-        table.Add("startScene/ShowStartUI: ScriptPlayerAction BoxCollider");
+        Part showStartUI = Action(10, PlayerAction.ShowStartUI);
+        table.Add("startScene/" + showStartUI.Table[0]);
         GameObject scene = Prefab(table.ToArray());
         scene.transform.Find("End").localPosition = new Vector3(0, 0, 30);
         for (int i = 0; i < 3; i++)
@@ -207,7 +213,7 @@ public static partial class Scenes
         }
         scene.transform.Find("xiongEr").GetComponent<StartPlayerCtrl>().isXiongEr = true;
         scene.transform.Find("guangTouQiang").GetComponent<StartPlayerCtrl>().isGuangTou = true;
-        Lay(scene, Action(10, PlayerAction.ShowStartUI));
+        Lay(scene, showStartUI);
         return scene;
     }
 }

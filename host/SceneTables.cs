@@ -397,10 +397,10 @@ public static partial class Scenes
         AssetBundle.Register(name, model);
     }
 
-    /// <summary>A road of a theme, Road_theme_id, with what RoadParts lays on it (RunTables.cs).</summary>
+    /// <summary>A road of a theme, Road_theme_id, with what RoadParts (RunTables.cs) and HazardParts (EndTables.cs) lay on it.</summary>
     static GameObject Road(int theme, int id)
     {
-        GameObject road = Map("Road_" + theme + "_" + id, theme, id, RoadParts(theme, id));
+        GameObject road = Map("Road_" + theme + "_" + id, theme, id, RoadParts(theme, id).Concat(HazardParts(theme, id)).ToArray());
         Scenery(road);
         return road;
     }

@@ -246,11 +246,12 @@ public class MainUI : MonoBehaviour
     }
     void StartGame()
     {
-        // The unlock check uses RoleUI.self.curRoleId, the role picked in the role panel. A locked
+        // The unlock check uses RoleUI's curRoleId, the role picked in the role panel. A locked
         // role only opens the buy tip and nothing else happens.
-        if (!RoleManager.self.IsRoleUnlock(RoleUI.self.curRoleId))
+        RoleUI roleUI = UIManager.self.RoleUI.GetComponent<RoleUI>();
+        if (!RoleManager.self.IsRoleUnlock(roleUI.curRoleId))
         {
-			PaymentManagerDemo.instance.ShowBuyTip(RoleUI.self.curRoleId);
+			PaymentManagerDemo.instance.ShowBuyTip(roleUI.curRoleId);
             return;
         }
         // isPlay is true only while PlayAnim runs, so this setup is skipped during that animation.
@@ -564,7 +565,7 @@ public class MainUI : MonoBehaviour
     void OnNotbuyRole()
     {
         UIManager.self.ShowPanel(UIManager.self.MonkeyKingUI, false);
-        RoleUI.self.curRoleId = RoleManager.self.roleId = 0;
+        UIManager.self.RoleUI.GetComponent<RoleUI>().curRoleId = RoleManager.self.roleId = 0;
         StartGame();
     }
 
@@ -572,7 +573,7 @@ public class MainUI : MonoBehaviour
     {
         UIManager.self.ShowPanel(UIManager.self.MonkeyKingUI, false);
         // Same as OnNotbuyRole, but with RoleManager.monkeyKingId as the role.
-        RoleUI.self.curRoleId = RoleManager.self.roleId = RoleManager.monkeyKingId;
+        UIManager.self.RoleUI.GetComponent<RoleUI>().curRoleId = RoleManager.self.roleId = RoleManager.monkeyKingId;
         StartGame();
     }
     void OnMoreGame()

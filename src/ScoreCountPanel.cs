@@ -392,7 +392,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox {
 	{
 		UIManager.self.ShowPanel(UIManager.self.ScoreCountUI, false);
 		GameManager.self.OnMenu ();
-		RoleUI.self.curRoleId = RoleManager.self.GetNextLockId ();
+		UIManager.self.RoleUI.GetComponent<RoleUI>().curRoleId = RoleManager.self.GetNextLockId ();
 		UIManager.self.MainUI.SendMessage ("OnShop");
 		CancelInvoke ();
 	}

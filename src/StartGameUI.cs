@@ -62,6 +62,7 @@ public class StartGameUI : MonoBehaviour {
 	{
 		if (PropManager.self.GetPropNum (PropType.PlayTimeDoubleCoin) > 0) 
 		{
+			PropManager.self.AddPropNum (PropType.PlayTimeDoubleCoin, -1);
 			PlayerData.self.UseItem(ItemType.PlaytimeDoubleCoin, 1);
 			PropManager.self.StartPlayTimeDoubleCoin();
 			doubleCoinBtn.SetActive(false);

@@ -15,20 +15,29 @@ public class PetTests
 
     static string Encode(GameRun game, string text) { return (string)game.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { text }); }
 
-    /// <summary>A game on saved data, "key=value" pairs kept as the game keeps them.</summary>
+    /// <summary>A game on saved data: "key=value" pairs kept as the game keeps them, "i key=n" lines as written.</summary>
     static GameRun Saved(params string[] pairs)
     {
         return new GameRun(before: g => File.WriteAllLines(Path.Combine(g.Data, "PlayerPrefs.txt"),
-            pairs.Select(p => p.Split('=')).Select(p => "s " + p[0] + "=" + Encode(g, p[1]))));
+            pairs.Select(p => p.StartsWith("i ") ? p : "s " + p.Split('=')[0] + "=" + Encode(g, p.Split('=')[1]))));
     }
+
+    static readonly string[] Hatched = { "IsCollected", "Is1Hatching", "Is1HatchEnd", "Is1Hatched", "Is2Hatching", "Is2HatchEnd", "Is2Hatched" };
 
     /// <summary>The saved flags of an egg's stage, e.g. Stage(1, "IsCollected") for egg 1 collected.</summary>
     static string[] Stage(int egg, params string[] flags) { return flags.Select(f => f + egg + "=1").ToArray(); }
 
-    static float LocalX(GameRun game, string path)
+    static dynamic Find(GameRun game, string path) { return game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { path }); }
+
+    static float LocalX(GameRun game, string path) { return Find(game, path).transform.localPosition.x; }
+
+    /// <summary>Plays from the menu and steers into the wall in the left lane of the first road: the run ends.</summary>
+    static void Die(GameRun game)
     {
-        dynamic found = game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { path });
-        return found.transform.localPosition.x;
+        game.Run("wait 10", "press MainUI OnPlay");
+        dynamic runner = Find(game, "Player");
+        for (int i = 0; i < 60 && runner.transform.position.z < 10; i++) game.Run("wait 0.5");
+        game.Run("swipe left", "wait 8");
     }
 
     [Fact]
@@ -65,6 +74,25 @@ public class PetTests
         screen = new GameRun(game.Data).Run("wait 10", "press MainUI OnPet", "screen");
         Assert.Contains(Eggs + "6/LV: lv 6", screen);
         Assert.Contains(Eggs + "6/PropertyLabel2: 已满级", screen);
+    }
+
+    [Fact]
+    public void APetOfLevelOneIsShownAndRunsBesideTheRunner()
+    {
+        var game = Saved(Stage(1, Hatched).Concat(new[] { "Level1=1", "i isGuide=1" }).ToArray());
+        game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "press FairyInfoUI last", "press FairyInfoUI onShowClick");
+        Assert.Contains("i petVisibleReg_0=1", Prefs(game));
+        Assert.NotNull(Find(game, "petParentTrans/pet1(Clone)"));
+        game.Run("press FairyInfoUI onHideClick");
+        Assert.Contains("i petVisibleReg_0=0", Prefs(game));
+        game.Run("press FairyInfoUI onShowClick", "press FairyInfoUI OnClose", "press MainUI OnPlay");
+        dynamic runner = Find(game, "Player");
+        for (int i = 0; i < 60 && runner.transform.position.z < 100; i++) game.Run("wait 0.5");
+        dynamic pet = Find(game, "Player/Fairy/pet1(Clone)");
+        Assert.True(runner.transform.position.z >= 100);
+        Assert.True(Math.Abs(pet.transform.position.z - runner.transform.position.z) < 20);
+        // PetControl plays Run (or Idle) each frame; FairyControl's own Show clips take over at times for a frame.
+        Assert.Contains(Enumerable.Range(0, 3), _ => game.Run("wait 0.2") != null && (pet.animation.IsPlaying("Run") || pet.animation.IsPlaying("Idle")));
     }
 
     [Fact]
@@ -160,5 +188,33 @@ public class PetTests
         Assert.DoesNotContain("[itemTipUI]", screen);
         screen = game.Run("press NewPetUI SureHatch itemParent/4/SureHatch", "wait 4", "screen");
         Assert.Contains(Eggs + "4/ProportionShow: 0 / 2", screen);
+    }
+
+    [Fact]
+    public void TheFirstRunDropsTheFirstEggWhichOpensOnItsPage()
+    {
+        var game = Saved("i isGuide=1");
+        Die(game);
+        string screen = game.Run("press RescurrectionUI OnClose", "screen");
+        Assert.Contains(A + "ScoreCountUI/petEggGroup/petTipLabel: 恭喜你获得[ff0000]Pet 1[-]宠物蛋!", screen);
+        Assert.Contains("IsCollected1=" + Encode(game, "1"), Prefs(game));
+        screen = game.Run("press ScoreCountUI OnOpenEggClick", "wait 1", "screen");
+        Assert.Contains("[NewPetUI]", screen);
+        Assert.Equal(0, LocalX(game, Eggs + "1"));
+    }
+
+    [Fact]
+    public void AnEggDropsOnItsChanceOnceThePlayerHasOne()
+    {
+        // The rolls of the chest and of the eggs' chances after these seeds: none passes, then egg 3's passes.
+        foreach ((int seed, string drop) in new[] { (1, null), (2, "Pet 3") })
+        {
+            var game = Saved(Stage(1, "IsCollected").Append("i isGuide=1").ToArray());
+            Die(game);
+            game.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { seed });
+            string screen = game.Run("press RescurrectionUI OnClose", "screen");
+            if (drop == null) Assert.DoesNotContain("petTipLabel", screen);
+            else Assert.Contains(A + "ScoreCountUI/petEggGroup/petTipLabel: 恭喜你获得[ff0000]" + drop + "[-]宠物蛋!", screen);
+        }
     }
 }

@@ -1,12 +1,15 @@
 // J23-J25: missions, achievements, cards and puzzle, through the host's scene and commands; and the branches they rest
 // on (a mission already complete that is met again, an achievement tier claimed twice, the sixteenth card that waits
 // for the game center, whose stand-in refuses it).
+using System;
 using System.IO;
 using System.Linq;
 using Xunit;
 
 public class ProgressTests
 {
+    const string A = "UI Root/Camera/Anchor/";
+
     static dynamic Self(GameRun game, string type) { return game.Type(type).GetField("self").GetValue(null); }
 
     /// <summary>Saved PlayerPrefs for a run that has not started yet: "i key=n" and "s key=text" as written, and
@@ -53,6 +56,57 @@ public class ProgressTests
         Assert.Contains("[MainUI]", screen);
     }
 
+    /// <summary>Runs half seconds until the condition holds, for at most the given seconds.</summary>
+    static bool Until(GameRun game, Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.5f) game.Run("wait 0.5");
+        return done();
+    }
+
+    /// <summary>A player plays a run on the first road: the middle lane's coins, chest and squirrel, then the left
+    /// lane's wall ends it. Closing the revive panel opens the score panel and its chest.</summary>
+    static GameRun Ended(GameRun game, Action<GameRun> beforeChest = null)
+    {
+        game.Run("wait 10", "press MainUI OnPlay");
+        Assert.True(Until(game, () => Running(game), 12));
+        game.Run("wait 12", "key A");
+        Assert.True(Until(game, () => Self(game, "UIManager").RescurrectionUI.activeSelf, 10));
+        beforeChest?.Invoke(game);
+        game.Run("press RescurrectionUI OnClose");
+        return game;
+    }
+
+    static bool Running(GameRun game) { return game.Type("Master").GetField("gameState").GetValue(null).ToString() == "Running"; }
+
+    [Fact]
+    public void AShortRunMeetsTheFirstStageAndTheMissionScreenGivesItsAward()
+    {
+        var game = new GameRun(before: g => Prefs(g, "i isGuide=1"));
+        game.Run("wait 10", "press MainUI OnPlay");
+        Assert.True(Until(game, () => Running(game), 12));
+        string screen = game.Run("wait 30", "press GameRunUI OnPause", "press PauseUI OnMenu", "wait 2", "press UICamera ShowMissionUI", "screen");
+        Assert.Contains("missionPanel/mission1/detail2: Run 20 m", screen);
+        Assert.Equal("s completeIdsStr=1,2,3", Saved(game, "completeIdsStr"));
+        screen = game.Run("wait 3", "screen");
+        Assert.Contains("MainUI/BuyCoinPanel/coin: 1100", screen);
+        Assert.Contains("missionPanel/mission1/detail2: Start 2 runs(1/2)", screen);
+        Assert.Equal("i curMissionId=2", Saved(game, "curMissionId"));
+    }
+
+    [Fact]
+    public void AMissionMetAsARunStartsIsCompletedWithATip()
+    {
+        var game = new GameRun(before: g => Prefs(g, "i isGuide=1", "i curMissionId=2", "i playtime=1"));
+        game.Run("wait 10", "press MainUI OnPlay");
+        Assert.True(Until(game, () => Running(game), 12));
+        Assert.Equal("s completeIdsStr=4", Saved(game, "completeIdsStr"));
+        dynamic tips = Self(game, "MissionCompleteTipUI").transform;
+        Assert.Equal("任务:Start 2 runs 完成", (string)tips.GetChild(0).Find("detail").GetComponent(game.Type("UILabel")).text);
+        Assert.Contains("GameRunUI/missionPanel/mission1/detail2: Start 2 runs(2/2)", game.Run("screen"));
+        game.Run("wait 4.5");
+        Assert.Equal(0, (int)tips.childCount);
+    }
+
     [Fact]
     public void AMissionAlreadyCompleteThatIsMetAgainIsKeptOnce()
     {
@@ -64,17 +118,38 @@ public class ProgressTests
     }
 
     [Fact]
-    public void AnAchievementTierIsGrantedOnceAndAFurtherTierWaitsForItsPoints()
+    public void ARunCountsTowardAchievementsWhoseTipsShowInTurnAndThePanelListsThem()
     {
-        var game = new GameRun(before: g => Prefs(g, "achievement_achievementPoint=50"));
-        string screen = game.Run("wait 10", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_5", "screen");
-        Assert.Contains("achievementUI/numTip/numTipLabel: 1", screen);
-        screen = game.Run("press achievementUI onGoClick", "press achieveRewardUI onGetReward item_1", "press achieveRewardUI onGetReward item_1",
-            "press achieveRewardUI onGetReward item_2", "press achieveRewardUI OnClose", "screen");
-        Assert.Contains("AlertTip(Clone): 恭喜你获得金币x3000\\n恭喜你获得安全帽x5", screen);
-        Assert.Single(screen.Split('\n').Where(l => l.Contains("AlertTip(Clone)")));
-        Assert.Contains("MainUI/BuyCoinPanel/coin: 4000", screen);
-        Assert.Equal(5, (int)game.Type("PropManager").GetProperty("HelmetNum").GetValue(null));
+        GameRun game = Ended(new GameRun(before: g => Prefs(g, "i isGuide=1")));
+        Assert.Contains("achieveCompleteTip/explainLabel: Score 100 in a run", game.Run("screen"));
+        Assert.Contains("achieveCompleteTip/explainLabel: Collect 5 coins in a run", game.Run("wait 1", "screen"));
+        Assert.DoesNotContain("[achieveCompleteTip]", game.Run("wait 4", "screen"));
+        Assert.Equal(new[] { 0, 2, 6, 10 }, Enumerable.Range(0, 16).Where(i => Saved(game, "achievement_complete" + i) != null));
+        string screen = game.Run("press ScoreCountUI OnMenu", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_5", "screen");
+        string row = A + "achievementUI/itemParent/item(Clone)/";
+        Assert.Contains(row + "nameLabel: Play 1 run\n" + row + "progressLabel: 达成", screen);
+        Assert.Contains(row + "nameLabel: Kick 10 in all\n" + row + "progressLabel: 1/10", screen);
+        Assert.Contains(row + "nameLabel: Run 20 m in a run\n" + row + "progressLabel: 未达成", screen);
+        Assert.Contains("achievementUI/numTip/numTipLabel: 2", screen);
+    }
+
+    [Fact]
+    public void EachAchievementTierIsGrantedOnceAndTheRoleItGivesCounts()
+    {
+        var game = new GameRun(before: g => Prefs(g, "achievement_achievementPoint=1000"));
+        string screen = game.Run("wait 10", "press sevenDayRewardUI OnSure", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_5", "screen");
+        Assert.Contains("achievementUI/numTip/numTipLabel: 6", screen);
+        game.Run("press achievementUI onGoClick");
+        screen = game.Run(Enumerable.Range(1, 6).Select(i => "press achieveRewardUI onGetReward item_" + i).Append("screen").ToArray());
+        Assert.Equal(6, screen.Split('\n').Count(l => l.Contains("AlertTip(Clone): 恭喜你")));
+        Assert.Contains("AlertTip(Clone): 恭喜你获得金币x8000\\n恭喜你获得安全帽x5\\n恭喜你获得吸铁石x5\\n恭喜你获得开场飞行x5", screen);
+        Assert.Contains("AlertTip(Clone): 恭喜你解锁了新的角色 海盗熊", screen);
+        Assert.Contains("achieveCompleteTip/explainLabel: Own 2 roles", screen);
+        screen = game.Run("press achieveRewardUI onGetReward item_1", "press achieveRewardUI OnClose", "screen");
+        Assert.Contains("MainUI/BuyCoinPanel/coin: 37500", screen);
+        Assert.Contains("MainUI/BuyCoinPanel/diamond: 150", screen);
+        Assert.Equal(15, (int)game.Type("PropManager").GetProperty("HelmetNum").GetValue(null));
+        Assert.True((bool)Self(game, "RoleManager").IsRoleUnlock(7));
         Assert.DoesNotContain("numTipLabel", screen);
     }
 
@@ -97,20 +172,45 @@ public class ProgressTests
     }
 
     [Fact]
-    public void AnAwardedPuzzlePieceShowsAndItsGotoLeadsToTheMenuAndTheLottery()
+    public void TheFirstChestGivesACardAndACouponWithTheirTipsAndAnAwardedPieceLeadsToThePuzzlePanel()
     {
-        var game = new GameRun();
-        game.Run("wait 10", "press PuzzleManager AddPuzzle", "press PuzzleManager ShowAwardPuzzle");
+        GameRun game = Ended(new GameRun(before: g => Prefs(g, "i isGuide=1")));
+        string screen = game.Run("screen");
+        Assert.Contains("ScoreCountUI/reward_2/num: x1", screen);
+        Assert.Contains("ScoreCountUI/puzzlelabel: 1", screen);
+        string prefs = File.ReadAllText(Path.Combine(game.Data, "PlayerPrefs.txt"));
+        Assert.Single(Enumerable.Range(0, 16).Where(i => prefs.Contains("card_key_" + i / 4 + "_" + i % 4 + "=")));
+        Assert.Single(new[] { 5, 15, 30 }.Where(t => prefs.Contains("ticket_key_" + t + "=")));
+        Assert.Contains("itemTipUI/itemTipLabel: 实物玩具卡片。", game.Run("press reward_2 onMouseClick", "screen"));
+        Assert.Contains("itemTipUI/itemTipLabel: 可以官方淘宝合作店使用", game.Run("press itemTipUI OnClose", "press reward_3 onMouseClick", "screen"));
+
+        game.Run("press itemTipUI OnClose", "press PuzzleManager AddPuzzle", "press PuzzleManager ShowAwardPuzzle");
         dynamic manager = Self(game, "PuzzleManager");
         int id = manager.awardPuzzleId;
         Assert.Equal((string)manager.puzzleNames[id], (string)Self(game, "UIManager").GetPuzzleUI.GetComponent(game.Type("GetPuzzleUI")).puzzle.spriteName);
-        Assert.Contains("s PuzzleGroup" + id / 4 + "=", Saved(game, "PuzzleGroup" + id / 4));
-        string screen = game.Run("screen");
+        Assert.StartsWith("s PuzzleGroup" + id / 4 + "=", Saved(game, "PuzzleGroup" + id / 4));
+        screen = game.Run("screen");
         Assert.Contains("[GetPuzzleUI]", screen);
         screen = game.Run("press GetPuzzleUI OnGoto", "screen");
         Assert.DoesNotContain("[GetPuzzleUI]", screen);
+        Assert.DoesNotContain("[ScoreCountUI]", screen);
         Assert.Contains("[MainUI]", screen);
-        Assert.Contains("[PuzzleUI]", screen);
+        Assert.Contains("PuzzleUI/group_", screen);
         Assert.True(Self(game, "UIManager").MainUI.GetComponent(game.Type("MainUI")).moneyPanel.activeSelf);
+    }
+
+    [Fact]
+    public void TheSixteenthCardWaitsForTheGameCenterWhichRefusesIt()
+    {
+        string[] cards = Enumerable.Range(0, 15).Select(i => "card_key_" + i / 4 + "_" + i % 4 + "=1").ToArray();
+        GameRun game = Ended(new GameRun(before: g => Prefs(g, cards.Append("i isGuide=1").ToArray())),
+            g => g.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { 7 }));
+        string log = game.Log.ToString();
+        Assert.Contains("getPuzzlePieceData.", log);
+        Assert.Contains("onGotPuzzlePieceData:{\"status\":0", log);
+        Assert.Null(Saved(game, "card_key_3_3"));
+        string screen = game.Run("screen");
+        Assert.Contains("ScoreCountUI/puzzlelabel: 15", screen);
+        Assert.Contains("ScoreCountUI/reward_1/num: x", screen);
     }
 }

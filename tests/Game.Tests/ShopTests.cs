@@ -61,8 +61,9 @@ public class ShopTests
         string screen = game.Run("wait 10", "press MainUI OnRole", "key D", "wait 1.5", "screen");
         Assert.Contains(A + "RoleUI/name2: Role 2", screen);
         Assert.Contains(A + "RoleUI/cost2/price2: 50/0", screen);
-        screen = game.Run("swipe right", "wait 1.5", "press RoleUI OnUpgrade", "screen");
-        Assert.Contains(A + "RoleUI/name2: Role 1", screen);
+        screen = game.Run("swipe right", "wait 1.5", "swipe right", "wait 1.5", "press RoleUI OnUpgrade", "screen");
+        Assert.Contains(A + "RoleUI/name2: Role 8", screen);
+        Assert.DoesNotContain("at RoleUI.", game.Log.ToString());
         Assert.Contains(A + "UpgradeUI/price: 0", screen);
         screen = game.Run("press UpgradeUI OnUpgrade", "screen");
         Assert.DoesNotContain("[UpgradeUI]", screen);
