@@ -50,6 +50,7 @@ public static partial class Scenes
                     Obstacle(1, 120, "dishu: DishuControl BoxCollider #Dead_dishu ~Idle ~Up", g =>
                     {
                         DishuControl mole = g.GetComponent<DishuControl>();
+                        mole.ani = g.animation;
                         mole.ani1 = "Idle";
                         mole.ani2 = "Up";
                     }),
@@ -106,6 +107,8 @@ public static partial class Scenes
     static void Bosses()
     {
         BossManager bosses = Get<BossManager>();
+        // The run's camera sees wide: BossFly's bombs drop from high above the road ahead, where they are on screen.
+        Object("Main Camera").GetComponent<Camera>().fieldOfView = 80;
         bosses.BossFly = Prefab("BossFly: BossControl BoxCollider #BossFly", "BossFly/boss: ~FlyIdle ~LeftBomb ~RightBomb ~DoubleBomb", "BossFly/flyer: ~FallOff");
         bosses.BossFly.GetComponent<BoxCollider>().size = new Vector3(20, 20, 20);
         BossControl fly = bosses.BossFly.GetComponent<BossControl>();

@@ -326,7 +326,8 @@ public static partial class Scenes
     }
 
     /// <summary>The progress panels' values: the mission tip, the achievement row and the tip that UIManager hides when
-    /// its tween ends, the puzzle panel's card labels; and the four card groups that the sixteen piece names count.</summary>
+    /// its tween ends, the puzzle panel's card labels, and PuzzleManager's four groups of four pieces (as its sixteen
+    /// piece names count them).</summary>
     static void ProgressValues()
     {
         Get<MissionCompleteTipUI>().MissionCompleteTip = Prefab("MissionCompleteTip", "MissionCompleteTip/detail: UILabel");

@@ -34,28 +34,6 @@ public class ProgressTests
         return File.ReadAllLines(Path.Combine(game.Data, "PlayerPrefs.txt")).FirstOrDefault(l => l.Substring(2).StartsWith(key + "="));
     }
 
-    [Fact]
-    public void TheMissionScreenShowsTheStageAndItsAwardLeadsToTheNextStage()
-    {
-        var game = new GameRun(before: g => Prefs(g, "i curMissionId=2", "i playtime=1"));
-        string screen = game.Run("wait 10", "press UICamera ShowMissionUI", "screen");
-        Assert.Contains("missionPanel/mission1/detail2: Start 2 runs(1/2)", screen);
-        Assert.Contains("missionPanel/mission2/detail2: Slide past 1 obstacle(0/1)", screen);
-        Assert.Contains("missionPanel/mission3/detail2: Use 1 helmet(0/1)", screen);
-        dynamic panel = Self(game, "UIManager").MissionUI.transform.Find("missionPanel");
-        Assert.Equal("3001", (string)panel.Find("awardBoard/awardIcon").GetComponent(game.Type("UISprite")).spriteName);
-        screen = game.Run("press missionPanel JumpMission mission1/jumpBtn", "press missionPanel JumpMission mission2/jumpBtn",
-            "press missionPanel JumpMission mission3/jumpBtn", "wait 3", "screen");
-        Assert.Contains("MainUI/BuyCoinPanel/diamond: 25", screen);
-        Assert.Contains("missionPanel/mission1/detail2: Pick up 1 glider(0/1)", screen);
-        Assert.Contains("missionPanel/awardBoard/awardDetail: x2", screen);
-        Assert.Equal("i curMissionId=3", Saved(game, "curMissionId"));
-        Assert.Contains("[RankListUI]", game.Run("press MissionUI OnRank", "screen"));
-        screen = game.Run("press RankListUI OnMission", "press MissionUI OnBack", "wait 2", "screen");
-        Assert.DoesNotContain("[MissionUI]", screen);
-        Assert.Contains("[MainUI]", screen);
-    }
-
     /// <summary>Runs half seconds until the condition holds, for at most the given seconds.</summary>
     static bool Until(GameRun game, Func<bool> done, float seconds)
     {
@@ -77,6 +55,28 @@ public class ProgressTests
     }
 
     static bool Running(GameRun game) { return game.Type("Master").GetField("gameState").GetValue(null).ToString() == "Running"; }
+
+    [Fact]
+    public void TheMissionScreenShowsTheStageAndItsAwardLeadsToTheNextStage()
+    {
+        var game = new GameRun(before: g => Prefs(g, "i curMissionId=2", "i playtime=1"));
+        string screen = game.Run("wait 10", "press UICamera ShowMissionUI", "screen");
+        Assert.Contains("missionPanel/mission1/detail2: Start 2 runs(1/2)", screen);
+        Assert.Contains("missionPanel/mission2/detail2: Slide past 1 obstacle(0/1)", screen);
+        Assert.Contains("missionPanel/mission3/detail2: Use 1 helmet(0/1)", screen);
+        dynamic panel = Self(game, "UIManager").MissionUI.transform.Find("missionPanel");
+        Assert.Equal("3001", (string)panel.Find("awardBoard/awardIcon").GetComponent(game.Type("UISprite")).spriteName);
+        screen = game.Run("press missionPanel JumpMission mission1/jumpBtn", "press missionPanel JumpMission mission2/jumpBtn",
+            "press missionPanel JumpMission mission3/jumpBtn", "wait 3", "screen");
+        Assert.Contains("MainUI/BuyCoinPanel/diamond: 25", screen);
+        Assert.Contains("missionPanel/mission1/detail2: Pick up 1 glider(0/1)", screen);
+        Assert.Contains("missionPanel/awardBoard/awardDetail: x2", screen);
+        Assert.Equal("i curMissionId=3", Saved(game, "curMissionId"));
+        Assert.Contains("[RankListUI]", game.Run("press MissionUI OnRank", "screen"));
+        screen = game.Run("press RankListUI OnMission", "press MissionUI OnBack", "wait 2", "screen");
+        Assert.DoesNotContain("[MissionUI]", screen);
+        Assert.Contains("[MainUI]", screen);
+    }
 
     [Fact]
     public void AShortRunMeetsTheFirstStageAndTheMissionScreenGivesItsAward()
@@ -204,6 +204,7 @@ public class ProgressTests
     {
         string[] cards = Enumerable.Range(0, 15).Select(i => "card_key_" + i / 4 + "_" + i % 4 + "=1").ToArray();
         GameRun game = Ended(new GameRun(before: g => Prefs(g, cards.Append("i isGuide=1").ToArray())),
+            // A seed whose rolls for the first chest reach a card: the goods roll under 10, then the card roll under 50.
             g => g.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { 7 }));
         string log = game.Log.ToString();
         Assert.Contains("getPuzzlePieceData.", log);
