@@ -23,8 +23,8 @@ public static partial class Scenes
     /// <summary>The hazards and boss starts, in the lanes that the pick-ups leave free. Road 2's left lane: the trip
     /// that brings the hunter, two walls (a pass-through trigger while the runner is invincible) and a car that comes
     /// down the lane as the runner nears. Roads 1 and 3 (theme 1): the start of BossFly in the left lane, the other
-    /// deadly kinds in the right one. Road 33 (theme 2 once the runner is on it): the start of BossShan in the left
-    /// lane, hazards that move as the runner nears in the right one.</summary>
+    /// deadly kinds in the right one. Road 33: hazards that move as the runner nears, in the right lane. Each road of
+    /// theme 2 starts BossShan in its left lane.</summary>
     static Part[] HazardParts(int theme, int id)
     {
         switch (theme * 100 + id)
@@ -60,13 +60,12 @@ public static partial class Scenes
             case 133:
                 return new[]
                 {
-                    BossStart(-1, 100),
                     Obstacle(1, 60, "bus: BusControl BoxCollider #Dead_zhuangtou ~Idle"),
                     Obstacle(1, 120, "stone: ItemControl ObstacleTrigger BoxCollider #Dead_zhuangtou", g => g.transform.localRotation = Quaternion.Euler(0, 180, 0)),
                     Obstacle(1, 180, "log: MoveObstacle ObstacleTrigger BoxCollider #Dead_zhuangtou", g => g.GetComponent<MoveObstacle>().speed = -20),
                 };
             default:
-                return new Part[0];
+                return theme == 2 ? new[] { BossStart(-1, 30) } : new Part[0];
         }
     }
 

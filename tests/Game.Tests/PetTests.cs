@@ -140,8 +140,7 @@ public class PetTests
     [Fact]
     public void FeedingAndUpgradingWithNoneInStockOpenTheFoodShopWhichSellsForDiamonds()
     {
-        var game = Saved(Stage(1, "IsCollected", "Is1Hatching", "Is1HatchEnd", "Is1Hatched")
-            .Concat(Stage(2, "IsCollected", "Is1Hatching", "Is1HatchEnd", "Is1Hatched", "Is2Hatching", "Is2HatchEnd", "Is2Hatched"))
+        var game = Saved(Stage(1, Hatched.Take(4).ToArray()).Concat(Stage(2, Hatched))
             .Concat(new[] { "Level2=4", "foodHoneyReg=0", "diamondReg=100" }).ToArray());
         string screen = game.Run("wait 10", "press MainUI OnPet", "press NewPetUI HatchFeed itemParent/1/HatchFeed", "screen");
         Assert.Contains(A + "petFoodShopUI/ownCountLabel: x0", screen);
@@ -206,7 +205,7 @@ public class PetTests
     [Fact]
     public void AnEggDropsOnItsChanceOnceThePlayerHasOne()
     {
-        // The rolls of the chest and of the eggs' chances after these seeds: none passes, then egg 3's passes.
+        // Random is seeded as the run's end opens the chest and rolls the eggs' chances: no roll passes, then egg 3's.
         foreach ((int seed, string drop) in new[] { (1, null), (2, "Pet 3") })
         {
             var game = Saved(Stage(1, "IsCollected").Append("i isGuide=1").ToArray());
