@@ -8,7 +8,11 @@ using Xunit;
 
 public class HazardTests
 {
+    const string A = "UI Root/Camera/Anchor/";
+
     static dynamic Self(GameRun game, string type) { return game.Type(type).GetField("self").GetValue(null); }
+
+    static string Master(GameRun game, string field) { return game.Type("Master").GetField(field).GetValue(null).ToString(); }
 
     /// <summary>Saved PlayerPrefs for a run that has not started yet: "i key=n" and "s key=text" as written, and
     /// "key=value" strings encoded as the game encodes them.</summary>
@@ -30,6 +34,185 @@ public class HazardTests
     static string Saved(GameRun game, string key)
     {
         return File.ReadAllLines(Path.Combine(game.Data, "PlayerPrefs.txt")).FirstOrDefault(l => l.Substring(2).StartsWith(key + "="));
+    }
+
+    static string Decoded(GameRun game, string key)
+    {
+        string code = Saved(game, key).Substring(key.Length + 3).Replace("\\=", "=").Replace("\\\\", "\\");
+        return (string)game.Type("MD5Code").GetMethod("Decode").Invoke(null, new object[] { code });
+    }
+
+    /// <summary>Runs half seconds until the condition holds, for at most the given seconds.</summary>
+    static bool Until(GameRun game, Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.5f) game.Run("wait 0.5");
+        return done();
+    }
+
+    /// <summary>A player past the guide, with the given saved prefs, who takes the day's reward (1500 coins) and plays
+    /// until the run is on.</summary>
+    static GameRun Running(params string[] prefs)
+    {
+        var game = new GameRun(before: g => Prefs(g, prefs.Append("i isGuide=1").ToArray()));
+        game.Run("wait 10", "press sevenDayRewardUI OnSure", "press MainUI OnPlay");
+        Assert.True(Until(game, () => Master(game, "gameState") == "Running", 12));
+        return game;
+    }
+
+    /// <summary>A run steered into the left lane, where the first road's walls end it; returns once the revive panel
+    /// is up.</summary>
+    static GameRun Dead(params string[] prefs)
+    {
+        GameRun game = Running(prefs);
+        game.Run("key A");
+        Assert.True(Until(game, () => Self(game, "UIManager").RescurrectionUI.activeSelf, 20));
+        return game;
+    }
+
+    /// <summary>The number a label shows (without its "x" before or "M" after).</summary>
+    static int Number(string screen, string label) { return int.Parse(screen.Split(A + label + ": ")[1].Split('\n', 'M')[0].TrimStart('x')); }
+
+    /// <summary>A live scene object carrying the script, or null.</summary>
+    static dynamic Live(GameRun game, string type)
+    {
+        return game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type(type) });
+    }
+
+    [Fact]
+    public void TheTripBringsTheHunterAndAWallEndsTheRun()
+    {
+        GameRun game = Running();
+        dynamic player = Self(game, "PlayerControl");
+        game.Run("key A");
+        Assert.True(Until(game, () => player.hunter.activeSelf, 10));
+        Assert.True(Until(game, () => player.hunter.transform.localPosition.z >= -25f, 2));
+        Assert.True(Until(game, () => Master(game, "gameState") == "Die", 5));
+        Assert.Equal(0, player.life);
+        Assert.True(player.modeCtrl.ani.IsPlaying("DieHithead"));
+        Assert.True(Until(game, () => !player.hunter.activeSelf, 3));
+        string screen = game.Run("wait 1", "screen");
+        Assert.Contains("[RescurrectionUI]", screen);
+        Assert.DoesNotContain("[GameRunUI]", screen);
+    }
+
+    [Fact]
+    public void OneKindOfHitTakesTheHelmetThenALifeThenTheRun()
+    {
+        GameRun game = Running("i curLife0=2", "helmetNumReg=1");
+        dynamic player = Self(game, "PlayerControl"), props = Self(game, "PropManager"), road = Self(game, "MapManager").nextMap.transform;
+        dynamic wall = road.Find("wall60").gameObject, wall2 = road.Find("wall100").gameObject, car = road.Find("car");
+        float carZ = car.localPosition.z;
+        game.Run("key A", "press GameRunUI UseSafeHelmet");
+        Assert.True(props.isHelmet);
+        Assert.True(Until(game, () => !props.isHelmet, 15));
+        Assert.False(wall.activeSelf);
+        Assert.Equal(2, player.life);
+        Assert.True(Until(game, () => player.life == 1, 6));
+        Assert.True(player.invincible);
+        game.Run("wait 0.1");
+        Assert.True(wall2.collider.isTrigger);
+        Assert.Equal("Running", Master(game, "gameState"));
+        Assert.True(Until(game, () => Master(game, "gameState") == "Die", 20));
+        Assert.True(car.localPosition.z < carZ - 20);
+        Assert.Equal(0, player.life);
+    }
+
+    [Fact]
+    public void DeathOpensTheRevivePanelWhereTenDiamondsReviveTheRunner()
+    {
+        GameRun game = Dead();
+        string screen = game.Run("screen");
+        Assert.Contains(A + "RescurrectionUI/diamondNum: 20", screen);
+        Assert.True(Number(screen, "RescurrectionUI/score") > 0);
+        Assert.Contains(A + "RescurrectionUI/detail: 恭喜你成功打败全国[ff0000]所有玩家[-].\\n成为第一名！", screen);
+        screen = game.Run("press RescurrectionUI OnSave", "wait 0.5", "screen");
+        Assert.DoesNotContain("[RescurrectionUI]", screen);
+        Assert.Contains("[GameRunUI]", screen);
+        Assert.Equal(10, game.Type("PlayerData").GetProperty("Diamond").GetValue(null));
+        dynamic player = Self(game, "PlayerControl");
+        Assert.Equal("Running", Master(game, "gameState"));
+        Assert.True(player.invincible);
+        Assert.Equal(0f, player.transform.position.x);
+    }
+
+    [Fact]
+    public void WithoutDiamondsBillingRefusesTheReviveAndAnOrdinaryScoreGetsTheLocalEstimate()
+    {
+        GameRun game = Dead("diamondReg=5", "i beat_percent=50", "i beat_leaveScore=100", "s rank1=1_1_100000_" + DateTime.Now.Day);
+        string screen = game.Run("screen");
+        int percent = Math.Clamp(Number(screen, "RescurrectionUI/score") / 2, 1, 100);
+        Assert.Contains(A + "RescurrectionUI/detail: 恭喜你成功打败全国[ff0000]" + percent + "%的玩家[-].", screen);
+        screen = game.Run("press RescurrectionUI OnSave", "wait 1", "screen");
+        Assert.Contains("PaymentJoy charge 6 failed", game.Log.ToString());
+        Assert.Contains("[RescurrectionUI]", screen);
+        Assert.Contains(A + "RescurrectionUI/diamondNum: 5", screen);
+        Assert.Equal("Die", Master(game, "gameState"));
+    }
+
+    [Fact]
+    public void TheEndOfARunAddsCoinsExperienceAndTheChestAndTheEggLeadsToThePetPage()
+    {
+        GameRun game = Dead("i roleExp0=95");
+        string screen = game.Run("press RescurrectionUI OnClose", "wait 4", "screen");
+        int score = Number(screen, "ScoreCountUI/score"), distance = Number(screen, "ScoreCountUI/distance"), chest = Number(screen, "ScoreCountUI/reward_1/num");
+        Assert.Contains(A + "ScoreCountUI/coin: 0", screen);
+        Assert.Contains(A + "ScoreCountUI/level: 1", screen);
+        Assert.Equal("i roleExp0=" + (95 + distance - 100), Saved(game, "roleExp0"));
+        Assert.Equal("i roleLevel0=1", Saved(game, "roleLevel0"));
+        Assert.Equal((1500 + chest).ToString(), Decoded(game, "coinReg"));
+        Assert.False(Self(game, "ScoreCountPanel").goldBox.activeSelf);
+        Assert.StartsWith("s rank1=0_", Saved(game, "rank1"));
+        Assert.EndsWith("_" + score + "_" + DateTime.Now.Day, Saved(game, "rank1"));
+        Assert.Equal(distance.ToString(), Decoded(game, "achievement_totalDistance"));
+        Assert.Contains("petTipLabel: 恭喜你获得[ff0000]Pet 1[-]宠物蛋!", screen);
+        screen = game.Run("press ScoreCountUI OnOpenEggClick", "screen");
+        Assert.Contains("[MainUI]", screen);
+        Assert.Contains("[NewPetUI]", screen);
+        Assert.DoesNotContain("[ScoreCountUI]", screen);
+    }
+
+    [Fact]
+    public void TheRankKeepsTheDaysTopTenAndTheTopThreeShowAfterARestart()
+    {
+        int day = DateTime.Now.Day;
+        GameRun game = Dead(Enumerable.Range(1, 10).Select(i => "s rank" + i + "=1_1_" + (i < 10 ? 1100 - 100 * i : 1) + "_" + day).ToArray());
+        int score = Number(game.Run("screen"), "RescurrectionUI/score");
+        string screen = game.Run("press RescurrectionUI OnClose", "wait 4", "press ScoreCountUI OnRestart", "screen");
+        Assert.Contains("[RoleUI]", screen);
+        Assert.DoesNotContain("[ScoreCountUI]", screen);
+        Assert.Equal("s rank9=1_1_200_" + day, Saved(game, "rank9"));
+        Assert.Matches("^s rank10=0_[0-9]+_" + score + "_" + day + "$", Saved(game, "rank10"));
+        Assert.Null(Saved(game, "rank11"));
+        screen = game.Run("press MissionUI OnRank", "screen");
+        Assert.Contains(A + "RankListUI/rank1/score: 1000", screen);
+        Assert.Contains(A + "RankListUI/rank3/score: 800", screen);
+        Assert.Contains(A + "RankListUI/rank3/rank: 第3名", screen);
+    }
+
+    [Fact]
+    public void BossFlyBombsTheRunnerAndFallsAfterSixHitsThenBossShanComesInThemeTwo()
+    {
+        GameRun game = Running("i curLife0=2");
+        dynamic player = Self(game, "PlayerControl"), maps = Self(game, "MapManager"), bosses = Self(game, "BossManager");
+        Assert.True(Until(game, () => maps.curMap.name != "startScene" && maps.curMap.name != "Road_1_2", 40));
+        game.Run("key A");
+        Assert.True(Until(game, () => Master(game, "gameMode") == "BossFly", 30));
+        Assert.NotNull(bosses.boss.GetComponent(game.Type("BossControl")));
+        Assert.True(Until(game, () => bosses.audio.isPlaying, 2));
+        dynamic bomb = null;
+        Assert.True(Until(game, () => (bomb = Live(game, "BossBombControl")) != null, 5));
+        Assert.Equal(-15f, (float)bomb.transform.position.x, 1);
+        for (int hit = 1; hit <= 6; hit++) game.Run("press BossFly(Clone) GetHurt");
+        Assert.Equal("NormalRun", Master(game, "gameMode"));
+        Assert.True(player.isDefeatBoss);
+        game.Run("wait 1.5");
+        Assert.Equal(1, Self(game, "AchievementManager").achieveData.curKillBossCount);
+        Assert.True(Until(game, () => player.life == 1, 12));
+        Assert.True(Until(game, () => Master(game, "gameMode") == "BossFly", 60));
+        Assert.Equal(2, maps.themeId);
+        Assert.NotNull(bosses.boss.GetComponent(game.Type("BossShanControl")));
+        Assert.True(Until(game, () => Live(game, "Bomb2Control") != null, 6));
+        Assert.Equal("Running", Master(game, "gameState"));
     }
 
     [Fact]
