@@ -43,12 +43,7 @@ public sealed class Commands
     /// <summary>A scene object by path from the root or by name, shown ones first.</summary>
     static GameObject Find(string name)
     {
-        return EngineHost.SceneObjects().Where(g => PathOf(g) == name || g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
-    }
-
-    static string PathOf(GameObject g)
-    {
-        return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
+        return EngineHost.SceneObjects().Where(g => Scenes.PathOf(g) == name || g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
     }
 
     void Press(string[] words)
@@ -95,7 +90,7 @@ public sealed class Commands
     void Tap(string name)
     {
         GameObject target = Find(name);
-        Camera camera = UnityEngine.Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>()
+        Camera camera = target == null ? null : UnityEngine.Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>()
             .FirstOrDefault(c => (c.cullingMask & (1 << target.layer)) != 0);
         if (target == null || camera == null) { output.WriteLine("cannot tap " + name); return; }
         Vector3 point = camera.WorldToScreenPoint(target.transform.position);
@@ -115,7 +110,7 @@ public sealed class Commands
             foreach (Component label in panel.GetComponentsInChildren<Component>())
             {
                 string text = label is UILabel l ? l.text : label is UISysFontLabel s ? s.Text : label is SysFontText t ? t.Text : null;
-                if (text != null) output.WriteLine(PathOf(label.gameObject) + ": " + text.Replace("\n", "\\n"));
+                if (text != null) output.WriteLine(Scenes.PathOf(label.gameObject) + ": " + text.Replace("\n", "\\n"));
             }
         }
         if (GUI.Labels.Any(l => l != "")) output.WriteLine("[OnGUI]");

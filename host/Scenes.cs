@@ -185,5 +185,5 @@ public static partial class Scenes
             : anchor.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy);
     }
 
-    static string PathOf(GameObject g) { return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name; }
+    internal static string PathOf(GameObject g) { return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name; }
 }

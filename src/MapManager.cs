@@ -171,6 +171,7 @@ public class MapManager : MonoBehaviour
 		if(obj != null)
 		{
 			obj.ShowCoins();
+			obj.ShowPuzzle();
 			obj.ShowItemDrap();
 		}
 		map.SendMessage("EnableStartPoint");

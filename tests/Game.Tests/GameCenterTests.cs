@@ -102,7 +102,7 @@ public class GameCenterTests
         game.Run("press PlatformSDKManager onGotPuzzlePieceData {\"status\":1,\"data\":1}",
             "press PlatformSDKManager share news", "press PlatformSDKManager initTaobaoUtil", "press PlatformSDKManager OpenTaobaoUrl http://t.example/a",
             "press MainUI OnProp", "press PropUI BuyHelmet");
-        Assert.Contains("card_key_", File.ReadAllText(Path.Combine(game.Data, "PlayerPrefs.txt")));
+        Assert.Contains("card_key_", game.Prefs);
         Assert.Contains("AddItemForSDK____itemId:1,itemNum:2", game.Log.ToString());
         Assert.Contains("SdkAPI page: share 3 news", game.Log.ToString());
         Assert.Contains("Taobao link http://t.example/a", game.Log.ToString());

@@ -2,7 +2,6 @@
 // and commands; and the branches they rest on (a helmet, a hurt and a death from one kind of hit, a revive with
 // diamonds and one refused by billing, the rank kept to ten and reset on a new day).
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -10,52 +9,19 @@ public class HazardTests
 {
     const string A = "UI Root/Camera/Anchor/";
 
-    static dynamic Self(GameRun game, string type) { return game.Type(type).GetField("self").GetValue(null); }
-
-    static string Master(GameRun game, string field) { return game.Type("Master").GetField(field).GetValue(null).ToString(); }
-
-    /// <summary>Saved PlayerPrefs for a run that has not started yet: "i key=n" and "s key=text" as written, and
-    /// "key=value" strings encoded as the game encodes them.</summary>
-    static void Prefs(GameRun game, params string[] entries)
-    {
-        foreach (string entry in entries)
-        {
-            string line = entry;
-            if (entry[1] != ' ')
-            {
-                string[] pair = entry.Split('=');
-                string code = (string)game.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { pair[1] });
-                line = "s " + pair[0] + "=" + code.Replace("\\", "\\\\").Replace("=", "\\=");
-            }
-            File.AppendAllText(Path.Combine(game.Data, "PlayerPrefs.txt"), line + "\n");
-        }
-    }
-
-    static string Saved(GameRun game, string key)
-    {
-        return File.ReadAllLines(Path.Combine(game.Data, "PlayerPrefs.txt")).FirstOrDefault(l => l.Substring(2).StartsWith(key + "="));
-    }
-
+    /// <summary>A saved string's value, unescaped and decoded.</summary>
     static string Decoded(GameRun game, string key)
     {
-        string code = Saved(game, key).Substring(key.Length + 3).Replace("\\=", "=").Replace("\\\\", "\\");
-        return (string)game.Type("MD5Code").GetMethod("Decode").Invoke(null, new object[] { code });
-    }
-
-    /// <summary>Runs half seconds until the condition holds, for at most the given seconds.</summary>
-    static bool Until(GameRun game, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f) game.Run("wait 0.5");
-        return done();
+        return game.Decode(game.Saved(key).Substring(key.Length + 3).Replace("\\=", "=").Replace("\\\\", "\\"));
     }
 
     /// <summary>A player past the guide, with the given saved prefs, who takes the day's reward (1500 coins) and plays
     /// until the run is on.</summary>
     static GameRun Running(params string[] prefs)
     {
-        var game = new GameRun(before: g => Prefs(g, prefs.Append("i isGuide=1").ToArray()));
+        var game = new GameRun(before: g => g.Save(prefs.Append("i isGuide=1").ToArray()));
         game.Run("wait 10", "press sevenDayRewardUI OnSure", "press MainUI OnPlay");
-        Assert.True(Until(game, () => Master(game, "gameState") == "Running", 12));
+        Assert.True(game.Until(() => game.Static("Master", "gameState") == "Running", 12));
         return game;
     }
 
@@ -65,7 +31,7 @@ public class HazardTests
     {
         GameRun game = Running(prefs);
         game.Run("key A");
-        Assert.True(Until(game, () => Self(game, "UIManager").RescurrectionUI.activeSelf, 20));
+        Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 20));
         return game;
     }
 
@@ -82,14 +48,14 @@ public class HazardTests
     public void TheTripBringsTheHunterAndAWallEndsTheRun()
     {
         GameRun game = Running();
-        dynamic player = Self(game, "PlayerControl");
+        dynamic player = game.Self("PlayerControl");
         game.Run("key A");
-        Assert.True(Until(game, () => player.hunter.activeSelf, 10));
-        Assert.True(Until(game, () => player.hunter.transform.localPosition.z >= -25f, 2));
-        Assert.True(Until(game, () => Master(game, "gameState") == "Die", 5));
+        Assert.True(game.Until(() => player.hunter.activeSelf, 10));
+        Assert.True(game.Until(() => player.hunter.transform.localPosition.z >= -25f, 2));
+        Assert.True(game.Until(() => game.Static("Master", "gameState") == "Die", 5));
         Assert.Equal(0, player.life);
         Assert.True(player.modeCtrl.ani.IsPlaying("DieHithead"));
-        Assert.True(Until(game, () => !player.hunter.activeSelf, 3));
+        Assert.True(game.Until(() => !player.hunter.activeSelf, 3));
         string screen = game.Run("wait 1", "screen");
         Assert.Contains("[RescurrectionUI]", screen);
         Assert.DoesNotContain("[GameRunUI]", screen);
@@ -99,20 +65,20 @@ public class HazardTests
     public void OneKindOfHitTakesTheHelmetThenALifeThenTheRun()
     {
         GameRun game = Running("i curLife0=2", "helmetNumReg=1");
-        dynamic player = Self(game, "PlayerControl"), props = Self(game, "PropManager"), road = Self(game, "MapManager").nextMap.transform;
+        dynamic player = game.Self("PlayerControl"), props = game.Self("PropManager"), road = game.Self("MapManager").nextMap.transform;
         dynamic wall = road.Find("wall60").gameObject, wall2 = road.Find("wall100").gameObject, car = road.Find("car");
         float carZ = car.localPosition.z;
         game.Run("key A", "press GameRunUI UseSafeHelmet");
         Assert.True(props.isHelmet);
-        Assert.True(Until(game, () => !props.isHelmet, 15));
+        Assert.True(game.Until(() => !props.isHelmet, 15));
         Assert.False(wall.activeSelf);
         Assert.Equal(2, player.life);
-        Assert.True(Until(game, () => player.life == 1, 6));
+        Assert.True(game.Until(() => player.life == 1, 6));
         Assert.True(player.invincible);
         game.Run("wait 0.1");
         Assert.True(wall2.collider.isTrigger);
-        Assert.Equal("Running", Master(game, "gameState"));
-        Assert.True(Until(game, () => Master(game, "gameState") == "Die", 20));
+        Assert.Equal("Running", game.Static("Master", "gameState"));
+        Assert.True(game.Until(() => game.Static("Master", "gameState") == "Die", 20));
         Assert.True(car.localPosition.z < carZ - 20);
         Assert.Equal(0, player.life);
     }
@@ -129,8 +95,8 @@ public class HazardTests
         Assert.DoesNotContain("[RescurrectionUI]", screen);
         Assert.Contains("[GameRunUI]", screen);
         Assert.Equal(10, game.Type("PlayerData").GetProperty("Diamond").GetValue(null));
-        dynamic player = Self(game, "PlayerControl");
-        Assert.Equal("Running", Master(game, "gameState"));
+        dynamic player = game.Self("PlayerControl");
+        Assert.Equal("Running", game.Static("Master", "gameState"));
         Assert.True(player.invincible);
         Assert.Equal(0f, player.transform.position.x);
     }
@@ -146,7 +112,7 @@ public class HazardTests
         Assert.Contains("PaymentJoy charge 6 failed", game.Log.ToString());
         Assert.Contains("[RescurrectionUI]", screen);
         Assert.Contains(A + "RescurrectionUI/diamondNum: 5", screen);
-        Assert.Equal("Die", Master(game, "gameState"));
+        Assert.Equal("Die", game.Static("Master", "gameState"));
     }
 
     [Fact]
@@ -157,12 +123,12 @@ public class HazardTests
         int score = Number(screen, "ScoreCountUI/score"), distance = Number(screen, "ScoreCountUI/distance"), chest = Number(screen, "ScoreCountUI/reward_1/num");
         Assert.Contains(A + "ScoreCountUI/coin: 0", screen);
         Assert.Contains(A + "ScoreCountUI/level: 1", screen);
-        Assert.Equal("i roleExp0=" + (95 + distance - 100), Saved(game, "roleExp0"));
-        Assert.Equal("i roleLevel0=1", Saved(game, "roleLevel0"));
+        Assert.Equal("i roleExp0=" + (95 + distance - 100), game.Saved("roleExp0"));
+        Assert.Equal("i roleLevel0=1", game.Saved("roleLevel0"));
         Assert.Equal((1500 + chest).ToString(), Decoded(game, "coinReg"));
-        Assert.False(Self(game, "ScoreCountPanel").goldBox.activeSelf);
-        Assert.StartsWith("s rank1=0_", Saved(game, "rank1"));
-        Assert.EndsWith("_" + score + "_" + DateTime.Now.Day, Saved(game, "rank1"));
+        Assert.False(game.Self("ScoreCountPanel").goldBox.activeSelf);
+        Assert.StartsWith("s rank1=0_", game.Saved("rank1"));
+        Assert.EndsWith("_" + score + "_" + DateTime.Now.Day, game.Saved("rank1"));
         Assert.Equal(distance.ToString(), Decoded(game, "achievement_totalDistance"));
         Assert.Contains("petTipLabel: 恭喜你获得[ff0000]Pet 1[-]宠物蛋!", screen);
         screen = game.Run("press ScoreCountUI OnOpenEggClick", "screen");
@@ -180,9 +146,9 @@ public class HazardTests
         string screen = game.Run("press RescurrectionUI OnClose", "wait 4", "press ScoreCountUI OnRestart", "screen");
         Assert.Contains("[RoleUI]", screen);
         Assert.DoesNotContain("[ScoreCountUI]", screen);
-        Assert.Equal("s rank9=1_1_200_" + day, Saved(game, "rank9"));
-        Assert.Matches("^s rank10=0_[0-9]+_" + score + "_" + day + "$", Saved(game, "rank10"));
-        Assert.Null(Saved(game, "rank11"));
+        Assert.Equal("s rank9=1_1_200_" + day, game.Saved("rank9"));
+        Assert.Matches("^s rank10=0_[0-9]+_" + score + "_" + day + "$", game.Saved("rank10"));
+        Assert.Null(game.Saved("rank11"));
         screen = game.Run("press MissionUI OnRank", "screen");
         Assert.Contains(A + "RankListUI/rank1/score: 1000", screen);
         Assert.Contains(A + "RankListUI/rank3/score: 800", screen);
@@ -193,36 +159,36 @@ public class HazardTests
     public void BossFlyBombsTheRunnerAndFallsAfterSixHitsThenBossShanComesInThemeTwo()
     {
         GameRun game = Running("i curLife0=2");
-        dynamic player = Self(game, "PlayerControl"), maps = Self(game, "MapManager"), bosses = Self(game, "BossManager");
-        Assert.True(Until(game, () => maps.curMap.name != "startScene" && maps.curMap.name != "Road_1_2", 40));
+        dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager"), bosses = game.Self("BossManager");
+        Assert.True(game.Until(() => maps.curMap.name != "startScene" && maps.curMap.name != "Road_1_2", 40));
         game.Run("key A");
-        Assert.True(Until(game, () => Master(game, "gameMode") == "BossFly", 30));
+        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "BossFly", 30));
         Assert.NotNull(bosses.boss.GetComponent(game.Type("BossControl")));
-        Assert.True(Until(game, () => bosses.audio.isPlaying, 2));
+        Assert.True(game.Until(() => bosses.audio.isPlaying, 2));
         dynamic bomb = null;
-        Assert.True(Until(game, () => (bomb = Live(game, "BossBombControl")) != null, 5));
+        Assert.True(game.Until(() => (bomb = Live(game, "BossBombControl")) != null, 5));
         Assert.Equal(-15f, (float)bomb.transform.position.x, 1);
         for (int hit = 1; hit <= 6; hit++) game.Run("press BossFly(Clone) GetHurt");
-        Assert.Equal("NormalRun", Master(game, "gameMode"));
+        Assert.Equal("NormalRun", game.Static("Master", "gameMode"));
         Assert.True(player.isDefeatBoss);
         game.Run("wait 1.5");
-        Assert.Equal(1, Self(game, "AchievementManager").achieveData.curKillBossCount);
-        Assert.True(Until(game, () => player.life == 1, 12));
-        Assert.True(Until(game, () => Master(game, "gameMode") == "BossFly", 60));
+        Assert.Equal(1, game.Self("AchievementManager").achieveData.curKillBossCount);
+        Assert.True(game.Until(() => player.life == 1, 12));
+        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "BossFly", 60));
         Assert.Equal(2, maps.themeId);
         Assert.NotNull(bosses.boss.GetComponent(game.Type("BossShanControl")));
-        Assert.True(Until(game, () => Live(game, "Bomb2Control") != null, 6));
-        Assert.Equal("Running", Master(game, "gameState"));
+        Assert.True(game.Until(() => Live(game, "Bomb2Control") != null, 6));
+        Assert.Equal("Running", game.Static("Master", "gameState"));
     }
 
     [Fact]
     public void ANewDayStartsTheRankAfresh()
     {
         int yesterday = DateTime.Now.AddDays(-1).Day;
-        var game = new GameRun(before: g => Prefs(g, "s rank1=3_2_5000_" + yesterday, "s rank2=1_1_400_" + yesterday));
+        var game = new GameRun(before: g => g.Save("s rank1=3_2_5000_" + yesterday, "s rank2=1_1_400_" + yesterday));
         string screen = game.Run("wait 10", "press sevenDayRewardUI OnSure", "press MissionUI OnRank", "screen");
         Assert.Contains("RankListUI/rank1/score: 0", screen);
         Assert.Contains("RankListUI/rank2/score: 0", screen);
-        Assert.Equal("s rank1=1_1_0_" + DateTime.Now.Day, Saved(game, "rank1"));
+        Assert.Equal("s rank1=1_1_0_" + DateTime.Now.Day, game.Saved("rank1"));
     }
 }

@@ -6,16 +6,7 @@ using Xunit;
 
 public class MenuTests
 {
-    static dynamic Self(GameRun game, string type) { return game.Type(type).GetField("self").GetValue(null); }
-
-    static dynamic Menu(GameRun game) { return Self(game, "UIManager").MainUI.GetComponent(game.Type("MainUI")); }
-
-    /// <summary>A saved PlayerPrefs string, encoded as the game encodes it, for a run that has not started yet.</summary>
-    static void Save(GameRun game, string key, string value)
-    {
-        string code = (string)game.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { value });
-        File.AppendAllText(Path.Combine(game.Data, "PlayerPrefs.txt"), "s " + key + "=" + code.Replace("\\", "\\\\").Replace("=", "\\=") + "\n");
-    }
+    static dynamic Menu(GameRun game) { return game.Self("UIManager").MainUI.GetComponent(game.Type("MainUI")); }
 
     [Fact]
     public void TheDailyRewardGivesTheFirstDaysCoinsWithATip()
@@ -31,7 +22,7 @@ public class MenuTests
     [Fact]
     public void TheThirdDayGivesHoneyAndASecondClaimThatDayIsRefused()
     {
-        var game = new GameRun(before: g => Save(g, "loginDay", "0_2_1"));
+        var game = new GameRun(before: g => g.Save("loginDay=0_2_1"));
         string screen = game.Run("wait 10", "press sevenDayRewardUI OnSure", "screen");
         Assert.Contains("AlertTip(Clone): 恭喜获得蜂蜜x2", screen);
         Assert.Contains("MainUI/BuyCoinPanel/coin: 1000", screen);
@@ -48,10 +39,10 @@ public class MenuTests
         dynamic menu = Menu(game);
         Assert.True(menu.setPanel.activeSelf);
         Assert.Equal("zy-5", menu.musicSprite.spriteName);
-        Assert.Equal(0f, (float)Self(game, "MusicManager").audio.volume);
+        Assert.Equal(0f, (float)game.Self("MusicManager").audio.volume);
         game.Run("press MainUI OnMute", "press MainUI OnSetBtn");
         Assert.False(menu.setPanel.activeSelf);
-        Assert.Equal(1f, (float)Self(game, "MusicManager").audio.volume);
+        Assert.Equal(1f, (float)game.Self("MusicManager").audio.volume);
         Assert.False(menu.sellpaymentBtn.activeSelf);
         Assert.False(menu.moreGameBtn.activeSelf);
         Assert.Contains("aboutUI/about: 名称:熊出没之熊大快跑", game.Run("press MainUI OnAbout", "screen"));
@@ -76,7 +67,7 @@ public class MenuTests
     [Fact]
     public void TheSellPackShowsFromTheThirdLoginDay()
     {
-        var game = new GameRun(before: g => { Save(g, "totalLoginDayReg", "2"); Save(g, "lastLoginDayReg", "0"); });
+        var game = new GameRun(before: g => g.Save("totalLoginDayReg=2", "lastLoginDayReg=0"));
         game.Run("wait 10");
         Assert.True(Menu(game).sellpaymentBtn.activeSelf);
     }
@@ -97,7 +88,7 @@ public class MenuTests
     {
         var game = new GameRun();
         game.Run("wait 10");
-        dynamic music = Self(game, "MusicManager").audio, hatch = Self(game, "PetEggMusicManager").audio;
+        dynamic music = game.Self("MusicManager").audio, hatch = game.Self("PetEggMusicManager").audio;
         Assert.Equal("houseBGM", (string)music.clip.name);
         Assert.True(music.loop && music.isPlaying);
         game.Run("press MusicManager PlayBackgroundMusic", "press PetEggMusicManager PlayHatchMusic");

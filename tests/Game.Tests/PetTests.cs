@@ -11,31 +11,21 @@ public class PetTests
     const string A = "UI Root/Camera/Anchor/";
     const string Eggs = A + "NewPetUI/itemParent/";
 
-    static string Prefs(GameRun game) { return File.ReadAllText(Path.Combine(game.Data, "PlayerPrefs.txt")); }
-
-    static string Encode(GameRun game, string text) { return (string)game.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { text }); }
-
     /// <summary>A game on saved data: "key=value" pairs kept as the game keeps them, "i key=n" lines as written.</summary>
-    static GameRun Saved(params string[] pairs)
-    {
-        return new GameRun(before: g => File.WriteAllLines(Path.Combine(g.Data, "PlayerPrefs.txt"),
-            pairs.Select(p => p.StartsWith("i ") ? p : "s " + p.Split('=')[0] + "=" + Encode(g, p.Split('=')[1]))));
-    }
+    static GameRun Saved(params string[] pairs) { return new GameRun(before: g => g.Save(pairs)); }
 
     static readonly string[] Hatched = { "IsCollected", "Is1Hatching", "Is1HatchEnd", "Is1Hatched", "Is2Hatching", "Is2HatchEnd", "Is2Hatched" };
 
     /// <summary>The saved flags of an egg's stage, e.g. Stage(1, "IsCollected") for egg 1 collected.</summary>
     static string[] Stage(int egg, params string[] flags) { return flags.Select(f => f + egg + "=1").ToArray(); }
 
-    static dynamic Find(GameRun game, string path) { return game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { path }); }
-
-    static float LocalX(GameRun game, string path) { return Find(game, path).transform.localPosition.x; }
+    static float LocalX(GameRun game, string path) { return game.Find(path).transform.localPosition.x; }
 
     /// <summary>Plays from the menu and steers into the wall in the left lane of the first road: the run ends.</summary>
     static void Die(GameRun game)
     {
         game.Run("wait 10", "press MainUI OnPlay");
-        dynamic runner = Find(game, "Player");
+        dynamic runner = game.Find("Player");
         for (int i = 0; i < 60 && runner.transform.position.z < 10; i++) game.Run("wait 0.5");
         game.Run("swipe left", "wait 8");
     }
@@ -66,10 +56,10 @@ public class PetTests
         var game = new GameRun(before: g => g.Set("AndroidStubs.PaymentJoy", "Paid", true));
         string screen = game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "press FairyInfoUI onBuyClick", "wait 2", "screen");
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 80", screen);
-        Assert.DoesNotContain("petOwnReg_1", Prefs(game));
+        Assert.DoesNotContain("petOwnReg_1", game.Prefs);
         screen = game.Run("press FairyInfoUI onBuyClick", "wait 1", "press FairyInfoUI last", "press FairyInfoUI onBuyClick", "screen");
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 20", screen);
-        Assert.Contains("i petOwnReg_1=1", Prefs(game));
+        Assert.Contains("i petOwnReg_1=1", game.Prefs);
         Assert.Contains("[CoinShopUI]", screen);
         screen = new GameRun(game.Data).Run("wait 10", "press MainUI OnPet", "screen");
         Assert.Contains(Eggs + "6/LV: lv 6", screen);
@@ -81,14 +71,14 @@ public class PetTests
     {
         var game = Saved(Stage(1, Hatched).Concat(new[] { "Level1=1", "i isGuide=1" }).ToArray());
         game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "press FairyInfoUI last", "press FairyInfoUI onShowClick");
-        Assert.Contains("i petVisibleReg_0=1", Prefs(game));
-        Assert.NotNull(Find(game, "petParentTrans/pet1(Clone)"));
+        Assert.Contains("i petVisibleReg_0=1", game.Prefs);
+        Assert.NotNull(game.Find("petParentTrans/pet1(Clone)"));
         game.Run("press FairyInfoUI onHideClick");
-        Assert.Contains("i petVisibleReg_0=0", Prefs(game));
+        Assert.Contains("i petVisibleReg_0=0", game.Prefs);
         game.Run("press FairyInfoUI onShowClick", "press FairyInfoUI OnClose", "press MainUI OnPlay");
-        dynamic runner = Find(game, "Player");
+        dynamic runner = game.Find("Player");
         for (int i = 0; i < 60 && runner.transform.position.z < 100; i++) game.Run("wait 0.5");
-        dynamic pet = Find(game, "Player/Fairy/pet1(Clone)");
+        dynamic pet = game.Find("Player/Fairy/pet1(Clone)");
         Assert.True(runner.transform.position.z >= 100);
         Assert.True(Math.Abs(pet.transform.position.z - runner.transform.position.z) < 20);
         // PetControl plays Run (or Idle) each frame; FairyControl's own Show clips take over at times for a frame.
@@ -104,7 +94,7 @@ public class PetTests
         Assert.Contains(A + "MainUI/BuyCoinPanel/coin: 0", screen);
         screen = game.Run("press RoleUI OnFairyClick", "press FairyInfoUI OnDeleteFairy", "wait 1", "screen");
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 10", screen);
-        Assert.Contains("deletetimes=" + Encode(game, "2"), Prefs(game));
+        Assert.Contains("deletetimes=" + game.Encode("2"), game.Prefs);
     }
 
     [Fact]
@@ -134,7 +124,7 @@ public class PetTests
         Assert.Contains(A + "NewPetUI/honeyLabel: 4", screen);
         screen = game.Run("press NewPetUI HatchFeed itemParent/1/HatchFeed", "wait 3", "press NewPetUI SureHatch itemParent/1/SureHatch", "wait 6", "screen");
         Assert.Contains(Eggs + "1/PropertyLabel1: 当前属性\\n抵挡受伤一次\\n", screen);
-        Assert.Contains("Is2Hatched1=" + Encode(game, "1"), Prefs(game));
+        Assert.Contains("Is2Hatched1=" + game.Encode("1"), game.Prefs);
     }
 
     [Fact]
@@ -162,12 +152,12 @@ public class PetTests
         Assert.Contains(Eggs + "1/TimeShow: 00:0", game.Run("wait 10", "press MainUI OnPet", "press NewPetUI Hatch itemParent/1/Hatch", "screen"));
         // The game stays closed for a minute: the hatch's saved start (seconds into the month) lies 60 s further back.
         Type prefs = game.Type("UnityEngine.PlayerPrefs");
-        string start = (string)game.Type("MD5Code").GetMethod("Decode").Invoke(null, new[] { prefs.GetMethod("GetString").Invoke(null, new object[] { "TimeCount1", "" }) });
-        prefs.GetMethod("SetString").Invoke(null, new object[] { "TimeCount1", Encode(game, (float.Parse(start) - 60).ToString()) });
+        string start = game.Decode((string)prefs.GetMethod("GetString").Invoke(null, new object[] { "TimeCount1", "" }));
+        prefs.GetMethod("SetString").Invoke(null, new object[] { "TimeCount1", game.Encode((float.Parse(start) - 60).ToString()) });
         var again = new GameRun(game.Data);
         string screen = again.Run("wait 10", "press MainUI OnPet", "wait 1", "screen");
         Assert.DoesNotContain(Eggs + "1/TimeShow", screen);
-        Assert.Contains("Is1HatchEnd1=" + Encode(game, "1"), Prefs(again));
+        Assert.Contains("Is1HatchEnd1=" + game.Encode("1"), again.Prefs);
     }
 
     [Fact]
@@ -179,10 +169,10 @@ public class PetTests
         var game = Saved(Stage(4, "IsCollected", "Is1Hatching", "Is1HatchEnd"));
         game.Run("wait 10", "press MainUI OnPet", "press NewPetUI SureHatch itemParent/4/SureHatch", "wait 1");
         Assert.Contains("NetLoader: model fenKaiDan4_0 not loaded: Couldn't resolve host name", game.Log.ToString());
-        Assert.DoesNotContain("Is1Hatched4", Prefs(game));
+        Assert.DoesNotContain("Is1Hatched4", game.Prefs);
         game.Set("UnityEngine.WWW", "LocalServerFolder", server);
         string screen = game.Run("press NewPetUI SureHatch itemParent/4/SureHatch", "screen");
-        dynamic ui = game.Type("UIManager").GetField("self").GetValue(null);
+        dynamic ui = game.Self("UIManager");
         Assert.Equal("正在向萌宠星球获取宠物基因，请保持网络通畅并耐心等候！\n已获取100%", (string)ui.itemTipUI.itemTipLabel.text);
         Assert.DoesNotContain("[itemTipUI]", screen);
         screen = game.Run("press NewPetUI SureHatch itemParent/4/SureHatch", "wait 4", "screen");
@@ -196,7 +186,7 @@ public class PetTests
         Die(game);
         string screen = game.Run("press RescurrectionUI OnClose", "screen");
         Assert.Contains(A + "ScoreCountUI/petEggGroup/petTipLabel: 恭喜你获得[ff0000]Pet 1[-]宠物蛋!", screen);
-        Assert.Contains("IsCollected1=" + Encode(game, "1"), Prefs(game));
+        Assert.Contains("IsCollected1=" + game.Encode("1"), game.Prefs);
         screen = game.Run("press ScoreCountUI OnOpenEggClick", "wait 1", "screen");
         Assert.Contains("[NewPetUI]", screen);
         Assert.Equal(0, LocalX(game, Eggs + "1"));

@@ -2,7 +2,6 @@
 // on (a mission already complete that is met again, an achievement tier claimed twice, the sixteenth card that waits
 // for the game center, whose stand-in refuses it).
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -10,68 +9,37 @@ public class ProgressTests
 {
     const string A = "UI Root/Camera/Anchor/";
 
-    static dynamic Self(GameRun game, string type) { return game.Type(type).GetField("self").GetValue(null); }
-
-    /// <summary>Saved PlayerPrefs for a run that has not started yet: "i key=n" and "s key=text" as written, and
-    /// "key=value" strings encoded as the game encodes them.</summary>
-    static void Prefs(GameRun game, params string[] entries)
-    {
-        foreach (string entry in entries)
-        {
-            string line = entry;
-            if (entry[1] != ' ')
-            {
-                string[] pair = entry.Split('=');
-                string code = (string)game.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { pair[1] });
-                line = "s " + pair[0] + "=" + code.Replace("\\", "\\\\").Replace("=", "\\=");
-            }
-            File.AppendAllText(Path.Combine(game.Data, "PlayerPrefs.txt"), line + "\n");
-        }
-    }
-
-    static string Saved(GameRun game, string key)
-    {
-        return File.ReadAllLines(Path.Combine(game.Data, "PlayerPrefs.txt")).FirstOrDefault(l => l.Substring(2).StartsWith(key + "="));
-    }
-
-    /// <summary>Runs half seconds until the condition holds, for at most the given seconds.</summary>
-    static bool Until(GameRun game, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f) game.Run("wait 0.5");
-        return done();
-    }
-
     /// <summary>A player plays a run on the first road: the middle lane's coins, chest and squirrel, then the left
     /// lane's wall ends it. Closing the revive panel opens the score panel and its chest.</summary>
     static GameRun Ended(GameRun game, Action<GameRun> beforeChest = null)
     {
         game.Run("wait 10", "press MainUI OnPlay");
-        Assert.True(Until(game, () => Running(game), 12));
+        Assert.True(game.Until(() => Running(game), 12));
         game.Run("wait 12", "key A");
-        Assert.True(Until(game, () => Self(game, "UIManager").RescurrectionUI.activeSelf, 10));
+        Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 10));
         beforeChest?.Invoke(game);
         game.Run("press RescurrectionUI OnClose");
         return game;
     }
 
-    static bool Running(GameRun game) { return game.Type("Master").GetField("gameState").GetValue(null).ToString() == "Running"; }
+    static bool Running(GameRun game) { return game.Static("Master", "gameState") == "Running"; }
 
     [Fact]
     public void TheMissionScreenShowsTheStageAndItsAwardLeadsToTheNextStage()
     {
-        var game = new GameRun(before: g => Prefs(g, "i curMissionId=2", "i playtime=1"));
+        var game = new GameRun(before: g => g.Save("i curMissionId=2", "i playtime=1"));
         string screen = game.Run("wait 10", "press UICamera ShowMissionUI", "screen");
         Assert.Contains("missionPanel/mission1/detail2: Start 2 runs(1/2)", screen);
         Assert.Contains("missionPanel/mission2/detail2: Slide past 1 obstacle(0/1)", screen);
         Assert.Contains("missionPanel/mission3/detail2: Use 1 helmet(0/1)", screen);
-        dynamic panel = Self(game, "UIManager").MissionUI.transform.Find("missionPanel");
+        dynamic panel = game.Self("UIManager").MissionUI.transform.Find("missionPanel");
         Assert.Equal("3001", (string)panel.Find("awardBoard/awardIcon").GetComponent(game.Type("UISprite")).spriteName);
         screen = game.Run("press missionPanel JumpMission mission1/jumpBtn", "press missionPanel JumpMission mission2/jumpBtn",
             "press missionPanel JumpMission mission3/jumpBtn", "wait 3", "screen");
         Assert.Contains("MainUI/BuyCoinPanel/diamond: 25", screen);
         Assert.Contains("missionPanel/mission1/detail2: Pick up 1 glider(0/1)", screen);
         Assert.Contains("missionPanel/awardBoard/awardDetail: x2", screen);
-        Assert.Equal("i curMissionId=3", Saved(game, "curMissionId"));
+        Assert.Equal("i curMissionId=3", game.Saved("curMissionId"));
         Assert.Contains("[RankListUI]", game.Run("press MissionUI OnRank", "screen"));
         screen = game.Run("press RankListUI OnMission", "press MissionUI OnBack", "wait 2", "screen");
         Assert.DoesNotContain("[MissionUI]", screen);
@@ -81,26 +49,26 @@ public class ProgressTests
     [Fact]
     public void AShortRunMeetsTheFirstStageAndTheMissionScreenGivesItsAward()
     {
-        var game = new GameRun(before: g => Prefs(g, "i isGuide=1"));
+        var game = new GameRun(before: g => g.Save("i isGuide=1"));
         game.Run("wait 10", "press MainUI OnPlay");
-        Assert.True(Until(game, () => Running(game), 12));
+        Assert.True(game.Until(() => Running(game), 12));
         string screen = game.Run("wait 30", "press GameRunUI OnPause", "press PauseUI OnMenu", "wait 2", "press UICamera ShowMissionUI", "screen");
         Assert.Contains("missionPanel/mission1/detail2: Run 20 m", screen);
-        Assert.Equal("s completeIdsStr=1,2,3", Saved(game, "completeIdsStr"));
+        Assert.Equal("s completeIdsStr=1,2,3", game.Saved("completeIdsStr"));
         screen = game.Run("wait 3", "screen");
         Assert.Contains("MainUI/BuyCoinPanel/coin: 1100", screen);
         Assert.Contains("missionPanel/mission1/detail2: Start 2 runs(1/2)", screen);
-        Assert.Equal("i curMissionId=2", Saved(game, "curMissionId"));
+        Assert.Equal("i curMissionId=2", game.Saved("curMissionId"));
     }
 
     [Fact]
     public void AMissionMetAsARunStartsIsCompletedWithATip()
     {
-        var game = new GameRun(before: g => Prefs(g, "i isGuide=1", "i curMissionId=2", "i playtime=1"));
+        var game = new GameRun(before: g => g.Save("i isGuide=1", "i curMissionId=2", "i playtime=1"));
         game.Run("wait 10", "press MainUI OnPlay");
-        Assert.True(Until(game, () => Running(game), 12));
-        Assert.Equal("s completeIdsStr=4", Saved(game, "completeIdsStr"));
-        dynamic tips = Self(game, "MissionCompleteTipUI").transform;
+        Assert.True(game.Until(() => Running(game), 12));
+        Assert.Equal("s completeIdsStr=4", game.Saved("completeIdsStr"));
+        dynamic tips = game.Self("MissionCompleteTipUI").transform;
         Assert.Equal("任务:Start 2 runs 完成", (string)tips.GetChild(0).Find("detail").GetComponent(game.Type("UILabel")).text);
         Assert.Contains("GameRunUI/missionPanel/mission1/detail2: Start 2 runs(2/2)", game.Run("screen"));
         game.Run("wait 4.5");
@@ -110,21 +78,21 @@ public class ProgressTests
     [Fact]
     public void AMissionAlreadyCompleteThatIsMetAgainIsKeptOnce()
     {
-        var game = new GameRun(before: g => Prefs(g, "i curMissionId=2", "s completeIdsStr=4", "i playtime=2"));
+        var game = new GameRun(before: g => g.Save("i curMissionId=2", "s completeIdsStr=4", "i playtime=2"));
         Assert.Contains("mission1/detail2: Start 2 runs(2/2)", game.Run("wait 10", "press UICamera ShowMissionUI", "screen"));
-        Assert.Equal("s completeIdsStr=4", Saved(game, "completeIdsStr"));
-        Assert.Null(Saved(game, "playtime"));
-        Assert.Equal(0, Self(game, "MissionCompleteTipUI").transform.childCount);
+        Assert.Equal("s completeIdsStr=4", game.Saved("completeIdsStr"));
+        Assert.Null(game.Saved("playtime"));
+        Assert.Equal(0, game.Self("MissionCompleteTipUI").transform.childCount);
     }
 
     [Fact]
     public void ARunCountsTowardAchievementsWhoseTipsShowInTurnAndThePanelListsThem()
     {
-        GameRun game = Ended(new GameRun(before: g => Prefs(g, "i isGuide=1")));
+        GameRun game = Ended(new GameRun(before: g => g.Save("i isGuide=1")));
         Assert.Contains("achieveCompleteTip/explainLabel: Score 100 in a run", game.Run("screen"));
         Assert.Contains("achieveCompleteTip/explainLabel: Collect 5 coins in a run", game.Run("wait 1", "screen"));
         Assert.DoesNotContain("[achieveCompleteTip]", game.Run("wait 4", "screen"));
-        Assert.Equal(new[] { 0, 2, 6, 10 }, Enumerable.Range(0, 16).Where(i => Saved(game, "achievement_complete" + i) != null));
+        Assert.Equal(new[] { 0, 2, 6, 10 }, Enumerable.Range(0, 16).Where(i => game.Saved("achievement_complete" + i) != null));
         string screen = game.Run("press ScoreCountUI OnMenu", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_5", "screen");
         string row = A + "achievementUI/itemParent/item(Clone)/";
         Assert.Contains(row + "nameLabel: Play 1 run\n" + row + "progressLabel: 达成", screen);
@@ -136,7 +104,7 @@ public class ProgressTests
     [Fact]
     public void EachAchievementTierIsGrantedOnceAndTheRoleItGivesCounts()
     {
-        var game = new GameRun(before: g => Prefs(g, "achievement_achievementPoint=1000"));
+        var game = new GameRun(before: g => g.Save("achievement_achievementPoint=1000"));
         string screen = game.Run("wait 10", "press sevenDayRewardUI OnSure", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_5", "screen");
         Assert.Contains("achievementUI/numTip/numTipLabel: 6", screen);
         game.Run("press achievementUI onGoClick");
@@ -149,7 +117,7 @@ public class ProgressTests
         Assert.Contains("MainUI/BuyCoinPanel/coin: 37500", screen);
         Assert.Contains("MainUI/BuyCoinPanel/diamond: 150", screen);
         Assert.Equal(15, (int)game.Type("PropManager").GetProperty("HelmetNum").GetValue(null));
-        Assert.True((bool)Self(game, "RoleManager").IsRoleUnlock(7));
+        Assert.True((bool)game.Self("RoleManager").IsRoleUnlock(7));
         Assert.DoesNotContain("numTipLabel", screen);
     }
 
@@ -157,38 +125,38 @@ public class ProgressTests
     public void ThePuzzlePanelCountsCardsAndCouponsAndItsButtonsFollowTheCount()
     {
         string[] cards = Enumerable.Range(0, 16).Select(i => "card_key_" + i / 4 + "_" + i % 4 + "=1").ToArray();
-        var game = new GameRun(before: g => Prefs(g, cards.Take(5).Append("ticket_key_15=2").ToArray()));
+        var game = new GameRun(before: g => g.Save(cards.Take(5).Append("ticket_key_15=2").ToArray()));
         string screen = game.Run("wait 10", "press MainUI OnMission", "screen");
         Assert.Contains("PuzzleUI/group_1: 4张", screen);
         Assert.Contains("PuzzleUI/group_2: 1张", screen);
         Assert.Contains("PuzzleUI/num15Label: 2", screen);
-        dynamic puzzle = Self(game, "PuzzleUI");
+        dynamic puzzle = game.Self("PuzzleUI");
         Assert.True(puzzle.goBtn.activeSelf && !puzzle.getBtn.activeSelf);
         Assert.Contains("[activityDesUI]", game.Run("press PuzzleUI onGoClick", "screen"));
-        game = new GameRun(before: g => Prefs(g, cards));
+        game = new GameRun(before: g => g.Save(cards));
         game.Run("wait 10", "press MainUI OnMission");
-        puzzle = Self(game, "PuzzleUI");
+        puzzle = game.Self("PuzzleUI");
         Assert.True(!puzzle.goBtn.activeSelf && puzzle.getBtn.activeSelf);
     }
 
     [Fact]
     public void TheFirstChestGivesACardAndACouponWithTheirTipsAndAnAwardedPieceLeadsToThePuzzlePanel()
     {
-        GameRun game = Ended(new GameRun(before: g => Prefs(g, "i isGuide=1")));
+        GameRun game = Ended(new GameRun(before: g => g.Save("i isGuide=1")));
         string screen = game.Run("screen");
         Assert.Contains("ScoreCountUI/reward_2/num: x1", screen);
         Assert.Contains("ScoreCountUI/puzzlelabel: 1", screen);
-        string prefs = File.ReadAllText(Path.Combine(game.Data, "PlayerPrefs.txt"));
+        string prefs = game.Prefs;
         Assert.Single(Enumerable.Range(0, 16).Where(i => prefs.Contains("card_key_" + i / 4 + "_" + i % 4 + "=")));
         Assert.Single(new[] { 5, 15, 30 }.Where(t => prefs.Contains("ticket_key_" + t + "=")));
         Assert.Contains("itemTipUI/itemTipLabel: 实物玩具卡片。", game.Run("press reward_2 onMouseClick", "screen"));
         Assert.Contains("itemTipUI/itemTipLabel: 可以官方淘宝合作店使用", game.Run("press itemTipUI OnClose", "press reward_3 onMouseClick", "screen"));
 
         game.Run("press itemTipUI OnClose", "press PuzzleManager AddPuzzle", "press PuzzleManager ShowAwardPuzzle");
-        dynamic manager = Self(game, "PuzzleManager");
+        dynamic manager = game.Self("PuzzleManager");
         int id = manager.awardPuzzleId;
-        Assert.Equal((string)manager.puzzleNames[id], (string)Self(game, "UIManager").GetPuzzleUI.GetComponent(game.Type("GetPuzzleUI")).puzzle.spriteName);
-        Assert.StartsWith("s PuzzleGroup" + id / 4 + "=", Saved(game, "PuzzleGroup" + id / 4));
+        Assert.Equal((string)manager.puzzleNames[id], (string)game.Self("UIManager").GetPuzzleUI.GetComponent(game.Type("GetPuzzleUI")).puzzle.spriteName);
+        Assert.StartsWith("s PuzzleGroup" + id / 4 + "=", game.Saved("PuzzleGroup" + id / 4));
         screen = game.Run("screen");
         Assert.Contains("[GetPuzzleUI]", screen);
         screen = game.Run("press GetPuzzleUI OnGoto", "screen");
@@ -196,20 +164,20 @@ public class ProgressTests
         Assert.DoesNotContain("[ScoreCountUI]", screen);
         Assert.Contains("[MainUI]", screen);
         Assert.Contains("PuzzleUI/group_", screen);
-        Assert.True(Self(game, "UIManager").MainUI.GetComponent(game.Type("MainUI")).moneyPanel.activeSelf);
+        Assert.True(game.Self("UIManager").MainUI.GetComponent(game.Type("MainUI")).moneyPanel.activeSelf);
     }
 
     [Fact]
     public void TheSixteenthCardWaitsForTheGameCenterWhichRefusesIt()
     {
         string[] cards = Enumerable.Range(0, 15).Select(i => "card_key_" + i / 4 + "_" + i % 4 + "=1").ToArray();
-        GameRun game = Ended(new GameRun(before: g => Prefs(g, cards.Append("i isGuide=1").ToArray())),
+        GameRun game = Ended(new GameRun(before: g => g.Save(cards.Append("i isGuide=1").ToArray())),
             // A seed whose rolls for the first chest reach a card: the goods roll under 10, then the card roll under 50.
             g => g.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { 7 }));
         string log = game.Log.ToString();
         Assert.Contains("getPuzzlePieceData.", log);
         Assert.Contains("onGotPuzzlePieceData:{\"status\":0", log);
-        Assert.Null(Saved(game, "card_key_3_3"));
+        Assert.Null(game.Saved("card_key_3_3"));
         string screen = game.Run("screen");
         Assert.Contains("ScoreCountUI/puzzlelabel: 15", screen);
         Assert.Contains("ScoreCountUI/reward_1/num: x", screen);

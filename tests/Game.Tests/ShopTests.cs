@@ -1,14 +1,11 @@
 // J16-J20: the coin and diamond shop with carrier billing, the prop shop, roles, skills and the lottery wheel, and the
 // branches they rest on: too little money, a refused charge, a paid charge, a role bought with each currency.
-using System.IO;
 using System.Linq;
 using Xunit;
 
 public class ShopTests
 {
     const string A = "UI Root/Camera/Anchor/";
-
-    static string Prefs(GameRun game) { return File.ReadAllText(Path.Combine(game.Data, "PlayerPrefs.txt")); }
 
     [Fact]
     public void CoinShopOpensFromTheWalletAndBillingRefusesItsCharges()
@@ -25,8 +22,8 @@ public class ShopTests
         Assert.Contains("PaymentJoy charge 13 failed", game.Log.ToString());
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 20", screen);
         Assert.Contains(A + "MainUI/BuyCoinPanel/coin: 1000", screen);
-        Assert.DoesNotContain("boughtRole", Prefs(game));
-        Assert.DoesNotContain("totalPay", Prefs(game));
+        Assert.DoesNotContain("boughtRole", game.Prefs);
+        Assert.DoesNotContain("totalPay", game.Prefs);
     }
 
     [Fact]
@@ -36,7 +33,7 @@ public class ShopTests
         string screen = game.Run("wait 10", "press BuyCoinPanel BuyDiamond", "press CoinShopUI onBuyClick 1", "wait 2", "screen");
         Assert.Contains(A + "CoinShopUI/diamondLabel: 80", screen);
         Assert.Contains(A + "CoinShopUI/coinLabel: 6000", screen);
-        Assert.Contains("i totalPay=5", Prefs(game));
+        Assert.Contains("i totalPay=5", game.Prefs);
     }
 
     [Fact]
@@ -67,7 +64,7 @@ public class ShopTests
         Assert.Contains(A + "UpgradeUI/price: 0", screen);
         screen = game.Run("press UpgradeUI OnUpgrade", "screen");
         Assert.DoesNotContain("[UpgradeUI]", screen);
-        Assert.Contains("i curLife0=2", Prefs(game));
+        Assert.Contains("i curLife0=2", game.Prefs);
         screen = game.Run("press UICamera ShowShopUI", "press ShopUI OnBack", "wait 2", "screen");
         Assert.DoesNotContain("[ShopUI]", screen);
         Assert.Contains("[MainUI]", screen);
@@ -77,16 +74,14 @@ public class ShopTests
     public void ARoleIsBoughtWithEachCurrency()
     {
         // A saved wallet, kept as the game keeps it: 50 melons, 80 peaches, 50000 coins, 140 diamonds.
-        var game = new GameRun(before: g => File.WriteAllLines(Path.Combine(g.Data, "PlayerPrefs.txt"),
-            new[] { ("melonReg", "50"), ("peachReg", "80"), ("coinReg", "50000"), ("diamondReg", "140") }
-                .Select(p => "s " + p.Item1 + "=" + g.Type("MD5Code").GetMethod("Encode").Invoke(null, new object[] { p.Item2 }))));
+        var game = new GameRun(before: g => g.Save("melonReg=50", "peachReg=80", "coinReg=50000", "diamondReg=140"));
         game.Run("wait 10", "press MainUI OnRole");
         for (int role = 1; role <= 4; role++) game.Run("press RoleUI NextRole", "wait 1.5", "press RoleUI OnBuy");
         string screen = game.Run("screen");
         Assert.Contains(A + "MainUI/BuyCoinPanel/coin: 0", screen);
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 90", screen);
         Assert.DoesNotContain("RoleUI/buyButton/price1", screen);
-        string prefs = Prefs(game);
+        string prefs = game.Prefs;
         Assert.All(new[] { 1, 2, 3, 4 }, role => Assert.Contains("i boughtRole" + role + "=1", prefs));
         Assert.DoesNotContain("PaymentJoy charge", game.Log.ToString());
     }
@@ -101,7 +96,7 @@ public class ShopTests
         Assert.Contains("SkillUI/skill3/buyBtn/price: 500", screen);
         screen = game.Run(Enumerable.Repeat("press SkillUI UpMagnet", 5).Append("screen").ToArray());
         Assert.DoesNotContain("skill1/buyBtn", screen);
-        Assert.Contains("i magnetLevel=5", Prefs(game));
+        Assert.Contains("i magnetLevel=5", game.Prefs);
     }
 
     [Fact]

@@ -67,11 +67,6 @@ public class ToolsTests
         Assert.Contains("DymFontController/label: 你好 world\n", screen);
     }
 
-    static dynamic Find(GameRun game, string path)
-    {
-        return game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { path });
-    }
-
     [Fact]
     public void AnAwardSparkDestroysItselfOnceItsParticlesDie()
     {
@@ -89,11 +84,11 @@ public class ToolsTests
     {
         var game = new GameRun();
         game.Run("wait 10", "press 3DUIHouse StartBtnAnim", "wait 1");
-        dynamic bear = Find(game, "3DUIHouse/bear").animation, bird = Find(game, "3DUIHouse/bird").animation;
+        dynamic bear = game.Find("3DUIHouse/bear").animation, bird = game.Find("3DUIHouse/bird").animation;
         Assert.True(bear.IsPlaying("Eat1") || bear.IsPlaying("Eat2"));
         Assert.True(bird.IsPlaying("Idle1") || bird.IsPlaying("Idle2"));
-        Assert.Equal(-10f, Find(game, "Sky").transform.position.y);
-        dynamic startBtn = Find(game, "3DUIHouse/startBtn");
+        Assert.Equal(-10f, game.Find("Sky").transform.position.y);
+        dynamic startBtn = game.Find("3DUIHouse/startBtn");
         Assert.Equal(6f / 7, startBtn.renderer.material.mainTextureOffset.x);
         Assert.False(startBtn.GetComponent(game.Type("TextureMove")).enabled);
     }
