@@ -147,8 +147,8 @@ public class ProgressTests
         Assert.Contains("ScoreCountUI/reward_2/num: x1", screen);
         Assert.Contains("ScoreCountUI/puzzlelabel: 1", screen);
         string prefs = game.Prefs;
-        Assert.Single(Enumerable.Range(0, 16).Where(i => prefs.Contains("card_key_" + i / 4 + "_" + i % 4 + "=")));
-        Assert.Single(new[] { 5, 15, 30 }.Where(t => prefs.Contains("ticket_key_" + t + "=")));
+        Assert.Single(Enumerable.Range(0, 16), i => prefs.Contains("card_key_" + i / 4 + "_" + i % 4 + "="));
+        Assert.Single(new[] { 5, 15, 30 }, t => prefs.Contains("ticket_key_" + t + "="));
         Assert.Contains("itemTipUI/itemTipLabel: 实物玩具卡片。", game.Run("press reward_2 onMouseClick", "screen"));
         Assert.Contains("itemTipUI/itemTipLabel: 可以官方淘宝合作店使用", game.Run("press itemTipUI OnClose", "press reward_3 onMouseClick", "screen"));
 
@@ -181,5 +181,30 @@ public class ProgressTests
         string screen = game.Run("screen");
         Assert.Contains("ScoreCountUI/puzzlelabel: 15", screen);
         Assert.Contains("ScoreCountUI/reward_1/num: x", screen);
+    }
+
+    [Fact]
+    public void PuzzleManagerDecidesWhenARoadLaysAPuzzlePiece()
+    {
+        var game = new GameRun(before: g => g.Save("i isGuide=1"));
+        game.Run("wait 10", "press MainUI OnPlay");
+        dynamic map = game.Self("MapManager");
+        Assert.True(game.Until(() => map.curMap != null && ((string)map.curMap.name).StartsWith("Road_1_2"), 30));
+        string road = map.curMap.name;
+        // Pieces laid above the road's start after its set-up has run with each of these seeds.
+        Func<int, int> laid = seeds =>
+        {
+            for (int seed = 0; seed < seeds; seed++)
+            {
+                game.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { seed });
+                game.Run("press MapManager InitMapComponent " + road);
+            }
+            var start = map.curMap.GetComponent(game.Type("MapNode")).StartPoint.position;
+            return ((System.Collections.IEnumerable)game.Type("UnityEngine.EngineHost").GetMethod("SceneObjects").Invoke(null, null))
+                .Cast<dynamic>().Count(g => g.name == "puzzle(Clone)" && Math.Abs((float)g.transform.position.y - ((float)start.y + 10)) < 0.01f);
+        };
+        Assert.Equal(0, laid(40));
+        map.totalMapCount = 11;
+        Assert.InRange(laid(40), 1, 10);
     }
 }
