@@ -29,14 +29,6 @@ namespace UnityEngine
         /// <summary>The script whose message runs now (the Java side answers to its object).</summary>
         public static MonoBehaviour Current { get; private set; }
 
-        /// <summary>Clears every object, as a new start of the player does.</summary>
-        public static void Reset()
-        {
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingOperation = null; QuitRequested = false;
-            Time.Reset();
-        }
-
         /// <summary>Objects made inside build are prefabs and other assets: they stay out of the scene.</summary>
         public static T Asset<T>(Func<T> build)
         {

@@ -23,7 +23,5 @@ namespace UnityEngine
             time += deltaTime;
             realtimeSinceStartup += FrameLength;
         }
-
-        internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; scale = 1f; }
     }
 }
