@@ -91,7 +91,6 @@ public static partial class Scenes
         ScoreCountPanel count = Get<ScoreCountPanel>();
         count.rewards = Enumerable.Range(1, Rewards).Select(i => Object(A + "ScoreCountUI/reward_" + i)).ToArray();
         count.rewardLabels = count.rewards.Select(r => r.transform.Find("num").GetComponent<UILabel>()).ToArray();
-        foreach (GameObject reward in count.rewards) reward.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
         // The chest drops in from above; when it is down, the panel opens it.
         TweenPosition drop = Object(A + "ScoreCountUI/goldBox").GetComponent<TweenPosition>();
         drop.from = new Vector3(0, 400, 0);

@@ -301,8 +301,6 @@ public static partial class Scenes
         Get<SelectRoleUI>().roles = Object("3DUIHouse/Roles");
         Get<SkyBall>().player = Object("Player").transform;
         Get<lipinrotate>().endtime = 2;
-        foreach (string art in new[] { "3DUIHouse/startBtn", "3DUIHouse/shadow" })
-            Object(art).renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
         Effects();
         PetValues();
         Get<ChangeRolesUI>().guangzis = Enumerable.Range(1, Roles).Select(i => Object(A + "RoleUI/guangzi/" + i)).ToArray();
@@ -312,7 +310,6 @@ public static partial class Scenes
         ProgressValues();
         EndValues();
         Get<AldeniaSDK>().activityImg = Object(A + "ActivityPanel/img");
-        Get<AldeniaSDK>().activityImg.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
         Get<AldeniaSDK>().mCamera = Object("UI Root/Camera").GetComponent<Camera>();
         Get<SevenDayRewardUI>().items = Enumerable.Range(1, 7).Select(i => Object(A + "sevenDayRewardUI/" + i)).ToArray();
         Get<GameCenterUI>().buttons = Enumerable.Range(1, 6).Select(i => Object(A + "gameCenterUI/Button_" + i)).ToArray();
@@ -320,8 +317,6 @@ public static partial class Scenes
         Get<RewardPanel>().itemicons = new[] { Object(A + "RewardPanel/rewardGroup/icon_1"), Object(A + "RewardPanel/rewardGroup/icon_2") };
         Get<ExchangeBannerPanel>().imgs = ExchangeImages.Select(code => Object(A + "ExchangeBannerPanel/exchangeImg" + code)).ToArray();
         Get<ExchangeBannerPanel>().points = Enumerable.Range(1, ExchangeImages.Length).Select(i => Object(A + "ExchangeBannerPanel/point_" + i).GetComponent<UISprite>()).ToArray();
-        foreach (GameObject picture in Get<ExchangeBannerPanel>().imgs.Append(Object(A + "gameCenterUI/activityImg")))
-            picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
         Object("UI Root/Camera").GetComponent<Camera>().cullingMask = 1 << 10;
     }
 
@@ -378,8 +373,6 @@ public static partial class Scenes
         FairyManager fairies = Get<FairyManager>();
         fairies.jianyingPets = Enumerable.Range(1, Pets).Select(i => Object("petParentTrans/jianying" + i).transform).ToArray();
         fairies.petInfos = Enumerable.Range(1, Pets).Select(i => new PetInfo()).ToArray();
-        foreach (Transform picture in fairies.jianyingPets.Append(Object(A + "NewPetUI/jianyingGroup/Plane").transform))
-            picture.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
         // The UI stands apart from the 3D world, and only the UI camera sees it: a ray from a tap on the UI meets the UI.
         Object("UI Root").transform.position = new Vector3(0, 1000, 0);
         Object("Main Camera").GetComponent<Camera>().cullingMask = Object("3DUIHouse/UICamera").GetComponent<Camera>().cullingMask = ~(1 << 10);
@@ -413,8 +406,6 @@ public static partial class Scenes
             "scenery/holeCover: HoleCover Renderer BoxCollider", "scenery/water: TextureMove Renderer");
         scenery.transform.parent = road.transform;
         scenery.transform.localPosition = new Vector3(40, 0, 25);
-        scenery.transform.Find("water").renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
-        scenery.transform.Find("holeCover").renderer.sharedMaterial = new Material(Shader.Find("Particles/Additive"));
     }
 
     /// <summary>The effects that the game spawns: placeholders carrying the effect scripts that fit them, their

@@ -40,7 +40,8 @@ public static partial class Scenes
 
     /// <summary>Builds the objects of a table and returns them. Each entry is "path: Component ... #Tag @layer
     /// ~clip", parents first: a leading '-' marks an object that the scene holds inactive, "(off)" after a script
-    /// one that it holds disabled, and ~clip an animation clip of the object's Animation.</summary>
+    /// one that it holds disabled, and ~clip an animation clip of the object's Animation. A renderer comes with a
+    /// blank material, as a scene's renderers do.</summary>
     static List<GameObject> Make(IEnumerable<string> table)
     {
         var made = new List<GameObject>();
@@ -63,7 +64,7 @@ public static partial class Scenes
                 else if (word[0] == '@') go.layer = int.Parse(word.Substring(1));
                 else if (word[0] == '~') (go.GetComponent<Animation>() ?? go.AddComponent<Animation>()).AddClip(new AnimationClip(word.Substring(1), 1f), word.Substring(1));
                 else if (word.EndsWith("(off)")) ((Behaviour)go.AddComponent(TypeOf(word.Substring(0, word.Length - 5)))).enabled = false;
-                else go.AddComponent(TypeOf(word));
+                else if (go.AddComponent(TypeOf(word)) is Renderer renderer) renderer.sharedMaterial = new Material(Shader.Find("Diffuse"));
             }
             if (inactive) go.SetActive(false);
             made.Add(go);
