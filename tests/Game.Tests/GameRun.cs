@@ -40,6 +40,9 @@ public sealed class GameRun
     public string Static(string type, string field) { return Type(type).GetField(field).GetValue(null).ToString(); }
 
     /// <summary>A scene object by its path, or null.</summary>
+    /// <summary>Seeds the game's random numbers, so that what they decide next is known.</summary>
+    public void Seed(int seed) { Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { seed }); }
+
     public dynamic Find(string path) { return Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { path }); }
 
     /// <summary>A text encoded as the game encodes saved strings (MD5Code), and back.</summary>

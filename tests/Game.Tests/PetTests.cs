@@ -200,7 +200,7 @@ public class PetTests
         {
             var game = Saved(Stage(1, "IsCollected").Append("i isGuide=1").ToArray());
             Die(game);
-            game.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { seed });
+            game.Seed(seed);
             string screen = game.Run("press RescurrectionUI OnClose", "screen");
             if (drop == null) Assert.DoesNotContain("petTipLabel", screen);
             else Assert.Contains(A + "ScoreCountUI/petEggGroup/petTipLabel: 恭喜你获得[ff0000]" + drop + "[-]宠物蛋!", screen);

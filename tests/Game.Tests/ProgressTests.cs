@@ -173,7 +173,7 @@ public class ProgressTests
         string[] cards = Enumerable.Range(0, 15).Select(i => "card_key_" + i / 4 + "_" + i % 4 + "=1").ToArray();
         GameRun game = Ended(new GameRun(before: g => g.Save(cards.Append("i isGuide=1").ToArray())),
             // A seed whose rolls for the first chest reach a card: the goods roll under 10, then the card roll under 50.
-            g => g.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { 7 }));
+            g => g.Seed(7));
         string log = game.Log.ToString();
         Assert.Contains("getPuzzlePieceData.", log);
         Assert.Contains("onGotPuzzlePieceData:{\"status\":0", log);
@@ -196,7 +196,7 @@ public class ProgressTests
         {
             for (int seed = 0; seed < seeds; seed++)
             {
-                game.Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { seed });
+                game.Seed(seed);
                 game.Run("press MapManager InitMapComponent " + road);
             }
             var start = map.curMap.GetComponent(game.Type("MapNode")).StartPoint.position;
