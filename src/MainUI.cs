@@ -246,12 +246,13 @@ public class MainUI : MonoBehaviour
     }
     void StartGame()
     {
-        // The unlock check uses RoleUI's curRoleId, the role picked in the role panel. A locked
-        // role only opens the buy tip and nothing else happens.
+        // The unlock check uses RoleUI's curRoleId, the role shown in the role panel, when that one is
+        // locked, else RoleManager's roleId, the role that runs. A locked role only opens the buy tip.
         RoleUI roleUI = UIManager.self.RoleUI.GetComponent<RoleUI>();
-        if (!RoleManager.self.IsRoleUnlock(roleUI.curRoleId))
+        int roleId = RoleManager.self.IsRoleUnlock(roleUI.curRoleId) ? RoleManager.self.roleId : roleUI.curRoleId;
+        if (!RoleManager.self.IsRoleUnlock(roleId))
         {
-			PaymentManagerDemo.instance.ShowBuyTip(roleUI.curRoleId);
+			PaymentManagerDemo.instance.ShowBuyTip(roleId);
             return;
         }
         // isPlay is true only while PlayAnim runs, so this setup is skipped during that animation.

@@ -166,7 +166,7 @@ public class MusicManager : MonoBehaviour {
 	IEnumerator playCurRoleSndDelay()
 	{
 		yield return new WaitForSeconds(0.5f);
-		audio.PlayOneShot(selectRoleMusic[RoleUI.self.curRoleId]);
+		audio.PlayOneShot(selectRoleMusic[RoleUI.self == null ? 0 : RoleUI.self.curRoleId]);
 	}
 
 	public void PlayerRoleHurt()

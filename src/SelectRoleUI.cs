@@ -16,7 +16,7 @@ public class SelectRoleUI : MonoBehaviour {
 	
 	void Update () 
 	{
-		if (curRoleId == RoleManager.self.roleId) 
+		if (curRoleId - 1 == RoleManager.self.roleId) 
 		{
 			selectBtn.spriteName = "77";
 		}
@@ -89,7 +89,7 @@ public class SelectRoleUI : MonoBehaviour {
 	
 	void OnSelect()
 	{
-		RoleManager.self.roleId = curRoleId;
+		RoleManager.self.roleId = curRoleId - 1;
 	}
 	
 	void OnAttri()

@@ -87,6 +87,27 @@ public class ShopTests
     }
 
     [Fact]
+    public void ARoleThatIsNotBoughtNeverRuns()
+    {
+        // Role 5 (locked) selected in the role panel, and a new start: Play offers it in place of running it.
+        var game = new GameRun();
+        game.Run("wait 10", "press MainUI OnRole");
+        for (int role = 1; role <= 5; role++) game.Run("press RoleUI NextRole", "wait 1.5");
+        game.Run("press RoleUI OnSelected", "press RoleUI OnClose", "wait 2");
+        string screen = new GameRun(game.Data).Run("wait 10", "press MainUI OnPlay", "screen");
+        Assert.Contains("[paymentTipUI]", screen);
+        Assert.Contains("[MainUI]", screen);
+        // The house shop, browsed to its last role (7, locked) before the role panel ever opened, selects that one.
+        game = new GameRun();
+        game.Run("wait 10");
+        for (int role = 1; role <= 7; role++) game.Run("press selectRole OnNext", "wait 1.5");
+        screen = game.Run("press selectRole OnSelect", "press UICamera ShowShopUI", "press ShopUI OnBack", "wait 2", "press MainUI OnPlay", "screen");
+        Assert.True(game.Find("3DUIHouse/Roles/8").activeSelf);
+        Assert.Contains("[paymentTipUI]", screen);
+        Assert.DoesNotContain("Exception", game.Log.ToString());
+    }
+
+    [Fact]
     public void SkillsRiseToLevelFive()
     {
         var game = new GameRun();
