@@ -53,6 +53,10 @@ public class PropManager : MonoBehaviour {
 		magnetNum =MagnetNum;
 		startFlyerNum=StartFlyerNum;
 		playtimeDoubleCoinNum=PlaytimeDoubleCoinNum;
+		magnetLevel=PlayerPrefs.GetInt("magnetLevel",magnetLevel);
+		doubleCoinLevel=PlayerPrefs.GetInt("doubleCoinLevel",doubleCoinLevel);
+		flyerLevel=PlayerPrefs.GetInt("flyerLevel",flyerLevel);
+		startflyerLevel=PlayerPrefs.GetInt("startflyerLevel",startflyerLevel);
 	}
 
 

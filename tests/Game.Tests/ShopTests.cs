@@ -108,7 +108,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void SkillsRiseToLevelFive()
+    public void SkillsRiseToLevelFiveAndHoldAtTheNextStart()
     {
         var game = new GameRun();
         string screen = game.Run("wait 10", "press MainUI OnShop", "press MainUI OnSkill", "press SkillUI UpMagnet", "press SkillUI UpFlyer", "screen");
@@ -118,6 +118,9 @@ public class ShopTests
         screen = game.Run(Enumerable.Repeat("press SkillUI UpMagnet", 5).Append("screen").ToArray());
         Assert.DoesNotContain("skill1/buyBtn", screen);
         Assert.Contains("i magnetLevel=5", game.Prefs);
+        screen = new GameRun(game.Data).Run("wait 10", "press MainUI OnShop", "press MainUI OnSkill", "screen");
+        Assert.DoesNotContain("skill1/buyBtn", screen);
+        Assert.Contains("SkillUI/skill2/buyBtn/price: 800", screen);
     }
 
     [Fact]
