@@ -97,22 +97,26 @@ public class PlayerData : MonoBehaviour {
     public void onBuyDoubleCoinSuccess() {
         Debug.Log("onBuyDoubleCoinSuccess");
         PropManager.self.AddPropNum(PropType.PlayTimeDoubleCoin, 1);
+        BuyItem(ItemType.PlaytimeDoubleCoin);
         UIManager.self.PropUI.SendMessage("UpdatePropNum", SendMessageOptions.DontRequireReceiver);
     }
     public void onBuyFlySuccess() {
         Debug.Log("onBuyFlySuccess");
         PropManager.self.AddPropNum(PropType.StartFlyer, 1);
+        BuyItem(ItemType.StartFlyer);
         UIManager.self.PropUI.SendMessage("UpdatePropNum", SendMessageOptions.DontRequireReceiver);
     }
     public void onBuyMagnetSuccess() {
         Debug.Log("onBuyMagnetSuccess");
         PropManager.self.AddPropNum(PropType.Magnet, 1);
+        BuyItem(ItemType.Magnet);
         UIManager.self.PropUI.SendMessage("UpdatePropNum", SendMessageOptions.DontRequireReceiver);
     }
 
     public void onBuyHelmetSuccess() {
         Debug.Log("onBuyHelmetSuccess");
         PropManager.self.AddPropNum(PropType.Helmet, 1);
+        BuyItem(ItemType.Helmet);
         UIManager.self.PropUI.SendMessage("UpdatePropNum", SendMessageOptions.DontRequireReceiver);
     }
     /// <summary>

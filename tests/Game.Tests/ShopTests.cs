@@ -39,7 +39,8 @@ public class ShopTests
     [Fact]
     public void PropShopSpendsDiamondsAndOpensTheCoinShopWhenShort()
     {
-        var game = new GameRun();
+        // The mission stage whose third mission is "Buy 1 helmet".
+        var game = new GameRun(before: g => g.Save("i curMissionId=5"));
         string screen = game.Run("wait 10", "press MainUI OnProp", "press PropUI BuyHelmet", "press PropUI BuyMagnet", "screen");
         Assert.Contains(A + "PropUI/helmetNum: 已有:1", screen);
         Assert.Contains(A + "PropUI/magnetNum: 已有:1", screen);
@@ -49,6 +50,7 @@ public class ShopTests
         Assert.Contains("[CoinShopUI]", screen);
         Assert.Contains(A + "PropUI/playtimeDoubleCoinNum: 已有:0", screen);
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 5", screen);
+        Assert.Contains("mission3/detail2: Buy 1 helmet(1/1)", game.Run("press CoinShopUI OnClose", "press PropUI OnClose", "press UICamera ShowMissionUI", "screen"));
     }
 
     [Fact]
