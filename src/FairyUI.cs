@@ -151,7 +151,7 @@ public class FairyUI : MonoBehaviour
 
 	public void onBuyClick()
 	{
-		PaymentManagerDemo.instance.onPayEquips((curSelectPet != 0) ? 808 : 807);
+		PaymentManagerDemo.instance.onPayEquips((curSelectPet != 4) ? 808 : 807);
 	}
 
 	public void onBuyPetSuccess(int id)

@@ -190,7 +190,7 @@ public class PaymentManagerDemo : MonoBehaviour
 		//pets
 		case (807)://coin open egg
 			if(costCoin(40000)){
-				PlayerData.self.onBuyFairySuccess(0);
+				PlayerData.self.onBuyFairySuccess(4);
 				PlatformSDKManager.instance.aldeniaSdk.sendPetLog1(7);
 			}else{
 				PlayerData.self.openChargePage();
@@ -200,7 +200,7 @@ public class PaymentManagerDemo : MonoBehaviour
 			if(!costDiamond(60)){
 				paymentSdk.startPayment(2, onPaymentResult);
 			}else{
-				PlayerData.self.onBuyFairySuccess(1);
+				PlayerData.self.onBuyFairySuccess(5);
 				PlatformSDKManager.instance.aldeniaSdk.sendPetLog2(8);
 			}
 			break;

@@ -72,7 +72,7 @@ public class PetEggNode {
         //save & get
         if (petId == "5" || petId == "6")
         {
-            if (PlayerPrefs.GetInt("petOwnReg_" + (int.Parse(petId) - 5), 0) == 1)
+            if (PlayerPrefs.GetInt("petOwnReg_" + (int.Parse(petId) - 1), 0) == 1)
             {
                 PlayerPrefs.SetString("Level" + petId, MD5Code.Encode("" + maxLevel));
                 PlayerPrefs.SetString("Is1Hatching" + petId, MD5Code.Encode("1"));

@@ -51,19 +51,24 @@ public class PetTests
     }
 
     [Fact]
-    public void APetIsBoughtWithDiamondsThatBillingPaysAndComesHatchedAtTheNextStart()
+    public void PetsBoughtForDiamondsThatBillingPaysAndForCoinsComeHatchedAtTheNextStartAndTheLastRunsBesideTheRunner()
     {
-        var game = new GameRun(before: g => g.Set("AndroidStubs.PaymentJoy", "Paid", true));
+        var game = new GameRun(before: g => { g.Set("AndroidStubs.PaymentJoy", "Paid", true); g.Save("coinReg=35000"); });
         string screen = game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "press FairyInfoUI onBuyClick", "wait 2", "screen");
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 80", screen);
-        Assert.DoesNotContain("petOwnReg_1", game.Prefs);
-        screen = game.Run("press FairyInfoUI onBuyClick", "wait 1", "press FairyInfoUI last", "press FairyInfoUI onBuyClick", "screen");
+        Assert.DoesNotContain("petOwnReg_", game.Prefs);
+        // Pet 6 is sold for diamonds, then pet 5 for 40000 coins (the charge brought 5000): the one bought last is shown.
+        screen = game.Run(Enumerable.Repeat("press FairyInfoUI next", 4).Concat(new[] { "wait 1", "press FairyInfoUI onBuyClick", "screen" }).ToArray());
+        Assert.Contains(A + "FairyInfoUI/nameLabel: 小恶魔", screen);
         Assert.Contains(A + "MainUI/BuyCoinPanel/diamond: 20", screen);
-        Assert.Contains("i petOwnReg_1=1", game.Prefs);
-        Assert.Contains("[CoinShopUI]", screen);
-        screen = new GameRun(game.Data).Run("wait 10", "press MainUI OnPet", "screen");
+        screen = game.Run("press FairyInfoUI last", "press FairyInfoUI onBuyClick", "screen");
+        Assert.Contains(A + "MainUI/BuyCoinPanel/coin: 0", screen);
+        var again = new GameRun(game.Data);
+        screen = again.Run("wait 10", "press MainUI OnPet", "screen");
         Assert.Contains(Eggs + "6/LV: lv 6", screen);
-        Assert.Contains(Eggs + "6/PropertyLabel2: 已满级", screen);
+        Assert.Contains(Eggs + "5/PropertyLabel2: 已满级", screen);
+        again.Run("press NewPetUI OnCancel", "press MainUI OnPlay", "wait 2");
+        Assert.NotNull(again.Find("Player/Fairy/pet5(Clone)"));
     }
 
     [Fact]
