@@ -266,6 +266,7 @@ public class PlayerControl : MonoBehaviour
 		Init();
 		InitRole();
 		FairyControl.self.InitFairy();
+		UIManager.self.RoleUI.GetComponent<RoleUI>().OnChangePetVisible();
 		Master.gameMode = GameMode.NormalRun;
 		
 		if (PlayerData.self.isGuide) {

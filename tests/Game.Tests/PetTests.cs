@@ -91,6 +91,15 @@ public class PetTests
     }
 
     [Fact]
+    public void TheShownPetsShieldHoldsInARunFromAFreshStart()
+    {
+        // Pet 1 (it takes one hit) shown, and a new start: the hit that ends a run without it is taken, the run goes on.
+        var game = Saved(Stage(1, Hatched).Concat(new[] { "Level1=1", "i isGuide=1", "i petVisibleReg_0=1" }).ToArray());
+        Die(game);
+        Assert.Equal("Running", game.Static("Master", "gameState"));
+    }
+
+    [Fact]
     public void FairyInfoDeletesTheFairyForCoinsThenForDiamonds()
     {
         var game = new GameRun();
