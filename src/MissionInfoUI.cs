@@ -164,7 +164,7 @@ public class MissionInfoUI : MonoBehaviour {
 					detail.Text+="("+mInfo.quantity+"/"+mInfo.quantity+")";
 				}else if(mInfo.type==MissionType.Lottery)
 				{
-					detail.Text+="("+ PlayerData.self.GetLotteryNum()+"/"+mInfo.quantity+")";
+					detail.Text+="("+ PlayerData.self.GetDoLotteryNum()+"/"+mInfo.quantity+")";
 				}
 				break;
 			
@@ -192,7 +192,7 @@ public class MissionInfoUI : MonoBehaviour {
 	}
 	void CheckMission()
 	{
-		allComplete=curMission.missions[0].isComplete && curMission.missions[1].isComplete && curMission.missions[2].isComplete;
+		allComplete=MissionManager.self.curMissionId <= MissionManager.self.totalMissionList.Count && curMission.missions[0].isComplete && curMission.missions[1].isComplete && curMission.missions[2].isComplete;
 		
 		if(allComplete)
 		{

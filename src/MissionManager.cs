@@ -120,9 +120,9 @@ public class MissionManager : MonoBehaviour {
 			
 			totalMissionList.Add(minfo);
 		}
-		// curMissionId must lie between 1 and the stage count because it indexes the list
-		// directly.
-		curMission = (MissionList)totalMissionList[curMissionId - 1];
+		// Past the last stage curMissionId is the stage count plus one, and the last stage stays
+		// current.
+		curMission = (MissionList)totalMissionList[Mathf.Min(curMissionId, totalMissionList.Count) - 1];
 	}
 	
 	

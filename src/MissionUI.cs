@@ -74,7 +74,7 @@ public class MissionUI : MonoBehaviour {
 	}
 	void CheckMission()
 	{
-		allComplete=curMission.missions[0].isComplete && curMission.missions[1].isComplete && curMission.missions[2].isComplete;
+		allComplete=MissionManager.self.curMissionId <= MissionManager.self.totalMissionList.Count && curMission.missions[0].isComplete && curMission.missions[1].isComplete && curMission.missions[2].isComplete;
 		
 		if(allComplete)
 		{

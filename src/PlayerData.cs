@@ -264,7 +264,7 @@ public class PlayerData : MonoBehaviour {
         return slideObstacleNum;
     }
     public void DeleteSlideObstacle() {
-        PlayerPrefs.DeleteKey("playtime");
+        slideObstacleNum = 0;
     }
 
     public static int totalPeach = 0;

@@ -86,6 +86,33 @@ public class ProgressTests
     }
 
     [Fact]
+    public void TheLotteryRowCountsSpinsAndTheSlideMissionClearsOnlyItsOwnCount()
+    {
+        var game = new GameRun(before: g => g.Save("i curMissionId=4"));
+        Assert.Contains("mission2/detail2: Spin the lottery once(0/1)", game.Run("wait 10", "press UICamera ShowMissionUI", "screen"));
+        game = new GameRun(before: g => g.Save("i curMissionId=2", "i playtime=1"));
+        game.Run("wait 10", "press PlayerData AddSlideObstacle", "press UICamera ShowMissionUI");
+        Assert.Equal("s completeIdsStr=5", game.Saved("completeIdsStr"));
+        Assert.Equal(0, (int)game.Self("PlayerData").GetSlideObstacle());
+        Assert.Equal("i playtime=1", game.Saved("playtime"));
+    }
+
+    [Fact]
+    public void TheLastStagePaysItsAwardOnceAndStaysFinishedAfterARestart()
+    {
+        var game = new GameRun(before: g => g.Save("i curMissionId=5"));
+        game.Run("wait 10", "press UICamera ShowMissionUI", "press missionPanel JumpMission mission1/jumpBtn",
+            "press missionPanel JumpMission mission3/jumpBtn", "wait 3", "press MissionUI OnBack", "wait 2", "press UICamera ShowMissionUI", "wait 3");
+        Assert.Equal(1, (int)game.Self("PropManager").rescusiveNum);
+        Assert.Equal("i curMissionId=6", game.Saved("curMissionId"));
+        var next = new GameRun(game.Data);
+        string screen = next.Run("wait 10", "press UICamera ShowMissionUI", "wait 3", "screen");
+        Assert.Contains("missionPanel/mission1/detail2: Defeat 1 boss(1/1)", screen);
+        Assert.DoesNotContain("Exception", next.Log.ToString());
+        Assert.Equal(0, (int)next.Self("PropManager").rescusiveNum);
+    }
+
+    [Fact]
     public void ARunCountsTowardAchievementsWhoseTipsShowInTurnAndThePanelListsThem()
     {
         GameRun game = Ended(new GameRun(before: g => g.Save("i isGuide=1")));
