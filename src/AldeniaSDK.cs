@@ -400,10 +400,7 @@ public class AldeniaSDK : MonoBehaviour
             if (allRankJson.IsArray)
             {
                 Debug.Log("allRankJson:" + allRankJson.ToString());
-                if (rankUsersInfo == null)
-                {
-                    rankUsersInfo = new AldeniaUserInfo[allRankJson.Count];
-                }
+                rankUsersInfo = new AldeniaUserInfo[allRankJson.Count];
                 try
                 {
                     for (int i = 0; i < allRankJson.Count; i++)

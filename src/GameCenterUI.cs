@@ -99,11 +99,11 @@ public class GameCenterUI : MonoBehaviour
     {
         Debug.Log("onGotPackageData:" + data);
         UIManager.self.shotLoadingUI.hide();
-        PlayerPrefs.SetString("gamePackage_" + PlatformSDKManager.instance.aldeniaSdk.packageId, MD5Code.Encode("1"));
         JsonData jd = JsonMapper.ToObject(data);
 
         if ((jd["status"] + string.Empty).Equals("1") && jd["data"].IsArray)
         {
+            PlayerPrefs.SetString("gamePackage_" + PlatformSDKManager.instance.aldeniaSdk.packageId, MD5Code.Encode("1"));
             string tipStr = string.Empty;
             for (int i = 0; i < jd["data"].Count; i++)
             {

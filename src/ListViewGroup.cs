@@ -10,12 +10,10 @@ public class ListViewGroup : MonoBehaviour {
 
     public void refresh() {
         AldeniaUserInfo[] infos = PlatformSDKManager.instance.aldeniaSdk.rankUsersInfo;
-        int count = Mathf.Min(infos.Length, maxItems);
+        int count = Mathf.Min(items.Length, maxItems);
         for (int i = 0; i < count; i++) {
-
-            if (infos[i] == null)
-                continue;
-            items[i].refesh(infos[i]);
+            // Rows past this reply's list are emptied, so that no earlier reply's row stays under it.
+            items[i].refesh(i < infos.Length && infos[i] != null ? infos[i] : new AldeniaUserInfo { score = "--" });
         }
     }
 

@@ -260,6 +260,7 @@ public class PlatformSDKManager : MonoBehaviour {
     void Start() {
         if (Application.platform == RuntimePlatform.Android) {
             isEditor = false;
+            initTaobaoUtil();
         }
 	}
 

@@ -342,6 +342,11 @@ public class PlayerData : MonoBehaviour {
 
     public void AddItemForSDK(int itemId, int itemNum) {
         Debug.Log("AddItemForSDK____itemId:" + itemId + ",itemNum:" + itemNum);
+        if (itemId == 9) {
+            AddLotteryNum(itemNum);
+        } else {
+            AddItem((ItemType)itemId, itemNum);
+        }
     }
 
     public void AddItem(ItemType type, int num) {

@@ -23,6 +23,7 @@ public class RankPanel : MonoBehaviour {
     public void OnEnable() {
         getButton.SetActive(false);
         lastButton.SetActive(false);
+        InvokeRepeating("updatePerSecond", 1, 1);
     }
 
     public void refreshRank() {

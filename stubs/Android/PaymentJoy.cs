@@ -42,7 +42,7 @@ namespace AndroidStubs
             EngineHost.QuitRequested = true;
         }
 
-        public static bool haveMoreGame() { return false; }
+        public static bool haveMoreGame() { return true; }
 
         public static void startMoreGame(AndroidJavaObject activity) { Debug.Log("PaymentJoy more-games page"); }
 

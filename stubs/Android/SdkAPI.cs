@@ -1,7 +1,8 @@
 // Stand-in for the game-center SDK's Java class com.aldenia.gamecenter.sdk.offline.api.SdkAPI: it keeps what it is
-// sent (scores, logs) and what whoever runs it writes there (an activity banner, a rank reward, a package) in
-// gamecenter.json beside the PlayerPrefs file, answers each request from that through the callback that the request
-// names, refuses CD keys, package claims and puzzle pieces, grants nothing, and logs its own pages.
+// sent (scores, logs) and what whoever runs it writes there (an activity banner, a rank reward, a package, a drop
+// activity and settings) in gamecenter.json beside the PlayerPrefs file, answers each request from that through the
+// callback that the request names, grants the offered package once and a claimed rank reward's game part, refuses CD
+// keys, other package claims and puzzle pieces, and logs its own pages.
 using System;
 using System.IO;
 using System.Linq;
@@ -21,9 +22,10 @@ namespace AndroidStubs
         static readonly JsonSerializerOptions indented = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, WriteIndented = true };
 
         /// <summary>The data file: {"nickname", "scores": [{"uid", "nickname", "score", "time": "yyyy-MM-dd HH:mm:ss"}],
-        /// "logs": [string], "claims": [{"phone", "game"|"card"}], and, written by whoever runs it, "activity":
-        /// {"type", "image", "value"}, "reward": {"game": {"gold", "goods"}, "card": {"rank", "msg"}}, "package":
-        /// {"id", "image", "sys"}}. Every key may be missing.</summary>
+        /// "logs": [string], "claims": [{"phone", "game"|"card"} or {"package"}], and, written by whoever runs it,
+        /// "activity": {"type", "image", "value"}, "reward": {"game": {"gold", "goods"}, "card": {"rank", "msg"}},
+        /// "package": {"id", "image", "sys", "data": ["2_300", ...]}, "dropid" and "param": {"car", "petConfig"}}.
+        /// Every key may be missing.</summary>
         public static string DataPath { get { return Path.Combine(Application.persistentDataPath, "gamecenter.json"); } }
 
         static JsonObject Load() { return File.Exists(DataPath) ? JsonNode.Parse(File.ReadAllText(DataPath)).AsObject() : new JsonObject(); }
@@ -130,7 +132,8 @@ namespace AndroidStubs
         }
 
         /// <summary>A rank reward claim: with a phone the real prize ("card"), without one the game prize ("game").
-        /// The claim is recorded and the part leaves the offer; the game's goods come only through its own callbacks.</summary>
+        /// The claim is recorded and the part leaves the offer; the game part's gold and goods are granted through the
+        /// game's own callbacks (AddDidmond, AddItem).</summary>
         public static string putMyReward(string phone)
         {
             JsonObject data = Load();
@@ -141,6 +144,8 @@ namespace AndroidStubs
             if (reward["game"] == null && reward["card"] == null) data.Remove("reward");
             List(data, "claims").Add(new JsonObject { ["phone"] = phone, [part] = prize });
             Save(data);
+            if (part == "game" && prize["gold"] != null) Answer("AddDidmond", prize["gold"].ToString());
+            if (part == "game" && !string.IsNullOrEmpty(prize["goods"]?.ToString())) Answer("AddItem", prize["goods"].ToString());
             return Status(1, new JsonObject { [part] = prize.DeepClone() }).ToJsonString(plain);
         }
 
@@ -154,11 +159,12 @@ namespace AndroidStubs
 
         public static string getActionData() { return Activity().ToJsonString(plain); }
 
-        /// <summary>The package on offer (none: "data" false); it runs no drop activity and sends no settings ("param").</summary>
+        /// <summary>The package on offer (none: "data" false), the drop activity (none: 0) and the settings (none: false).</summary>
         public static void getPacksListT(string callback)
         {
-            JsonNode package = Load()["package"];
-            Answer(callback, new JsonObject { ["status"] = 1, ["dropid"] = 0, ["param"] = false, ["data"] = package?.DeepClone() ?? JsonValue.Create(false) });
+            JsonObject data = Load();
+            Answer(callback, new JsonObject { ["status"] = 1, ["dropid"] = data["dropid"]?.DeepClone() ?? 0, ["param"] = data["param"]?.DeepClone() ?? false,
+                ["data"] = data["package"]?.DeepClone() ?? JsonValue.Create(false) });
         }
 
         /// <summary>The coupon exchange: this player's id; no exchange on offer.</summary>
@@ -169,7 +175,21 @@ namespace AndroidStubs
 
         public static string getRecharge() { return Status(0, new JsonArray()).ToJsonString(plain); }
 
-        public static void getPacksT(string packageId, string callback) { Answer(callback, Status(0, new JsonArray())); }
+        /// <summary>A package claim: the offered package's goods, once for this player; any other claim is refused.</summary>
+        public static void getPacksT(string packageId, string callback)
+        {
+            JsonObject data = Load();
+            JsonArray claims = List(data, "claims");
+            if (!(data["package"] is JsonObject package) || package["id"]?.ToString() != packageId || !(package["data"] is JsonArray goods)
+                || claims.Any(c => c["package"]?.ToString() == packageId))
+            {
+                Answer(callback, Status(0, new JsonArray()));
+                return;
+            }
+            claims.Add(new JsonObject { ["package"] = packageId });
+            Save(data);
+            Answer(callback, Status(1, goods.DeepClone()));
+        }
 
         public static void getCDKeyT(string key, string callback) { Answer(callback, Status(0, new JsonArray())); }
 

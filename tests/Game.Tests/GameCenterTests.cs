@@ -1,6 +1,7 @@
 // J27-J29: the game-center panel and its CD key, the online rank with its rewards, and the callbacks of the Java side;
 // the game-center stand-in answers from its data file, which a test may write before the start.
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class GameCenterTests
@@ -17,12 +18,28 @@ public class GameCenterTests
         string screen = game.Run("wait 10", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_1", "screen");
         Assert.Contains("onGotPackgeData:{\"status\":0", game.Log.ToString());
         Assert.Contains("AlertTip(Clone): 无效的操作!", screen);
+        Assert.Null(game.Saved("gamePackage_9"));
         screen = game.Run("press gameCenterUI onButtonClick Button_2", "press gameCenterUI onButtonClick Button_3",
             "press gameCenterUI onButtonClick Button_5", "press gameCenterUI onButtonClick Button_6", "screen");
         Assert.Contains("[LotteryUI]", screen);
         Assert.Contains("[RankPanelUI]", screen);
         Assert.Contains("[achievementUI]", screen);
         Assert.Contains("SdkAPI page: old rank 5_0,15_0,30_0", game.Log.ToString());
+    }
+
+    [Fact]
+    public void TheOfferedPackageIsGrantedOnceAndTheDropActivityAndCarComeFromTheGameCenter()
+    {
+        var game = WithData("{\"package\": {\"id\": \"9\", \"image\": \"\", \"sys\": \"2\", \"data\": [\"2_300\"]}, \"dropid\": 1, \"param\": {\"car\": 1, \"petConfig\": 1}}");
+        string screen = game.Run("wait 10", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_1", "screen");
+        Assert.Contains("AlertTip(Clone): 恭喜你获得金币x300\\n", screen);
+        Assert.Contains("MainUI/BuyCoinPanel/coin: 1300", screen);
+        Assert.NotNull(game.Saved("gamePackage_9"));
+        dynamic menu = game.Self("UIManager").MainUI.GetComponent(game.Type("MainUI"));
+        Assert.True(menu.actIconBtn.activeSelf && menu.carIconBtn.activeSelf);
+        screen = new GameRun(game.Data).Run("wait 10", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_1", "screen");
+        Assert.Contains("AlertTip(Clone): 无效的操作!", screen);
+        Assert.Contains("MainUI/BuyCoinPanel/coin: 1300", screen);
     }
 
     [Fact]
@@ -35,6 +52,7 @@ public class GameCenterTests
         screen = game.Run("type BEAR-2014", "press inputUI onGetClick", "screen");
         Assert.Contains("onGotCDKeyData:{\"status\":0", game.Log.ToString());
         Assert.Contains("AlertTip(Clone): 无效的操作!", screen);
+        Assert.Null(game.Saved("gamePackage_"));
         Assert.DoesNotContain("[inputUI]", screen);
         Assert.DoesNotContain("[shotLoadingUI]", screen);
     }
@@ -69,13 +87,32 @@ public class GameCenterTests
         Assert.Contains("RewardPanel/inputGroup/phoneLabel: 13800000000", screen);
         screen = game.Run("press RewardPanel onSubmitClick", "screen");
         Assert.Contains("RewardPanel/rewardGroup/rewardTipsLabel: 获得:钻石 x300.抽奖机会 x5.", screen);
-        game.Run("press RewardPanel onRecieveClick");
+        Assert.Contains("MainUI/BuyCoinPanel/diamond: 320", game.Run("press RewardPanel onRecieveClick", "wait 1", "screen"));
+        Assert.Equal("i lotteryNum=15", game.Saved("lotteryNum"));
         string data = File.ReadAllText(Path.Combine(game.Data, "gamecenter.json"));
         Assert.Contains("\"phone\": \"13800000000\"", data);
         Assert.Contains("\"gold\": 300", data);
         Assert.DoesNotContain("\"reward\"", data);
         screen = game.Run("press RankPanelUI onGoClick", "screen");
         Assert.Contains("activityDesUI/gameIdLabel: 游戏ID:10000001", screen);
+    }
+
+    [Fact]
+    public void EachRankReplyShowsItsOwnRowsAndTheCountdownRuns()
+    {
+        string now = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), before = System.DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd HH:mm:ss");
+        var game = WithData("{\"scores\": [{\"uid\": \"10000001\", \"nickname\": \"Me\", \"score\": 500, \"time\": \"" + now + "\"},"
+            + " {\"uid\": \"20000003\", \"nickname\": \"Owl\", \"score\": 700, \"time\": \"" + before + "\"}, {\"uid\": \"20000004\", \"nickname\": \"Fox\", \"score\": 600, \"time\": \"" + before + "\"}]}");
+        string screen = game.Run("wait 10", "press MainUI onGameCenterClick", "press gameCenterUI onButtonClick Button_3", "wait 1", "screen");
+        Assert.Contains("RankPanelUI/listView/item_1/nameLabel: Me", screen);
+        string countdown = screen.Split('\n').First(l => l.Contains("overTimeLabel"));
+        Assert.DoesNotContain(countdown, game.Run("wait 120", "screen"));
+        screen = game.Run("press RankPanelUI onLastClick", "wait 1", "screen");
+        Assert.Contains("RankPanelUI/listView/item_2/nameLabel: Fox", screen);
+        screen = game.Run("press RankPanelUI onCloseClick", "press gameCenterUI onButtonClick Button_3", "wait 1", "screen");
+        Assert.Contains("RankPanelUI/listView/item_1/nameLabel: Me", screen);
+        Assert.Contains("RankPanelUI/listView/item_2/nameLabel: --", screen);
+        Assert.DoesNotContain("allRankJson error.", game.Log.ToString());
     }
 
     [Fact]
@@ -100,7 +137,7 @@ public class GameCenterTests
         Assert.Contains("MainUI/BuyCoinPanel/coin: 1250", screen);
         Assert.Contains("MainUI/BuyCoinPanel/diamond: 35", screen);
         game.Run("press PlatformSDKManager onGotPuzzlePieceData {\"status\":1,\"data\":1}",
-            "press PlatformSDKManager share news", "press PlatformSDKManager initTaobaoUtil", "press PlatformSDKManager OpenTaobaoUrl http://t.example/a",
+            "press PlatformSDKManager share news", "press PlatformSDKManager OpenTaobaoUrl http://t.example/a",
             "press MainUI OnProp", "press PropUI BuyHelmet");
         Assert.Contains("card_key_", game.Prefs);
         Assert.Contains("AddItemForSDK____itemId:1,itemNum:2", game.Log.ToString());

@@ -44,7 +44,7 @@ public class MenuTests
         Assert.False(menu.setPanel.activeSelf);
         Assert.Equal(1f, (float)game.Self("MusicManager").audio.volume);
         Assert.False(menu.sellpaymentBtn.activeSelf);
-        Assert.False(menu.moreGameBtn.activeSelf);
+        Assert.True(menu.moreGameBtn.activeSelf);
         Assert.Contains("aboutUI/about: 名称:熊出没之熊大快跑", game.Run("press MainUI OnAbout", "screen"));
         Assert.DoesNotContain("[aboutUI]", game.Run("press aboutUI OnCancel", "screen"));
         Assert.Contains("[helpUI]", game.Run("press MainUI OnHelp", "screen"));
