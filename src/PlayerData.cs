@@ -268,7 +268,7 @@ public class PlayerData : MonoBehaviour {
         return slideObstacleNum;
     }
     public void DeleteSlideObstacle() {
-        PlayerPrefs.DeleteKey("playtime");
+        slideObstacleNum = 0;
     }
 
     public static int totalPeach = 0;
@@ -346,6 +346,11 @@ public class PlayerData : MonoBehaviour {
 
     public void AddItemForSDK(int itemId, int itemNum) {
         Debug.Log("AddItemForSDK____itemId:" + itemId + ",itemNum:" + itemNum);
+        if (itemId == 9) {
+            AddLotteryNum(itemNum);
+        } else {
+            AddItem((ItemType)itemId, itemNum);
+        }
     }
 
     public void AddItem(ItemType type, int num) {
