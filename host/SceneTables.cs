@@ -297,6 +297,14 @@ public static partial class Scenes
                 Resources.Register("scene" + theme + "/Road_" + theme + "_" + id, Road(theme, id));
         RunValues();
         Get<UIManager>().House = Object("3DUIHouse");
+        // The UI camera's clips call UICameraControl as they end (camera1 into the shop, camera3 into the missions) and,
+        // played back by UIManager's ShopBackMain and MissionBackMain, as they come back to their start.
+        Animation uiCamera = Object("3DUIHouse/UICamera").animation;
+        foreach ((string clip, string start, string end) in new[] { ("camera1", "ShopBackMain", "ShowShopUI"), ("camera3", "ShowMainUI", "ShowMissionUI") })
+        {
+            uiCamera.GetClip(clip).AddEvent(new AnimationEvent { time = 0f, functionName = start });
+            uiCamera.GetClip(clip).AddEvent(new AnimationEvent { time = uiCamera.GetClip(clip).length, functionName = end });
+        }
         Get<CameraFollow>().target = Object("Player").transform;
         Get<SelectRoleUI>().roles = Object("3DUIHouse/Roles");
         Get<SkyBall>().player = Object("Player").transform;

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Animation, AnimationState, AnimationClip and WrapMode (the legacy animation system):
-// named clips whose states play over simulated time. Clips are blank (no curves), so there is no pose to apply.
+// Stand-in for UnityEngine.Animation, AnimationState, AnimationClip, AnimationEvent and WrapMode (the legacy animation
+// system): named clips whose states play over simulated time and call their events, a method name at a time, on the
+// scripts of the animated object as the played time passes them. Clips are blank (no curves): there is no pose to apply.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -98,11 +99,29 @@ namespace UnityEngine
         {
             foreach (AnimationState s in states.Values.Where(s => s.playing).ToArray())
             {
+                float from = s.time;
                 s.time += deltaTime * s.speed;
+                Fire(s, from);
                 bool once = s.wrapMode == WrapMode.Default || s.wrapMode == WrapMode.Once;
                 if (once && (s.speed >= 0f ? s.time >= s.length : s.time <= 0f)) { s.playing = false; s.time = 0f; }
             }
             StartQueued();
+        }
+
+        /// <summary>Calls, as SendMessage does and in the order passed, the events that the state's time passed since from:
+        /// a looping clip passes each event once a round, a ping-ponging one on its way out and on its way back.</summary>
+        void Fire(AnimationState s, float from)
+        {
+            float to = s.time, round = s.wrapMode == WrapMode.PingPong ? 2 * s.length : s.length;
+            bool repeats = (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) && round > 0f;
+            float first = repeats ? Mathf.Floor(Mathf.Min(from, to) / round) * round : 0f, last = repeats ? Mathf.Max(from, to) : 0f;
+            var passed = new List<(float at, string function)>();
+            for (float start = first; start <= last; start += round)
+                foreach (AnimationEvent e in s.clip.events)
+                    foreach (float at in new[] { start + e.time, s.wrapMode == WrapMode.PingPong ? start + round - e.time : start + e.time })
+                        if (to > from ? at > from && at <= to : at < from && at >= to) passed.Add((at, e.functionName));
+            foreach ((float at, string function) in passed.Distinct().OrderBy(p => to > from ? p.at : -p.at))
+                if (s.playing && !destroyed) gameObject.SendMessage(function);
         }
 
         static void StepAll()
@@ -139,10 +158,21 @@ namespace UnityEngine
 
     public sealed class AnimationClip : Object
     {
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+
         /// <summary>For the host: a blank clip (no curves) that lasts this many seconds.</summary>
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 
         public float length { get; }
+
+        public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+    }
+
+    /// <summary>A method that a clip calls, by name, on the scripts of the animated object when its time passes.</summary>
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }

@@ -28,7 +28,8 @@ public class ProgressTests
     public void TheMissionScreenShowsTheStageAndItsAwardLeadsToTheNextStage()
     {
         var game = new GameRun(before: g => g.Save("i curMissionId=2", "i playtime=1"));
-        string screen = game.Run("wait 10", "press UICamera ShowMissionUI", "screen");
+        // The UI camera's clip into the mission screen shows it as it ends.
+        string screen = game.Run("wait 10", "press UIManager SwitchToMission", "wait 1.5", "screen");
         Assert.Contains("missionPanel/mission1/detail2: Start 2 runs(1/2)", screen);
         Assert.Contains("missionPanel/mission2/detail2: Slide past 1 obstacle(0/1)", screen);
         Assert.Contains("missionPanel/mission3/detail2: Use 1 helmet(0/1)", screen);

@@ -65,7 +65,9 @@ public class ShopTests
         screen = game.Run("press UpgradeUI OnUpgrade", "screen");
         Assert.DoesNotContain("[UpgradeUI]", screen);
         Assert.Contains("i curLife0=2", game.Prefs);
-        screen = game.Run("press UICamera ShowShopUI", "press ShopUI OnBack", "wait 2", "screen");
+        // The UI camera's clip into the house shop shows it as it ends.
+        Assert.Contains("[ShopUI]", game.Run("press UIManager SwitchToShop", "wait 1.5", "screen"));
+        screen = game.Run("press ShopUI OnBack", "wait 2", "screen");
         Assert.DoesNotContain("[ShopUI]", screen);
         Assert.Contains("[MainUI]", screen);
     }
