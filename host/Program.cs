@@ -30,7 +30,7 @@ public static class Program
         Directory.CreateDirectory(data);
         Application.persistentDataPath = Path.GetFullPath(data);
         Application.dataPath ??= Scenes.AssetsFolder();
-        WWW.LocalServerFolder ??= Environment.GetEnvironmentVariable("GAME_WEB_FOLDER");
+        WWW.LocalServerFolder ??= Environment.GetEnvironmentVariable("GAME_WEB_FOLDER") ?? Scenes.ProjectFolder("stubs/ContentServer");
         Scenes.Install();
         int index = scene == null ? 0 : Array.IndexOf(EngineHost.Scenes, scene);
         if (index < 0)

@@ -14,13 +14,16 @@ public static partial class Scenes
     static readonly Assembly[] assemblies = { typeof(MainUI).Assembly, typeof(GameObject).Assembly };
 
     /// <summary>The game's Assets folder: in the working folder, else beside the host's project.</summary>
-    public static string AssetsFolder()
+    public static string AssetsFolder() { return ProjectFolder("Assets"); }
+
+    /// <summary>A folder of the project (Assets, stubs/ContentServer): in the working folder, else beside the host's project.</summary>
+    public static string ProjectFolder(string path)
     {
         for (string dir = Directory.GetCurrentDirectory(); dir != null; dir = Path.GetDirectoryName(dir))
-            if (Directory.Exists(Path.Combine(dir, "Assets"))) return Path.Combine(dir, "Assets");
+            if (Directory.Exists(Path.Combine(dir, path))) return Path.Combine(dir, path);
         for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
-            if (Directory.Exists(Path.Combine(dir, "Assets"))) return Path.Combine(dir, "Assets");
-        return Path.GetFullPath("Assets");
+            if (Directory.Exists(Path.Combine(dir, path))) return Path.Combine(dir, path);
+        return Path.GetFullPath(path);
     }
 
     public static void Install()

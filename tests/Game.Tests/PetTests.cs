@@ -86,6 +86,20 @@ public class PetTests
     }
 
     [Fact]
+    public void APetFromTheContentServerShowsInTheCarouselAndBesideTheRunner()
+    {
+        // Pet 4's model is a server bundle (pet4_0): the content server's stand-in serves it from a plain start.
+        var game = Saved(Stage(4, Hatched).Concat(new[] { "Level4=1", "i isGuide=1" }).ToArray());
+        game.Run("wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick", "press FairyInfoUI next", "press FairyInfoUI next", "wait 1");
+        Assert.NotNull(game.Find("petParentTrans/pet4(Clone)"));
+        game.Run("press FairyInfoUI last", "press FairyInfoUI next", "press FairyInfoUI onShowClick", "press FairyInfoUI OnClose", "press MainUI OnPlay");
+        dynamic runner = game.Find("Player");
+        Assert.True(game.Until(() => runner.transform.position.z >= 100, 30));
+        Assert.True(Math.Abs(game.Find("Player/Fairy/pet4(Clone)").transform.position.z - runner.transform.position.z) < 20);
+        Assert.DoesNotContain("Exception", game.Log.ToString());
+    }
+
+    [Fact]
     public void FairyInfoDeletesTheFairyForCoinsThenForDiamonds()
     {
         var game = new GameRun();
@@ -166,9 +180,14 @@ public class PetTests
         string server = Directory.CreateTempSubdirectory("server").FullName;
         Directory.CreateDirectory(Path.Combine(server, "u3d"));
         foreach (string model in new[] { "biHeDan4", "fenKaiDan4", "pet4" }) File.WriteAllText(Path.Combine(server, "u3d", model + ".unity3d"), model);
-        var game = Saved(Stage(4, "IsCollected", "Is1Hatching", "Is1HatchEnd"));
+        // The server lacks the models at first.
+        var game = new GameRun(before: g =>
+        {
+            g.Save(Stage(4, "IsCollected", "Is1Hatching", "Is1HatchEnd"));
+            g.Set("UnityEngine.WWW", "LocalServerFolder", Directory.CreateTempSubdirectory("server").FullName);
+        });
         game.Run("wait 10", "press MainUI OnPet", "press NewPetUI SureHatch itemParent/4/SureHatch", "wait 1");
-        Assert.Contains("NetLoader: model fenKaiDan4_0 not loaded: Couldn't resolve host name", game.Log.ToString());
+        Assert.Contains("NetLoader: model fenKaiDan4_0 not loaded: 404 Not Found", game.Log.ToString());
         Assert.DoesNotContain("Is1Hatched4", game.Prefs);
         game.Set("UnityEngine.WWW", "LocalServerFolder", server);
         string screen = game.Run("press NewPetUI SureHatch itemParent/4/SureHatch", "screen");
