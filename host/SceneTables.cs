@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -380,7 +381,10 @@ public static partial class Scenes
         Get<FairyUI>().DeltaMove = 100;
         FairyManager fairies = Get<FairyManager>();
         fairies.jianyingPets = Enumerable.Range(1, Pets).Select(i => Object("petParentTrans/jianying" + i).transform).ToArray();
-        fairies.petInfos = Enumerable.Range(1, Pets).Select(i => new PetInfo()).ToArray();
+        // The pets' names, as the inspector holds them: those of the shipped pet data, decoded as PetUpdateController does.
+        string pets = (string)typeof(PetUpdateController).GetMethod("decodeToJson", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(Get<PetUpdateController>(), new object[] { File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "petConfig.txt")) });
+        fairies.petInfos = pets.Split('\r').Select(line => new PetInfo { petName = LitJson.JsonMapper.ToObject(line)["name"].ToString() }).ToArray();
         // The UI stands apart from the 3D world, and only the UI camera sees it: a ray from a tap on the UI meets the UI.
         Object("UI Root").transform.position = new Vector3(0, 1000, 0);
         Object("Main Camera").GetComponent<Camera>().cullingMask = Object("3DUIHouse/UICamera").GetComponent<Camera>().cullingMask = ~(1 << 10);

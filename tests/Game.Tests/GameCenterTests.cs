@@ -93,10 +93,10 @@ public class GameCenterTests
     public void JavaCallbacksGrantWhatTheyCarryAndLogsReachTheStandIn()
     {
         var game = new GameRun();
-        string screen = game.Run("wait 10", "press PlatformSDKManager giveUserReward {\"data\":[\"2_100\",\"3_5\",\"1_1_2\"]}",
+        string screen = game.Run("wait 10", "press PlatformSDKManager giveUserReward {\"data\":[\"2_100\",\"3_5\",\"1_1_2\",\"7_5\"]}",
             "press PlatformSDKManager AddCoin 50", "press PlatformSDKManager AddDidmond 7", "press PlatformSDKManager AddCoinAndCostTicket 5_100",
             "press PlatformSDKManager AddDidmondCostTicket 15_3", "press PlatformSDKManager AddItem 1_2", "screen");
-        Assert.Contains("AlertTip(Clone): 恭喜你获得金币x100\\n恭喜你获得钻石x5\\n恭喜你获得安全帽x2\\n", screen);
+        Assert.Contains("AlertTip(Clone): 恭喜你获得金币x100\\n恭喜你获得钻石x5\\n恭喜你获得安全帽x2\\n恭喜你解锁了小天使\\n", screen);
         Assert.Contains("MainUI/BuyCoinPanel/coin: 1250", screen);
         Assert.Contains("MainUI/BuyCoinPanel/diamond: 35", screen);
         game.Run("press PlatformSDKManager onGotPuzzlePieceData {\"status\":1,\"data\":1}",
