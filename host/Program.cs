@@ -16,7 +16,7 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Takes the start's options (--data DIR, --scene NAME), loads the first scene and returns the
+    /// <summary>Takes the start's options (--data DIR, --scene NAME, --text FILE), loads the first scene and returns the
     /// commands that drive the game from there.</summary>
     public static Commands Boot(string[] args, TextWriter output)
     {
@@ -26,6 +26,7 @@ public static class Program
         {
             if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--scene") scene = args[++i];
+            else if (args[i] == "--text") Scenes.ToolsText = Path.GetFullPath(args[++i]);
         }
         Directory.CreateDirectory(data);
         Application.persistentDataPath = Path.GetFullPath(data);

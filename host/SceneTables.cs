@@ -41,10 +41,14 @@ public static partial class Scenes
         "UI Root/Camera/Anchor/DymFontController/label: SysFontText",
     };
 
-    /// <summary>TxtResolve's text is the pet data file as it lies in StreamingAssets (the encoded one that ships).</summary>
+    /// <summary>The file that the start names for TxtResolve's text (--text FILE), as its inspector would.</summary>
+    public static string ToolsText;
+
+    /// <summary>TxtResolve's text is the file that the start names, else the pet data file as it lies in StreamingAssets
+    /// (the encoded one that ships).</summary>
     static void ToolsValues()
     {
-        Get<TxtResolve>().txt = TextAsset.FromFile(Path.Combine(Application.streamingAssetsPath, "petConfig.txt"));
+        Get<TxtResolve>().txt = TextAsset.FromFile(ToolsText ?? Path.Combine(Application.streamingAssetsPath, "petConfig.txt"));
     }
 
     /// <summary>The game's own state: fields that the code fills, tests for null or destroys.</summary>

@@ -16,12 +16,13 @@ public sealed class GameRun
     public readonly string Data;
 
     /// <param name="before">runs before the start, for a test's own switches (such as billing set to paid)</param>
-    public GameRun(string data = null, string scene = null, Action<GameRun> before = null)
+    /// <param name="options">the start's other options, such as "--text", FILE</param>
+    public GameRun(string data = null, string scene = null, Action<GameRun> before = null, params string[] options)
     {
         Data = data ?? Directory.CreateTempSubdirectory("game").FullName;
         Type("UnityEngine.Debug").GetField("Sink").SetValue(null, (Action<string>)(line => { lock (Log) Log.WriteLine(line); }));
         before?.Invoke(this);
-        string[] args = scene == null ? new[] { "--data", Data } : new[] { "--data", Data, "--scene", scene };
+        string[] args = (scene == null ? new[] { "--data", Data } : new[] { "--data", Data, "--scene", scene }).Concat(options).ToArray();
         commands = Type("Program").GetMethod("Boot").Invoke(null, new object[] { args, output });
     }
 

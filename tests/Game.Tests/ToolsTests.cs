@@ -16,9 +16,9 @@ public class ToolsTests
         return assets;
     }
 
-    static GameRun Tools(string assets)
+    static GameRun Tools(string assets, params string[] options)
     {
-        return new GameRun(scene: "Tools", before: game => game.Set("UnityEngine.Application", "dataPath", assets));
+        return new GameRun(scene: "Tools", before: game => game.Set("UnityEngine.Application", "dataPath", assets), options: options);
     }
 
     [Fact]
@@ -30,6 +30,26 @@ public class ToolsTests
         GameRun decode = Tools(assets);
         decode.Run("click decodeTxt");
         Assert.Contains(plain, decode.Log.ToString());
+    }
+
+    [Fact]
+    public void TxtResolveEncodesTheNamedPlainRecordsIntoPetDataThatTheNextStartShows()
+    {
+        const string record = "{\"petId\":\"N\",\"name\":\"Bee N\",\"price\":\"100\",\"hatchHoney\":\"2\",\"hatchTime\":\"1\",\"upGradeApple\":\"2\","
+            + "\"upGradeTime\":\"1\",\"addHatchPrice\":\"10\",\"addUpGradePrice\":\"10\",\"maxLevel\":\"5\",\"defend\":\"1\",\"revive\":\"0\",\"gold\":\"0\","
+            + "\"score\":\"0\",\"egg1ModelId\":\"biHeDanN_1\",\"egg2ModelId\":\"fenKaiDanN_1\",\"petModelId\":\"petN_1\",\"petVersion\":\"1\","
+            + "\"dropProply\":\"100\",\"dropAfterGameCount\":\"1\"}";
+        string assets = Assets("shipped"), records = Path.Combine(assets, "pets.txt");
+        File.WriteAllText(records, string.Join("\r\n", Enumerable.Range(1, 6).Select(n => record.Replace("N", n.ToString()))));
+        GameRun tools = Tools(assets, "--text", records);
+        tools.Run("click encodeTxt");
+        // The next start on that Assets folder, which also holds the shipped config.
+        string shipped = Path.Combine((string)tools.Type("Scenes").GetMethod("AssetsFolder").Invoke(null, null), "Resources/Config");
+        Directory.CreateDirectory(Path.Combine(assets, "Resources/Config"));
+        foreach (string file in Directory.GetFiles(shipped)) File.Copy(file, Path.Combine(assets, "Resources/Config", Path.GetFileName(file)));
+        string screen = new GameRun(before: g => g.Set("UnityEngine.Application", "dataPath", assets)).Run("wait 10", "press MainUI OnPet", "screen");
+        Assert.Contains("NewPetUI/itemParent/1/Name: Bee 1\n", screen);
+        Assert.Contains("NewPetUI/itemParent/6/Name: Bee 6\n", screen);
     }
 
     [Fact]
