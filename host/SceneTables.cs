@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -40,10 +41,14 @@ public static partial class Scenes
         "UI Root/Camera/Anchor/DymFontController/label: SysFontText",
     };
 
-    /// <summary>TxtResolve's text is the pet data file as it lies in StreamingAssets (the encoded one that ships).</summary>
+    /// <summary>The file that the start names for TxtResolve's text (--text FILE), as its inspector would.</summary>
+    public static string ToolsText;
+
+    /// <summary>TxtResolve's text is the file that the start names, else the pet data file as it lies in StreamingAssets
+    /// (the encoded one that ships).</summary>
     static void ToolsValues()
     {
-        Get<TxtResolve>().txt = TextAsset.FromFile(Path.Combine(Application.streamingAssetsPath, "petConfig.txt"));
+        Get<TxtResolve>().txt = TextAsset.FromFile(ToolsText ?? Path.Combine(Application.streamingAssetsPath, "petConfig.txt"));
     }
 
     /// <summary>The game's own state: fields that the code fills, tests for null or destroys.</summary>
@@ -297,6 +302,14 @@ public static partial class Scenes
                 Resources.Register("scene" + theme + "/Road_" + theme + "_" + id, Road(theme, id));
         RunValues();
         Get<UIManager>().House = Object("3DUIHouse");
+        // The UI camera's clips call UICameraControl as they end (camera1 into the shop, camera3 into the missions) and,
+        // played back by UIManager's ShopBackMain and MissionBackMain, as they come back to their start.
+        Animation uiCamera = Object("3DUIHouse/UICamera").animation;
+        foreach ((string clip, string start, string end) in new[] { ("camera1", "ShopBackMain", "ShowShopUI"), ("camera3", "ShowMainUI", "ShowMissionUI") })
+        {
+            uiCamera.GetClip(clip).AddEvent(new AnimationEvent { time = 0f, functionName = start });
+            uiCamera.GetClip(clip).AddEvent(new AnimationEvent { time = uiCamera.GetClip(clip).length, functionName = end });
+        }
         Get<CameraFollow>().target = Object("Player").transform;
         Get<SelectRoleUI>().roles = Object("3DUIHouse/Roles");
         Get<SkyBall>().player = Object("Player").transform;
@@ -372,7 +385,10 @@ public static partial class Scenes
         Get<FairyUI>().DeltaMove = 100;
         FairyManager fairies = Get<FairyManager>();
         fairies.jianyingPets = Enumerable.Range(1, Pets).Select(i => Object("petParentTrans/jianying" + i).transform).ToArray();
-        fairies.petInfos = Enumerable.Range(1, Pets).Select(i => new PetInfo()).ToArray();
+        // The pets' names, as the inspector holds them: those of the shipped pet data, decoded as PetUpdateController does.
+        string pets = (string)typeof(PetUpdateController).GetMethod("decodeToJson", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(Get<PetUpdateController>(), new object[] { File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "petConfig.txt")) });
+        fairies.petInfos = pets.Split('\r').Select(line => new PetInfo { petName = LitJson.JsonMapper.ToObject(line)["name"].ToString() }).ToArray();
         // The UI stands apart from the 3D world, and only the UI camera sees it: a ray from a tap on the UI meets the UI.
         Object("UI Root").transform.position = new Vector3(0, 1000, 0);
         Object("Main Camera").GetComponent<Camera>().cullingMask = Object("3DUIHouse/UICamera").GetComponent<Camera>().cullingMask = ~(1 << 10);
