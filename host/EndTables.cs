@@ -22,9 +22,9 @@ public static partial class Scenes
 
     /// <summary>The hazards and boss starts, in the lanes that the pick-ups leave free. Road 2's left lane: the trip
     /// that brings the hunter, two walls (a pass-through trigger while the runner is invincible) and a car that comes
-    /// down the lane as the runner nears. Roads 1 and 3 (theme 1): the start of BossFly in the left lane, the other
-    /// deadly kinds in the right one. Road 33: hazards that move as the runner nears, in the right lane. Each road of
-    /// theme 2 starts BossShan in its left lane.</summary>
+    /// down the lane as the runner nears. Roads 1 and 3 (theme 1): the other deadly kinds in the right lane. Road 33:
+    /// hazards that move as the runner nears, in the right lane, and the obstacles and BossFly's start in the left one;
+    /// roads 4 and 16 after it are the long boss roads. Each road of theme 2 starts BossShan in its left lane.</summary>
     static Part[] HazardParts(int theme, int id)
     {
         switch (theme * 100 + id)
@@ -44,7 +44,6 @@ public static partial class Scenes
             case 103:
                 return new[]
                 {
-                    BossStart(-1, 190),
                     Obstacle(1, 40, "river: BoxCollider #Dead_river"),
                     Obstacle(1, 80, "jiazi: JiaziControl BoxCollider #Dead_jiazi ~Idle ~Active"),
                     Obstacle(1, 120, "dishu: DishuControl BoxCollider #Dead_dishu ~Idle ~Up", g =>
@@ -63,10 +62,43 @@ public static partial class Scenes
                     Obstacle(1, 60, "bus: BusControl BoxCollider #Dead_zhuangtou ~Idle"),
                     Obstacle(1, 120, "stone: ItemControl ObstacleTrigger BoxCollider #Dead_zhuangtou", g => g.transform.localRotation = Quaternion.Euler(0, 180, 0)),
                     Obstacle(1, 180, "log: MoveObstacle ObstacleTrigger BoxCollider #Dead_zhuangtou", g => g.GetComponent<MoveObstacle>().speed = -20),
-                };
+                }.Concat(Obstacles()).ToArray();
+            case 104:
+            case 116:
+                return new[] { Start("ChangeMap"), Coins(0, 20, 700, 20) };
             default:
                 return theme == 2 ? new[] { BossStart(-1, 30) } : new Part[0];
         }
+    }
+
+    /// <summary>Road 33's left lane, past its pick-ups' reach: the obstacles that move or play as the runner nears, each
+    /// hurting on contact (or a pass-through trigger while the runner is invincible, as its code decides), the clamp,
+    /// and the start of BossFly. The fight goes on over roads 4 and 16, which follow 33 unless a flyer swaps them: the
+    /// long boss roads, entered through ChangeMap, with a line of coins and nothing that changes the mode, long enough
+    /// that the weapons the boss throws some 400 ahead are reached before their road is taken away.</summary>
+    static Part[] Obstacles()
+    {
+        return new[]
+        {
+            Mover(40, "gunmuLog: GunMuControll BoxCollider #Dead_zhuangtou", null, "gunmuLog/gunmu: ~Idle"),
+            Mover(65, "gunshiStone: GunshiControl BoxCollider #Dead_zhuangtou", null, "gunshiStone/gunshi: ~Idle"),
+            Mover(90, "cart: MoveObstacleCtrol BoxCollider #Dead_zhuangtou", null),
+            Mover(115, "barrel: MutongCtrol CharacterController #Dead_zhuangtou", g =>
+            {
+                CharacterController body = g.GetComponent<CharacterController>();
+                body.height = 6;
+                body.radius = 3;
+                body.center = new Vector3(0, 3, 0);
+            }, "barrel/gunshi: ~Idle"),
+            Mover(140, "tigerA: TigerControl PhysicControl Rigidbody BoxCollider #Dead_zhuangtou", null, "tigerA/tiger"),
+            Mover(165, "tigerB: TigerControl1 Rigidbody BoxCollider #Dead_zhuangtou", null, "tigerB/tiger: ~Idle"),
+            Mover(190, "dozer: TuitujiControl BoxCollider #Dead_zhuangtou", null, "dozer/gunmu: ~Idle"),
+            Mover(215, "cart2: ZaocancheControl BoxCollider #Dead_zhuangtou", null),
+            new Part(-1, 240, "swing: AnimObstacleControl BoxCollider #Dead_zhuangtou", "swing/ani: ~Idle") { Y = 0, Size = Block, Solid = true },
+            new Part(-1, 265, "bar: DownDeadTrigger BoxCollider #Dead_xiahua") { Y = 0, Size = Block },
+            Obstacle(-1, 290, "clamp: JiaziControl JiaziItem BoxCollider #Dead_jiazi ~Idle ~Active"),
+            BossStart(-1, 310),
+        };
     }
 
     static Part Obstacle(float lane, float z, string entry, System.Action<GameObject> set = null)
@@ -74,12 +106,13 @@ public static partial class Scenes
         return new Part(lane, z, entry) { Y = 0, Size = Block, Solid = true, Set = set };
     }
 
-    /// <summary>A ScriptPlayerAction StartBoss across one lane: BossManager sends the boss of the theme on.</summary>
-    static Part BossStart(float lane, float z)
+    /// <summary>A ScriptPlayerAction StartBoss across one lane (or as wide as given): BossManager sends the boss of
+    /// the theme on.</summary>
+    static Part BossStart(float lane, float z, float width = Lane)
     {
         return new Part(lane, z, "StartBoss" + z + ": ScriptPlayerAction BoxCollider")
         {
-            Y = 0, Size = new Vector3(Lane, 400, 4),
+            Y = 0, Size = new Vector3(width, 400, 4),
             Set = g => { g.GetComponent<ScriptPlayerAction>().action = PlayerAction.StartBoss; g.GetComponent<ScriptPlayerAction>().param = (int)BossType.BossFly; },
         };
     }

@@ -66,7 +66,7 @@ public static partial class Scenes
                     Pickup(120, "tiger: TigerDriveItem"),
                     Action(170, PlayerAction.EndDriverTiger),
                     Coins(0, 180, 220, 5),
-                };
+                }.Concat(LeftLane()).ToArray();
             case 133:
                 return new[]
                 {
@@ -81,6 +81,93 @@ public static partial class Scenes
                 return new[] { Coins(0, 10, 50, 5) };
         }
     }
+
+    /// <summary>The left lane of roads 1 and 3: a marker (ReachItem 1, "Pass marker 1") and a pit's avoid mark, a monkey
+    /// that walks up and is kicked away, two obstacles to slide under, a bend along which StartSpline steers the runner
+    /// (the camera drawn back) until EndSpline, with a bar over it that only a slide passes, and a plank bridge walked
+    /// slowly (ChangeGameMode in and out) whose ends ResetBridgeNode sets.</summary>
+    static Part[] LeftLane()
+    {
+        return new[]
+        {
+            Left(10, "marker: ReachItem", g => g.GetComponent<ReachItem>().itemId = 1),
+            Left(20, "avoid: AvoidObstacle", g => g.GetComponent<AvoidObstacle>().obstacleId = 1),
+            Mover(40, "walker: MonkeyWalkControl BoxCollider", g =>
+            {
+                g.collider.isTrigger = true;
+                g.GetComponent<MonkeyWalkControl>().inScreen = false;
+                g.GetComponent<MonkeyWalkControl>().monkeyPrefab = Prefab("monkey: ~HitBack ~KickAway");
+            }, "walker/ani: ~Walk"),
+            new Part(-1, 60, "bar60: SlideItem BoxCollider #Dead_zhuangtou"),
+            Mover(95, "twoMonkey: TwoMonkeyControl BoxCollider #Dead_zhuangtou", null),
+            new Part(0, 110, "bend: SplineController", "bend/a", "bend/b", "bend/c", "bend/d", "bendCoins: CreateCoins")
+            {
+                Y = 0, End = 170,
+                Set = g =>
+                {
+                    g.GetComponent<SplineController>().Duration = 5;
+                    for (int i = 0; i < 4; i++) g.transform.GetChild(i).localPosition = new Vector3(i == 1 ? 8 : 0, 0, new[] { 0, 15, 30, 60 }[i]);
+                    CreateCoins coins = g.transform.parent.Find("bendCoins").GetComponent<CreateCoins>();
+                    coins.isSplined = true;
+                    coins.CoinNums = 5;
+                    coins.splineControllers = new[] { g.GetComponent<SplineController>() };
+                },
+            },
+            Left(110, "bendIn: StartSpline ChangeCameraAttri", g =>
+            {
+                g.GetComponent<StartSpline>().splineCtrl = g.transform.parent.Find("bend").GetComponent<SplineController>();
+                g.GetComponent<ChangeCameraAttri>().disMulti = g.GetComponent<ChangeCameraAttri>().heightMulti = 1.5f;
+            }, true),
+            new Part(-1, 150, "bar150: SlideItem BoxCollider") { Set = g => g.GetComponent<SlideItem>().isSpline = true },
+            Left(168, "bendEnd: SplineEnd"),
+            Left(172, "bendOut: EndSpline ChangeCameraAttri", g => g.GetComponent<ChangeCameraAttri>().disMulti = g.GetComponent<ChangeCameraAttri>().heightMulti = 1, true),
+            Left(182, "bridgeIn: ChangeGameMode", g => g.GetComponent<ChangeGameMode>().mode = GameMode.SinglePlankBridge),
+            new Part(-1, 184, "bridge: ResetBridgeNode", "bridge/start1", "bridge/start2", "bridge/startPos1", "bridge/startPos2")
+            {
+                Y = 0, End = 190,
+                Set = g =>
+                {
+                    g.transform.Find("startPos1").localPosition = new Vector3(0, 0, -2);
+                    g.transform.Find("startPos2").localPosition = new Vector3(0, 0, 6);
+                },
+            },
+            Left(190, "bridgeOut: ChangeGameMode", g => g.GetComponent<ChangeGameMode>().mode = GameMode.NormalRun),
+        };
+    }
+
+    /// <summary>A trigger over the left lane. Centred: it stands on the road's centre line, from where it aligns the
+    /// runner, its box over the left lane.</summary>
+    static Part Left(float z, string entry, Action<GameObject> set = null, bool centred = false)
+    {
+        return new Part(centred ? 0 : -1, z, entry + " BoxCollider")
+        {
+            Y = 0, Size = new Vector3(Lane, 400, 4),
+            Set = g => { if (centred) g.GetComponent<BoxCollider>().center += new Vector3(-Lane, 0, 0); set?.Invoke(g); },
+        };
+    }
+
+    /// <summary>A solid thing in the left lane that comes down it at 5 a second once the runner is 40 from it: turned to
+    /// face back along the road unless its code moves it backward itself.</summary>
+    static Part Mover(float z, string entry, Action<GameObject> set, params string[] children)
+    {
+        return new Part(-1, z, new[] { entry }.Concat(children).ToArray())
+        {
+            Y = 0, Size = Block, Solid = true,
+            Set = g =>
+            {
+                foreach (MonoBehaviour script in g.GetComponents<MonoBehaviour>())
+                {
+                    script.GetType().GetField("distance")?.SetValue(script, 40);
+                    script.GetType().GetField("speed")?.SetValue(script, 5f);
+                    if (!(script is TwoMonkeyControl || script is ZaocancheControl)) g.transform.localRotation = Quaternion.Euler(0, 180, 0);
+                }
+                set?.Invoke(g);
+            },
+        };
+    }
+
+    /// <summary>A road's Start trigger carrying another script than RoadStart.</summary>
+    static Part Start(string script) { return new Part(0, 0, "Start: " + script + " BoxCollider") { Y = 0, Size = Gate }; }
 
     /// <summary>A kicked animal: the runner kicks it away (KickFlyaway) for 100 points.</summary>
     static readonly string[] Songshu = { "songshu: SongshukickCtrol BoxCollider", "songshu/ani: ~Idle ~Run" };
@@ -119,11 +206,12 @@ public static partial class Scenes
         };
     }
 
-    /// <summary>A map named name_theme_id: its MapNode, the Start trigger (RoadStart) and the End point past the last
-    /// part, ObjectUtil with its coin lines, and the parts.</summary>
+    /// <summary>A map named name_theme_id: its MapNode, the Start trigger (RoadStart, unless a part lays another) and
+    /// the End point past the last part, ObjectUtil with its coin lines, and the parts.</summary>
     static GameObject Map(string name, int theme, int id, params Part[] parts)
     {
-        var table = new List<string> { name + ": MapNode ObjectUtil", name + "/Start: RoadStart BoxCollider", name + "/End", name + "/coin" };
+        var table = new List<string> { name + ": MapNode ObjectUtil", name + "/End", name + "/coin" };
+        if (!parts.Any(p => p.Path == "Start")) table.Insert(1, name + "/Start: RoadStart BoxCollider");
         table.AddRange(parts.SelectMany(p => p.Table).Select(entry => entry.StartsWith("-") ? "-" + name + "/" + entry.Substring(1) : name + "/" + entry));
         GameObject map = Prefab(table.ToArray());
         map.GetComponent<MapNode>().ThemeID = theme;
@@ -165,6 +253,8 @@ public static partial class Scenes
         player.flyerPrefab = Prefab("flyerPrefab: FlyerControl ~Fly ~FallOff", "flyerPrefab/body", "flyerPrefab/body/bashou001");
         player.flyerPrefab2 = Prefab("flyerPrefab2", "flyerPrefab2/yun_01");
         player.flyerPrefab3 = Prefab("flyerPrefab3", "flyerPrefab3/body", "flyerPrefab3/body/bashou");
+        player.Bullet = Prefab("Bullet: FlyBullet");
+        Get<CameraTarget>().player = player.transform;
         player.TigerPrefab = Prefab("TigerPrefab", "TigerPrefab/Bip001", "TigerPrefab/Bip001/Bip001 Head");
         Get<RoleManager>().roles = Enumerable.Range(1, Roles).Select(i => Prefab("role" + i + ": " + RoleClips, "role" + i + "/body: SkinnedMeshRenderer")).ToArray();
 
@@ -180,7 +270,7 @@ public static partial class Scenes
             Map("Guide_1_1", 1, 1, Hint(10, Gesture.left), Hint(30, Gesture.right), Hint(50, Gesture.up), Hint(70, Gesture.down),
                 Hint(90, Gesture.Helmet), Action(110, PlayerAction.EndGuide)),
         };
-        assets.TranslateMapList = Enumerable.Range(1, 3).Select(t => Map("Translate_" + t + "_1", t, 1)).ToArray();
+        assets.TranslateMapList = Enumerable.Range(1, 3).Select(t => Map("Translate_" + t + "_1", t, 1, Start("SplineStart"))).ToArray();
         assets.SceneTranslateList = Enumerable.Range(1, 3).Select(t => Map("SceneTranslate_" + t + "_1", t, 1, Action(30, PlayerAction.LoadMap, t % 3 + 1))).ToArray();
         assets.BossMapList = new[] { Map("BossStart_1_1", 1, 1), Map("Boss_1_2", 1, 2) };
 

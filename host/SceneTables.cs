@@ -89,6 +89,7 @@ public static partial class Scenes
             "LoadedLevelTrigger: LoadedLevelTrigger",
             "Player: PlayerControl CharacterController Scoll #Player ~GrowUp",
             "Player/Fairy: FairyControl(off)",
+            "Player/cameraTarget: CameraTarget",
             "-Player/hunter: HunterControl ModelControl ~Jump ~Slide ~OnPlayerDie",
             "Main Camera: Camera CameraFollow #MainCamera",
             "3DUIHouse: UIHouse",
@@ -226,7 +227,7 @@ public static partial class Scenes
             "-" + A + "paymentLimitTipUI: PaymentLimitTipUI",
             "-" + A + "paymentFreeTipUI: paymentFreeTipUI",
             "-" + A + "gameCenterUI: GameCenterUI",
-            A + "gameCenterUI/activityImg: Renderer",
+            A + "gameCenterUI/activityImg: Renderer HelfScreenImage",
         })
         .Concat(Each(A + "gameCenterUI/Button_{0}: BoxCollider UIButton", 6))
         .Concat(new[]
@@ -251,7 +252,7 @@ public static partial class Scenes
             A + "achieveCompleteTip/explainLabel: UILabel",
             "-" + A + "petFoodShopUI: PetFoodShopUI",
             "-" + A + "RankPanelUI: RankPanel",
-            A + "RankPanelUI/listView: ListViewGroup",
+            A + "RankPanelUI/listView: ListViewGroup ScollFriendList",
         })
         .Concat(Each(A + "RankPanelUI/listView/item_{0}: ListViewItem", RankRows))
         .Concat(Each(A + "RankPanelUI/listView/item_{0}/nameLabel: UILabel", RankRows))
@@ -274,7 +275,7 @@ public static partial class Scenes
         .Concat(new[]
         {
             "-" + A + "ActivityPanel: ActivityPanel",
-            A + "ActivityPanel/img: Renderer",
+            A + "ActivityPanel/img: Renderer AldeniaActivityImage",
             "-petParentTrans: PetModels @11",
         })
         .Concat(Each("petParentTrans/jianying{0}: Renderer @11", Pets))
@@ -314,6 +315,8 @@ public static partial class Scenes
         Get<SevenDayRewardUI>().items = Enumerable.Range(1, 7).Select(i => Object(A + "sevenDayRewardUI/" + i)).ToArray();
         Get<GameCenterUI>().buttons = Enumerable.Range(1, 6).Select(i => Object(A + "gameCenterUI/Button_" + i)).ToArray();
         Object(A + "RankPanelUI/myRank").GetComponent<ListViewItem>().userRank = true;
+        Get<ScollFriendList>().friendList = Enumerable.Range(1, RankRows).Select(i => Object(A + "RankPanelUI/listView/item_" + i)).ToArray();
+        Get<HelfScreenImage>().recieveTarget = Object(A + "gameCenterUI");
         Get<RewardPanel>().itemicons = new[] { Object(A + "RewardPanel/rewardGroup/icon_1"), Object(A + "RewardPanel/rewardGroup/icon_2") };
         Get<ExchangeBannerPanel>().imgs = ExchangeImages.Select(code => Object(A + "ExchangeBannerPanel/exchangeImg" + code)).ToArray();
         Get<ExchangeBannerPanel>().points = Enumerable.Range(1, ExchangeImages.Length).Select(i => Object(A + "ExchangeBannerPanel/point_" + i).GetComponent<UISprite>()).ToArray();

@@ -2,6 +2,7 @@
 // and commands; and the branches they rest on (a helmet, a hurt and a death from one kind of hit, a revive with
 // diamonds and one refused by billing, the rank kept to ten and reset on a new day).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -155,30 +156,77 @@ public class HazardTests
         Assert.Contains(A + "RankListUI/rank3/rank: 第3名", screen);
     }
 
-    [Fact]
-    public void BossFlyBombsTheRunnerAndFallsAfterSixHitsThenBossShanComesInThemeTwo()
+    /// <summary>A run kept to the middle lane over the first roads that takes the left lane of road 33.</summary>
+    static GameRun LeftOn33(params string[] prefs)
     {
-        GameRun game = Running("i curLife0=2");
-        dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager"), bosses = game.Self("BossManager");
-        Assert.True(game.Until(() => maps.curMap.name != "startScene" && maps.curMap.name != "Road_1_2", 40));
+        GameRun game = Running(prefs);
+        dynamic maps = game.Self("MapManager");
+        Assert.True(game.Until(() => maps.curMap.name == "Road_1_33", 80));
         game.Run("key A");
-        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "BossFly", 30));
+        return game;
+    }
+
+    /// <summary>The live scene objects carrying the script.</summary>
+    static dynamic[] All(GameRun game, string type)
+    {
+        var found = (Array)game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type(type) });
+        return found.Cast<dynamic>().ToArray();
+    }
+
+    /// <summary>A quarter second of play against BossFly: towards the lane of the nearest weapon lying ahead, out of a
+    /// lane where a bomb would reach the runner first; or, to end the run, into the lane of the nearest bomb.</summary>
+    static void Steer(GameRun game, bool intoBombs = false)
+    {
+        dynamic player = game.Self("PlayerControl");
+        float z = player.transform.position.z;
+        Func<dynamic, int> lane = o => (int)Math.Round((float)o.transform.position.x / 15);
+        Func<dynamic, float> ahead = o => (float)o.transform.position.z - z;
+        dynamic weapon = All(game, "WeaponControl").Where(w => ahead(w) > -1 && (float)w.transform.position.y < 10).OrderBy(ahead).FirstOrDefault();
+        dynamic[] bombs = All(game, "BossBombControl").Where(b => ahead(b) > -2).OrderBy(ahead).ToArray();
+        Func<int, bool> danger = l => bombs.Any(b => lane(b) == l && ahead(b) < 40 && !(weapon != null && lane(weapon) == l && ahead(weapon) < ahead(b) / 6));
+        int now = player.curPath, want = intoBombs ? (bombs.Length > 0 ? lane(bombs[0]) : now) : weapon == null ? now : lane(weapon);
+        if (!intoBombs) want = new[] { want, want - 1, want + 1, want - 2, want + 2 }.Where(l => Math.Abs(l) <= 1 && !danger(l)).DefaultIfEmpty(want).First();
+        if (want != now) game.Run(want < now ? "key A" : "key D");
+        game.Run("wait 0.25");
+    }
+
+    [Fact]
+    public void EachObstacleOfRoad33ComesOnOrPlaysAndHurtsOnceThenTheClampKills()
+    {
+        GameRun game = LeftOn33("i curLife0=11");
+        dynamic player = game.Self("PlayerControl"), road = game.Self("MapManager").curMap.transform;
+        var lives = new List<int>();
+        Assert.True(game.Until(() =>
+        {
+            if (lives.LastOrDefault(-1) != player.life) lives.Add(player.life);
+            return game.Static("Master", "gameState") == "Die";
+        }, 40));
+        Assert.Equal(Enumerable.Range(0, 12).Reverse(), lives);
+        Assert.True(player.modeCtrl.ani.IsPlaying("DieJiazi"));
+        string[] movers = { "gunmuLog", "gunshiStone", "cart", "barrel", "tigerA", "tigerB", "dozer", "cart2" };
+        for (int i = 0; i < movers.Length; i++) Assert.True(road.Find(movers[i]).localPosition.z < 40 + 25 * i - 5, movers[i]);
+        Assert.True(road.Find("swing/ani").animation.IsPlaying("Idle"));
+    }
+
+    [Fact]
+    public void BossFlyIsBeatenByCatchingItsWeaponsBetweenItsBombsAndTheRunsEndCompletesTheAchievement()
+    {
+        GameRun game = LeftOn33("i curLife0=13");
+        dynamic player = game.Self("PlayerControl"), bosses = game.Self("BossManager");
+        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "BossFly", 40));
         Assert.NotNull(bosses.boss.GetComponent(game.Type("BossControl")));
         Assert.True(game.Until(() => bosses.audio.isPlaying, 2));
         dynamic bomb = null;
         Assert.True(game.Until(() => (bomb = Live(game, "BossBombControl")) != null, 5));
         Assert.Equal(-15f, (float)bomb.transform.position.x, 1);
-        for (int hit = 1; hit <= 6; hit++) game.Run("press BossFly(Clone) GetHurt");
+        for (float t = 0; t < 150 && game.Static("Master", "gameMode") == "BossFly"; t += 0.25f) Steer(game);
         Assert.Equal("NormalRun", game.Static("Master", "gameMode"));
         Assert.True(player.isDefeatBoss);
-        game.Run("wait 1.5");
         Assert.Equal(1, game.Self("AchievementManager").achieveData.curKillBossCount);
-        Assert.True(game.Until(() => player.life == 1, 12));
-        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "BossFly", 60));
-        Assert.Equal(2, maps.themeId);
-        Assert.NotNull(bosses.boss.GetComponent(game.Type("BossShanControl")));
-        Assert.True(game.Until(() => Live(game, "Bomb2Control") != null, 6));
-        Assert.Equal("Running", game.Static("Master", "gameState"));
+        for (float t = 0; t < 20 && game.Static("Master", "gameState") == "Running"; t += 0.25f) Steer(game, intoBombs: true);
+        Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 5));
+        game.Run("press RescurrectionUI OnClose", "wait 1");
+        Assert.NotNull(game.Saved("achievement_complete14"));
     }
 
     [Fact]

@@ -128,6 +128,38 @@ public class RunTests
     }
 
     [Fact]
+    public void TheLeftLaneOfRoadOneOrThreeKicksCountsSlidesAndAMarkerBendsAlongASplineAndCrossesAPlankBridge()
+    {
+        GameRun game = Running(Veteran());
+        dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager");
+        Assert.True(game.Until(() => maps.curMap.name == "Road_1_1" || maps.curMap.name == "Road_1_3", 40));
+        dynamic road = maps.curMap.transform;
+        game.Run("key A");
+        float kick = 0, bend = 0;
+        var modes = new List<string> { "NormalRun" };
+        for (float z = 0; z < 195; z = player.transform.position.z - road.position.z)
+        {
+            if (!player.isSlide && new[] { "bar60", "twoMonkey", "bar150" }.Any(bar => road.Find(bar).position.z - road.position.z - z is float d && d > 0 && d < 8))
+                game.Run("key S");
+            float score = player.Score;
+            game.Run("wait 0.25");
+            kick = Math.Max(kick, player.Score - score);
+            if (player.isSpline) bend = Math.Max(bend, player.transform.position.x + 15);
+            if (modes.Last() != game.Static("Master", "gameMode")) modes.Add(game.Static("Master", "gameMode"));
+            Assert.Equal("Running", game.Static("Master", "gameState"));
+        }
+        Assert.True(kick >= 100);
+        Assert.Equal(1, player.GetReachItem(1));
+        Assert.Equal(1, player.GetAvoidObstacle(1));
+        Assert.Equal(3, game.Self("PlayerData").GetSlideObstacle());
+        Assert.InRange(bend, 5f, 10f);
+        Assert.False(player.isSpline);
+        Assert.Equal(-15f, (float)player.transform.position.x, 1);
+        Assert.Equal("NormalRun SinglePlankBridge NormalRun", string.Join(" ", modes));
+        Assert.Equal(road.Find("bridge/startPos1").position, road.Find("bridge/start1").transform.position);
+    }
+
+    [Fact]
     public void PropsInARunSpendTheStockAndBuyHelmetUIResumes()
     {
         var game = Running(Veteran("helmetNumReg", "magnetNumReg", "playtimeDoubleCoinNumReg"));
