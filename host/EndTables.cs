@@ -71,7 +71,7 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>Road 33's left lane, past its pick-ups' reach: the obstacles that move or play as the runner nears, each
+    /// <summary>Road 33's left lane, beside its pick-ups: the obstacles that move or play as the runner nears, each
     /// hurting on contact (or a pass-through trigger while the runner is invincible, as its code decides), the clamp,
     /// and the start of BossFly. The fight goes on over roads 4 and 16, which follow 33 unless a flyer swaps them: the
     /// long boss roads, entered through ChangeMap, with a line of coins and nothing that changes the mode, long enough

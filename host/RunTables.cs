@@ -100,7 +100,7 @@ public static partial class Scenes
             }, "walker/ani: ~Walk"),
             new Part(-1, 60, "bar60: SlideItem BoxCollider #Dead_zhuangtou"),
             Mover(95, "twoMonkey: TwoMonkeyControl BoxCollider #Dead_zhuangtou", null),
-            new Part(0, 110, "bend: SplineController", "bend/a", "bend/b", "bend/c", "bend/d", "bendCoins: CreateCoins")
+            new Part(0, 110, "splineCtrl: SplineController", "splineCtrl/a", "splineCtrl/b", "splineCtrl/c", "splineCtrl/d", "bendCoins: CreateCoins")
             {
                 Y = 0, End = 170,
                 Set = g =>
@@ -113,11 +113,7 @@ public static partial class Scenes
                     coins.splineControllers = new[] { g.GetComponent<SplineController>() };
                 },
             },
-            Left(110, "bendIn: StartSpline ChangeCameraAttri", g =>
-            {
-                g.GetComponent<StartSpline>().splineCtrl = g.transform.parent.Find("bend").GetComponent<SplineController>();
-                g.GetComponent<ChangeCameraAttri>().disMulti = g.GetComponent<ChangeCameraAttri>().heightMulti = 1.5f;
-            }, true),
+            Left(110, "bendIn: StartSpline ChangeCameraAttri", g => g.GetComponent<ChangeCameraAttri>().disMulti = g.GetComponent<ChangeCameraAttri>().heightMulti = 1.5f, true),
             new Part(-1, 150, "bar150: SlideItem BoxCollider") { Set = g => g.GetComponent<SlideItem>().isSpline = true },
             Left(168, "bendEnd: SplineEnd"),
             Left(172, "bendOut: EndSpline ChangeCameraAttri", g => g.GetComponent<ChangeCameraAttri>().disMulti = g.GetComponent<ChangeCameraAttri>().heightMulti = 1, true),
