@@ -38,6 +38,7 @@ public class ScriptPlayerAction : MonoBehaviour {
 						break;
 				case PlayerAction.EndGuide:
 						PlayerData.self.isGuide=false;
+						Master.gameMode=GameMode.NormalRun;
 						GuideUI.self.Hide();
 						PlayerControl.self.preLocation=PlayerControl.self.transform.position;
 						PlayerPrefs.SetInt("isGuide",1);

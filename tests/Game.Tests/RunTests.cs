@@ -211,5 +211,11 @@ public class RunTests
         Assert.DoesNotContain("isGuide", game.Prefs);
         Assert.True(game.Until(() => game.Prefs.Contains("i isGuide=1"), 5));
         Assert.False(game.Self("PlayerData").isGuide);
+        dynamic player = game.Self("PlayerControl");
+        float distance = player.Distance;
+        int path = player.curPath;
+        game.Run("key A", "wait 1");
+        Assert.Equal(path - 1, player.curPath);
+        Assert.True(player.Distance > distance);
     }
 }
