@@ -19,6 +19,8 @@ public class CameraFollow : MonoBehaviour
 	Vector3 lookPosition = Vector3.zero;
 	
 	private float currentHeight;
+	private float normalDistance;
+	private float normalHeight;
 	private float currentDistance;
 	
 	private float disMulti;
@@ -31,6 +33,8 @@ public class CameraFollow : MonoBehaviour
 	
 	void Start ()
 	{
+		normalDistance = distance;
+		normalHeight = height;
 		Init();
 	}
 	
@@ -38,6 +42,8 @@ public class CameraFollow : MonoBehaviour
 	public void Init ()
 	{
 		self = this;
+		distance = normalDistance;
+		height = normalHeight;
 		
 		currentDistance = distance;
 		

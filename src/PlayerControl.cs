@@ -9,6 +9,7 @@ public class PlayerControl : MonoBehaviour
 {
 	
 	public float speed = 6.0f;
+	private float normalSpeed;
 	
 	public float[] speedAdd = new float[3] { 3f, 2f, 1f };
 	
@@ -216,6 +217,7 @@ public class PlayerControl : MonoBehaviour
     void Awake()
     {
       	self = this;
+      	normalSpeed = speed;
     }
 	
 	void Start () {
@@ -239,6 +241,7 @@ public class PlayerControl : MonoBehaviour
 		accTime = 0;
 		minHeight = -1200f;
 		PlayerData.self.singleSurvivalCount = 0;
+		speed = normalSpeed;
 		curSpeed = speed;
 		isDefeatBoss = false;
 		if(tigerDrive) {

@@ -93,7 +93,8 @@ public class RunTests
     public void EachPickupOnTheFirstRoadsStartsItsModeAndEndsIt()
     {
         GameRun game = Running(Veteran());
-        dynamic player = game.Self("PlayerControl"), props = game.Self("PropManager");
+        dynamic player = game.Self("PlayerControl"), props = game.Self("PropManager"), camera = game.Self("CameraFollow");
+        float speed = player.speed, distance = camera.distance, height = camera.height;
         var modes = new List<string> { "NormalRun" };
         var coinsBy = new Dictionary<string, List<int>> { ["double"] = new List<int>(), ["magnet"] = new List<int>() };
         bool kicked = false, puzzleFlew = false, magnet = false, doubled = false, flyer = false;
@@ -125,6 +126,10 @@ public class RunTests
         Assert.True(game.Type("ItemDropMgr").GetMethod("GetBoxCount").Invoke(null, null) is int boxes && boxes >= 2);
         Assert.Contains("i lotteryNum=11", game.Prefs);
         Assert.Equal(80f, player.speed);
+        Assert.True(game.Until(() => camera.distance == 90f, 3));
+        game.Run("press GameRunUI OnPause", "press PauseUI OnMenu");
+        Running(game);
+        Assert.Equal((speed, distance, height), ((float)player.speed, (float)camera.distance, (float)camera.height));
     }
 
     [Fact]
