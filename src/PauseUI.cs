@@ -52,7 +52,7 @@ public class PauseUI : MonoBehaviour {
 	{
 		UIManager.self.ShowPanel(UIManager.self.PauseUI,false);
 		UIManager.self.ShowPanel(UIManager.self.GameRunUI,true);
-		GameManager.self.ResumeGame();
+		GameManager.self.StartCoroutine("ResumeGameThread");
 	}
 	
 	void OnClose()

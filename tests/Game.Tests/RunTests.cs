@@ -180,12 +180,17 @@ public class RunTests
         float z = game.Self("PlayerControl").transform.position.z;
         game.Run("wait 1");
         Assert.Equal(z, game.Self("PlayerControl").transform.position.z);
-        Assert.Contains("[GameRunUI]", game.Run("press PauseUI OnResume", "screen"));
-        Assert.Equal("Running", game.Static("Master", "gameState"));
-        game.Run("press GameRunUI OnPause", "press PauseUI OnClose");
-        Assert.Equal("Running", game.Static("Master", "gameState"));
-        Assert.Contains("[PauseUI]", game.Run("press GameManager OnApplicationPause", "screen"));
-        Assert.Equal("Pause", game.Static("Master", "gameState"));
+        foreach (var (resume, pause) in new[] { ("OnResume", "press GameManager OnApplicationPause"), ("OnClose", "press GameRunUI OnPause") })
+        {
+            z = game.Self("PlayerControl").transform.position.z;
+            Assert.Contains(A + "GameRunUI/counter: 3", game.Run("press PauseUI " + resume, "wait 1", "screen"));
+            Assert.Equal("Resume", game.Static("Master", "gameState"));
+            Assert.Equal(z, game.Self("PlayerControl").transform.position.z);
+            Assert.Contains(A + "GameRunUI/counter: \n", game.Run("wait 3", "screen"));
+            Assert.Equal("Running", game.Static("Master", "gameState"));
+            Assert.Contains("[PauseUI]", game.Run(pause, "screen"));
+            Assert.Equal("Pause", game.Static("Master", "gameState"));
+        }
         screen = game.Run("press PauseUI OnMenu", "wait 1", "screen");
         Assert.Contains("[MainUI]", screen);
         Assert.DoesNotContain("[PauseUI]", screen);
