@@ -1676,7 +1676,7 @@ public class PlayerControl : MonoBehaviour
 				PropManager.self.DestroyHelmet();
 				CreateCollisionSmoke();
 				hit.gameObject.SetActiveRecursively(false);
-			}  else if(life > 1) {
+			}  else if(!isJump && life > 1) {
 				DoHurt();
 			} else if(!isJump) {
 				
@@ -1697,7 +1697,7 @@ public class PlayerControl : MonoBehaviour
 				Rigidbody rb = other.transform.parent.gameObject.AddComponent<Rigidbody>();
 				rb.AddForce(controller.velocity*30);
 			}
-			else if(life > 1) {
+			else if(!isSlide && life > 1) {
 				DoHurt();
 			} else if(!isSlide) {
 				SetDead(DeadMode.Hithead);

@@ -84,6 +84,33 @@ public class HazardTests
     }
 
     [Fact]
+    public void AJumpOverTheMoleAndASlideUnderTheBarCostNoLifeButAMissHurts()
+    {
+        foreach (bool dodge in new[] { true, false })
+        {
+            GameRun game = Running("i curLife0=2");
+            dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager");
+            Assert.True(game.Until(() => maps.curMap.name == "Road_1_1" || maps.curMap.name == "Road_1_3", 60));
+            // Along the road's right lane, past the river and the trap: the mole at 120, the bar at 160.
+            Action<float, string> at = (z, command) =>
+            {
+                while (maps.curMap.transform.InverseTransformPoint(player.transform.position).z < z) game.Run("wait 0.1");
+                game.Run(command);
+            };
+            at(0, "key A");
+            at(84, "key D");
+            at(92, "key D");
+            at(106, dodge ? "key W" : "wait 0");
+            at(126, "wait 0");
+            Assert.Equal(dodge ? 2 : 1, player.life);
+            if (!dodge) { Assert.True(game.Until(() => game.Static("Master", "gameState") == "Die", 5)); continue; }
+            at(150, "swipe down");
+            at(166, "wait 0");
+            Assert.Equal(2, player.life);
+        }
+    }
+
+    [Fact]
     public void DeathOpensTheRevivePanelWhereTenDiamondsReviveTheRunner()
     {
         GameRun game = Dead();
