@@ -40,6 +40,8 @@ public class BossShanControl : MonoBehaviour {
 			time+= Time.deltaTime;
 			if(time > attackGap){
 				bombNum ++;
+				if(bombNum >= TotalBomb)
+					state = State.OutScreen;
 				attackGap -= 0.05f;
 				attackGap = Mathf.Max(1.2f,attackGap);
 					if(Random.Range(0,2)==0)

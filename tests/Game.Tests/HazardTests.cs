@@ -183,7 +183,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void BossFlyBombsTheRunnerAndFallsAfterSixHitsThenBossShanComesInThemeTwo()
+    public void BossFlyBombsTheRunnerAndFallsAfterSixHitsThenBossShanComesInThemeTwoAndLeavesAfterItsBombs()
     {
         GameRun game = Running("i curLife0=2");
         dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager"), bosses = game.Self("BossManager");
@@ -206,6 +206,11 @@ public class HazardTests
         Assert.NotNull(bosses.boss.GetComponent(game.Type("BossShanControl")));
         Assert.True(game.Until(() => Live(game, "Bomb2Control") != null, 6));
         Assert.Equal("Running", game.Static("Master", "gameState"));
+        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "NormalRun", 50));
+        float distance = player.Distance;
+        Assert.True(game.Until(() => Live(game, "BossShanControl") == null, 3));
+        Assert.Equal("Running", game.Static("Master", "gameState"));
+        Assert.True(player.Distance > distance);
     }
 
     [Fact]
