@@ -40,8 +40,10 @@ public class BossManager : MonoBehaviour {
 		Master.gameMode = GameMode.NormalRun;
 		
 		MapManager.self.LeaveBossScene();
-		if(!PlayerControl.self.isDefeatBoss)
+		if(!PlayerControl.self.isDefeatBoss && Master.gameState == GameState.Running){
 			AchievementManager.self.defeatBoss();
+			PlayerData.self.AddDefeatBoss();
+		}
 		PlayerControl.self.isDefeatBoss = true;
 		if(boss != null)
 		Destroy(boss,1f);

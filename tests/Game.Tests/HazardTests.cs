@@ -200,6 +200,7 @@ public class HazardTests
         Assert.True(player.isDefeatBoss);
         game.Run("wait 1.5");
         Assert.Equal(1, game.Self("AchievementManager").achieveData.curKillBossCount);
+        Assert.Equal("i defeatBoss=1", game.Saved("defeatBoss"));
         Assert.True(game.Until(() => player.life == 1, 12));
         Assert.True(game.Until(() => game.Static("Master", "gameMode") == "BossFly", 60));
         Assert.Equal(2, maps.themeId);

@@ -197,6 +197,8 @@ public class RunTests
         Assert.Equal("Start", game.Static("Master", "gameState"));
         Assert.True(game.Self("UIManager").House.activeSelf);
         Assert.Null(game.Self("MapManager").curMap);
+        Assert.Equal(0, game.Self("AchievementManager").achieveData.curKillBossCount);
+        Assert.Null(game.Saved("defeatBoss"));
     }
 
     [Fact]
