@@ -25,8 +25,8 @@ public class ExpManager : MonoBehaviour
 
 	private void ReadData()
 	{
-		this.curLevel = RoleManager.self.GetRoleLevel(RoleManager.self.roleId);
-		this.curExp = RoleManager.self.GetRoleExp(RoleManager.self.roleId);
+		this.curLevel = PlayerPrefs.GetInt("roleLevel" + RoleManager.self.roleId, 0);
+		this.curExp = PlayerPrefs.GetInt("roleExp" + RoleManager.self.roleId, 0);
 	}
 
 	private void Update()
@@ -66,6 +66,7 @@ public class ExpManager : MonoBehaviour
 
 	public void AddExp(float exp)
 	{
+		this.ReadData();
 		int num = this.expConfig[this.curLevel];
 		this.curExp += Mathf.FloorToInt(exp);
 		while (this.curExp >= num)

@@ -165,6 +165,21 @@ public class HazardTests
     }
 
     [Fact]
+    public void ExperienceGoesToTheRoleThatRanFromItsOwnSavedExperience()
+    {
+        var game = new GameRun(before: g => g.Save("i isGuide=1", "i boughtRole2=1", "i roleExp0=50", "i roleExp2=30"));
+        game.Run("wait 10", "press sevenDayRewardUI OnSure", "press MainUI OnRole", "press RoleUI NextRole", "wait 1.5", "press RoleUI NextRole", "wait 1.5",
+            "press RoleUI OnClose", "wait 1", "press MainUI OnPlay");
+        Assert.Equal(2, game.Self("RoleManager").roleId);
+        Assert.True(game.Until(() => game.Static("Master", "gameState") == "Running", 12));
+        game.Run("key A");
+        Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 20));
+        int distance = Number(game.Run("press RescurrectionUI OnClose", "wait 4", "screen"), "ScoreCountUI/distance");
+        Assert.Equal("i roleExp2=" + (30 + distance), game.Saved("roleExp2"));
+        Assert.Equal("i roleExp0=50", game.Saved("roleExp0"));
+    }
+
+    [Fact]
     public void TheRankKeepsTheDaysTopTenAndTheTopThreeShowAfterARestart()
     {
         int day = DateTime.Now.Day;
