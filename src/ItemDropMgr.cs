@@ -18,8 +18,8 @@ public class ItemDropMgr
     #region 钱 果子 桃子 优惠券
     /// <summary>
     /// Coin, melon and peach counts are stored as strings passed through MD5Code.Encode and read
-    /// back through MD5Code.Decode and int.Parse. A missing key reads as the encoded "0", so its
-    /// getter returns 0.
+    /// back through MD5Code.Decode and int.Parse. A missing melon or peach key reads as the encoded
+    /// "0", so its getter returns 0; coins are read through PlayerData.Coin (a new wallet holds 1000).
     /// </summary>
     private const string money_key = "coinReg";
     private const string melon_key = "melonReg";
@@ -36,7 +36,7 @@ public class ItemDropMgr
     }
     public static int GetMoney()
     {
-        return int.Parse(MD5Code.Decode(PlayerPrefs.GetString(money_key, MD5Code.Encode("0"))));
+        return PlayerData.Coin;
     }
     public static void SetMelon(int value)
     {

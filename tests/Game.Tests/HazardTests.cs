@@ -165,18 +165,20 @@ public class HazardTests
     }
 
     [Fact]
-    public void ExperienceGoesToTheRoleThatRanFromItsOwnSavedExperience()
+    public void ExperienceGoesToTheRoleThatRanAndTheChestAddsToANewPlayersThousandCoins()
     {
         var game = new GameRun(before: g => g.Save("i isGuide=1", "i boughtRole2=1", "i roleExp0=50", "i roleExp2=30"));
-        game.Run("wait 10", "press sevenDayRewardUI OnSure", "press MainUI OnRole", "press RoleUI NextRole", "wait 1.5", "press RoleUI NextRole", "wait 1.5",
+        game.Run("wait 10", "press MainUI OnRole", "press RoleUI NextRole", "wait 1.5", "press RoleUI NextRole", "wait 1.5",
             "press RoleUI OnClose", "wait 1", "press MainUI OnPlay");
         Assert.Equal(2, game.Self("RoleManager").roleId);
         Assert.True(game.Until(() => game.Static("Master", "gameState") == "Running", 12));
         game.Run("key A");
         Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 20));
-        int distance = Number(game.Run("press RescurrectionUI OnClose", "wait 4", "screen"), "ScoreCountUI/distance");
-        Assert.Equal("i roleExp2=" + (30 + distance), game.Saved("roleExp2"));
+        string screen = game.Run("press RescurrectionUI OnClose", "wait 4", "screen");
+        Assert.Equal("i roleExp2=" + (30 + Number(screen, "ScoreCountUI/distance")), game.Saved("roleExp2"));
         Assert.Equal("i roleExp0=50", game.Saved("roleExp0"));
+        Assert.Contains(A + "ScoreCountUI/coin: 0", screen);
+        Assert.Equal((1000 + Number(screen, "ScoreCountUI/reward_1/num")).ToString(), Decoded(game, "coinReg"));
     }
 
     [Fact]
