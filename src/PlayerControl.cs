@@ -9,6 +9,7 @@ public class PlayerControl : MonoBehaviour
 {
 	
 	public float speed = 6.0f;
+	private float normalSpeed;
 	
 	public float[] speedAdd = new float[3] { 3f, 2f, 1f };
 	
@@ -216,6 +217,7 @@ public class PlayerControl : MonoBehaviour
     void Awake()
     {
       	self = this;
+      	normalSpeed = speed;
     }
 	
 	void Start () {
@@ -239,6 +241,7 @@ public class PlayerControl : MonoBehaviour
 		accTime = 0;
 		minHeight = -1200f;
 		PlayerData.self.singleSurvivalCount = 0;
+		speed = normalSpeed;
 		curSpeed = speed;
 		isDefeatBoss = false;
 		if(tigerDrive) {
@@ -1674,7 +1677,7 @@ public class PlayerControl : MonoBehaviour
 				PropManager.self.DestroyHelmet();
 				CreateCollisionSmoke();
 				hit.gameObject.SetActiveRecursively(false);
-			}  else if(life > 1) {
+			}  else if(!isJump && life > 1) {
 				DoHurt();
 			} else if(!isJump) {
 				
@@ -1695,7 +1698,7 @@ public class PlayerControl : MonoBehaviour
 				Rigidbody rb = other.transform.parent.gameObject.AddComponent<Rigidbody>();
 				rb.AddForce(controller.velocity*30);
 			}
-			else if(life > 1) {
+			else if(!isSlide && life > 1) {
 				DoHurt();
 			} else if(!isSlide) {
 				SetDead(DeadMode.Hithead);

@@ -85,6 +85,35 @@ public class HazardTests
     }
 
     [Fact]
+    public void AJumpOverTheMoleAndASlideUnderTheBarCostNoLifeButAMissHurts()
+    {
+        foreach (bool dodge in new[] { true, false })
+        {
+            GameRun game = Running("i curLife0=2");
+            dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager");
+            Assert.True(game.Until(() => maps.curMap.name == "Road_1_1" || maps.curMap.name == "Road_1_3", 60));
+            // Along the left lane, under its first bar and off before its monkeys, then the right lane past the river
+            // and the trap: the mole at 120, the bar at 160.
+            Action<float, string> at = (z, command) =>
+            {
+                for (int i = 0; i < 200 && maps.curMap.transform.InverseTransformPoint(player.transform.position).z < z; i++) game.Run("wait 0.1");
+                game.Run(command);
+            };
+            at(0, "key A");
+            at(54, "swipe down");
+            at(68, "key D");
+            at(92, "key D");
+            at(106, dodge ? "key W" : "wait 0");
+            at(126, "wait 0");
+            Assert.Equal(dodge ? 2 : 1, player.life);
+            if (!dodge) { Assert.True(game.Until(() => game.Static("Master", "gameState") == "Die", 5)); continue; }
+            at(150, "swipe down");
+            at(166, "wait 0");
+            Assert.Equal(2, player.life);
+        }
+    }
+
+    [Fact]
     public void DeathOpensTheRevivePanelWhereTenDiamondsReviveTheRunner()
     {
         GameRun game = Dead();
@@ -136,6 +165,23 @@ public class HazardTests
         Assert.Contains("[MainUI]", screen);
         Assert.Contains("[NewPetUI]", screen);
         Assert.DoesNotContain("[ScoreCountUI]", screen);
+    }
+
+    [Fact]
+    public void ExperienceGoesToTheRoleThatRanAndTheChestAddsToANewPlayersThousandCoins()
+    {
+        var game = new GameRun(before: g => g.Save("i isGuide=1", "i boughtRole2=1", "i roleExp0=50", "i roleExp2=30"));
+        game.Run("wait 10", "press MainUI OnRole", "press RoleUI NextRole", "wait 1.5", "press RoleUI NextRole", "wait 1.5",
+            "press RoleUI OnClose", "wait 1", "press MainUI OnPlay");
+        Assert.Equal(2, game.Self("RoleManager").roleId);
+        Assert.True(game.Until(() => game.Static("Master", "gameState") == "Running", 12));
+        game.Run("key A");
+        Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 20));
+        string screen = game.Run("press RescurrectionUI OnClose", "wait 4", "screen");
+        Assert.Equal("i roleExp2=" + (30 + Number(screen, "ScoreCountUI/distance")), game.Saved("roleExp2"));
+        Assert.Equal("i roleExp0=50", game.Saved("roleExp0"));
+        Assert.Contains(A + "ScoreCountUI/coin: 0", screen);
+        Assert.Equal((1000 + Number(screen, "ScoreCountUI/reward_1/num")).ToString(), Decoded(game, "coinReg"));
     }
 
     [Fact]
@@ -223,10 +269,28 @@ public class HazardTests
         Assert.Equal("NormalRun", game.Static("Master", "gameMode"));
         Assert.True(player.isDefeatBoss);
         Assert.Equal(1, game.Self("AchievementManager").achieveData.curKillBossCount);
+        Assert.Equal("i defeatBoss=1", game.Saved("defeatBoss"));
         for (float t = 0; t < 20 && game.Static("Master", "gameState") == "Running"; t += 0.25f) Steer(game, intoBombs: true);
         Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 5));
         game.Run("press RescurrectionUI OnClose", "wait 1");
         Assert.NotNull(game.Saved("achievement_complete14"));
+    }
+
+    [Fact]
+    public void BossShanComesInThemeTwoAndLeavesAfterItsBombs()
+    {
+        GameRun game = Running("i curLife0=2");
+        dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager"), bosses = game.Self("BossManager");
+        Assert.True(game.Until(() => maps.themeId == 2 && maps.curMap.name.StartsWith("Road_2_"), 120));
+        game.Run("key A");
+        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "BossFly", 30));
+        Assert.NotNull(bosses.boss.GetComponent(game.Type("BossShanControl")));
+        Assert.True(game.Until(() => Live(game, "Bomb2Control") != null, 6));
+        Assert.True(game.Until(() => game.Static("Master", "gameMode") == "NormalRun", 50));
+        float distance = player.Distance;
+        Assert.True(game.Until(() => Live(game, "BossShanControl") == null, 3));
+        Assert.Equal("Running", game.Static("Master", "gameState"));
+        Assert.True(player.Distance > distance);
     }
 
     [Fact]

@@ -93,7 +93,8 @@ public class RunTests
     public void EachPickupOnTheFirstRoadsStartsItsModeAndEndsIt()
     {
         GameRun game = Running(Veteran());
-        dynamic player = game.Self("PlayerControl"), props = game.Self("PropManager");
+        dynamic player = game.Self("PlayerControl"), props = game.Self("PropManager"), camera = game.Self("CameraFollow");
+        float speed = player.speed, distance = camera.distance, height = camera.height;
         var modes = new List<string> { "NormalRun" };
         var coinsBy = new Dictionary<string, List<int>> { ["double"] = new List<int>(), ["magnet"] = new List<int>() };
         bool kicked = false, puzzleFlew = false, magnet = false, doubled = false, flyer = false;
@@ -125,6 +126,10 @@ public class RunTests
         Assert.True(game.Type("ItemDropMgr").GetMethod("GetBoxCount").Invoke(null, null) is int boxes && boxes >= 2);
         Assert.Contains("i lotteryNum=11", game.Prefs);
         Assert.Equal(80f, player.speed);
+        Assert.True(game.Until(() => camera.distance == 90f, 3));
+        game.Run("press GameRunUI OnPause", "press PauseUI OnMenu");
+        Running(game);
+        Assert.Equal((speed, distance, height), ((float)player.speed, (float)camera.distance, (float)camera.height));
     }
 
     [Fact]
@@ -207,18 +212,25 @@ public class RunTests
         float z = game.Self("PlayerControl").transform.position.z;
         game.Run("wait 1");
         Assert.Equal(z, game.Self("PlayerControl").transform.position.z);
-        Assert.Contains("[GameRunUI]", game.Run("press PauseUI OnResume", "screen"));
-        Assert.Equal("Running", game.Static("Master", "gameState"));
-        game.Run("press GameRunUI OnPause", "press PauseUI OnClose");
-        Assert.Equal("Running", game.Static("Master", "gameState"));
-        Assert.Contains("[PauseUI]", game.Run("press GameManager OnApplicationPause", "screen"));
-        Assert.Equal("Pause", game.Static("Master", "gameState"));
+        foreach (var (resume, pause) in new[] { ("OnResume", "press GameManager OnApplicationPause"), ("OnClose", "press GameRunUI OnPause") })
+        {
+            z = game.Self("PlayerControl").transform.position.z;
+            Assert.Contains(A + "GameRunUI/counter: 3", game.Run("press PauseUI " + resume, "wait 1", "screen"));
+            Assert.Equal("Resume", game.Static("Master", "gameState"));
+            Assert.Equal(z, game.Self("PlayerControl").transform.position.z);
+            Assert.Contains(A + "GameRunUI/counter: \n", game.Run("wait 3", "screen"));
+            Assert.Equal("Running", game.Static("Master", "gameState"));
+            Assert.Contains("[PauseUI]", game.Run(pause, "screen"));
+            Assert.Equal("Pause", game.Static("Master", "gameState"));
+        }
         screen = game.Run("press PauseUI OnMenu", "wait 1", "screen");
         Assert.Contains("[MainUI]", screen);
         Assert.DoesNotContain("[PauseUI]", screen);
         Assert.Equal("Start", game.Static("Master", "gameState"));
         Assert.True(game.Self("UIManager").House.activeSelf);
         Assert.Null(game.Self("MapManager").curMap);
+        Assert.Equal(0, game.Self("AchievementManager").achieveData.curKillBossCount);
+        Assert.Null(game.Saved("defeatBoss"));
     }
 
     [Fact]
@@ -243,5 +255,11 @@ public class RunTests
         Assert.DoesNotContain("isGuide", game.Prefs);
         Assert.True(game.Until(() => game.Prefs.Contains("i isGuide=1"), 5));
         Assert.False(game.Self("PlayerData").isGuide);
+        dynamic player = game.Self("PlayerControl");
+        float distance = player.Distance;
+        int path = player.curPath;
+        game.Run("key A", "wait 1");
+        Assert.Equal(path - 1, player.curPath);
+        Assert.True(player.Distance > distance);
     }
 }
