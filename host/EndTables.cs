@@ -106,13 +106,12 @@ public static partial class Scenes
         return new Part(lane, z, entry) { Y = 0, Size = Block, Solid = true, Set = set };
     }
 
-    /// <summary>A ScriptPlayerAction StartBoss across one lane (or as wide as given): BossManager sends the boss of
-    /// the theme on.</summary>
-    static Part BossStart(float lane, float z, float width = Lane)
+    /// <summary>A ScriptPlayerAction StartBoss across one lane: BossManager sends the boss of the theme on.</summary>
+    static Part BossStart(float lane, float z)
     {
         return new Part(lane, z, "StartBoss" + z + ": ScriptPlayerAction BoxCollider")
         {
-            Y = 0, Size = new Vector3(width, 400, 4),
+            Y = 0, Size = new Vector3(Lane, 400, 4),
             Set = g => { g.GetComponent<ScriptPlayerAction>().action = PlayerAction.StartBoss; g.GetComponent<ScriptPlayerAction>().param = (int)BossType.BossFly; },
         };
     }
