@@ -112,6 +112,7 @@ namespace UnityEngine
         /// a looping clip passes each event once a round, a ping-ponging one on its way out and on its way back.</summary>
         void Fire(AnimationState s, float from)
         {
+            if (s.clip.events.Count == 0) return;
             float to = s.time, round = s.wrapMode == WrapMode.PingPong ? 2 * s.length : s.length;
             bool repeats = (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) && round > 0f;
             float first = repeats ? Mathf.Floor(Mathf.Min(from, to) / round) * round : 0f, last = repeats ? Mathf.Max(from, to) : 0f;
