@@ -185,7 +185,7 @@ public static partial class Scenes
             "-" + A + "MonkeyKingUI: MonkeyKingUI",
             "-" + A + "ExitUI: ExitGameUI",
             "-" + A + "BuyHelmetUI: BuyHelmetUI",
-            "-" + A + "SinglePlankUI: SingleplankBridge GravityController",
+            A + "SinglePlankUI: SingleplankBridge GravityController", A + "SinglePlankUI/pointer: UISprite",
             "-" + A + "LotteryUI: LotteryUI",
             A + "LotteryUI/awardInfo: UILabel TweenPosition TweenAlpha",
             A + "LotteryUI/awardInfoSys: UISysFontLabel TweenPosition TweenAlpha",

@@ -905,6 +905,7 @@ public class PlayerControl : MonoBehaviour
 			isGrounded = true;
 			doingJumpTime=0;
 			isJump = false;
+			playerState = PlayerState.normal;
 			
 		}
 		if(isJump)

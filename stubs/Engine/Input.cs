@@ -13,8 +13,9 @@ namespace UnityEngine
         static Touch[] current = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
-        /// <summary>The phone's tilt, as gravity in g along the screen's axes (the host sets it; 0 lies flat).</summary>
-        public static Vector3 acceleration { get; set; }
+        /// <summary>The phone's tilt, as gravity in g along the screen's axes, held in landscape: in the frame of a horizontal
+        /// key it tips to that side (D, right: y -1; A, left: y 1), else it lies flat (0).</summary>
+        public static Vector3 acceleration { get { return new Vector3(0, -GetAxis("Horizontal"), 0); } }
         public static int touchCount { get { return current.Length; } }
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 

@@ -255,6 +255,22 @@ public class HazardTests
     }
 
     [Fact]
+    public void AfterAJumpTheBarOfRoad33StillHurtsARunnerWhoDoesNotSlide()
+    {
+        GameRun game = Running("i curLife0=11");
+        dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager");
+        Assert.True(game.Until(() => maps.curMap.name == "Road_1_2", 60));
+        game.Run("key W");
+        Assert.True(game.Until(() => maps.curMap.name == "Road_1_33", 80));
+        game.Run("key A");
+        Func<float> z = () => maps.curMap.transform.InverseTransformPoint(player.transform.position).z;
+        Assert.True(game.Until(() => z() > 252, 40));
+        int life = player.life;
+        Assert.True(game.Until(() => z() > 275, 5));
+        Assert.Equal(life - 1, player.life);
+    }
+
+    [Fact]
     public void BossFlyIsBeatenByCatchingItsWeaponsBetweenItsBombsAndTheRunsEndCompletesTheAchievement()
     {
         GameRun game = LeftOn33("i curLife0=13");

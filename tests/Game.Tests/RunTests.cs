@@ -133,19 +133,24 @@ public class RunTests
     }
 
     [Fact]
-    public void TheLeftLaneOfRoadOneOrThreeKicksCountsSlidesAndAMarkerBendsAlongASplineAndCrossesAPlankBridge()
+    public void TheLeftLaneOfRoadOneOrThreeKicksCountsSlidesAndAMarkerBendsAlongASplineAndCrossesAPlankBridgeThatTheTiltLeans()
     {
         GameRun game = Running(Veteran());
         dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager");
         Assert.True(game.Until(() => maps.curMap.name == "Road_1_1" || maps.curMap.name == "Road_1_3", 40));
-        dynamic road = maps.curMap.transform;
+        dynamic road = maps.curMap.transform, pointer = game.Self("UIManager").SinglePlankUI.transform.Find("pointer");
         game.Run("key A");
-        float kick = 0, bend = 0;
+        float kick = 0, bend = 0, lean = 0, swing = 0;
         var modes = new List<string> { "NormalRun" };
         for (float z = 0; z < 195; z = player.transform.position.z - road.position.z)
         {
             if (!player.isSlide && new[] { "bar60", "twoMonkey", "bar150" }.Any(bar => road.Find(bar).position.z - road.position.z - z is float d && d > 0 && d < 8))
                 game.Run("key S");
+            if (lean == 0 && game.Static("Master", "gameMode") == "SinglePlankBridge")
+            {
+                game.Run("key D");
+                (lean, swing) = ((float)player.role.transform.localEulerAngles.z, (float)pointer.localPosition.x);
+            }
             float score = player.Score;
             game.Run("wait 0.25");
             kick = Math.Max(kick, player.Score - score);
@@ -162,6 +167,8 @@ public class RunTests
         Assert.Equal(-15f, (float)player.transform.position.x, 1);
         Assert.Equal("NormalRun SinglePlankBridge NormalRun", string.Join(" ", modes));
         Assert.Equal(road.Find("bridge/startPos1").position, road.Find("bridge/start1").transform.position);
+        Assert.True(lean > 0 && swing < 0);
+        Assert.Equal(0f, (float)player.role.transform.localEulerAngles.z);
     }
 
     [Fact]
