@@ -18,6 +18,7 @@ public class HunterControl : MonoBehaviour {
 	{
 		transform.localPosition = new Vector3(0,0,-50);
 		hunterState = HunterState.IntoScreen;
+		timer = 0;
 	}
 	
 	// Update is called once per frame

@@ -34,11 +34,7 @@ public class MoveObstacleCtrol : MonoBehaviour {
 				transform.Translate(speed * transform.forward * Time.deltaTime,Space.World);
 			}
 			
-			if(PlayerControl.self.invincible){
-				// This branch runs only while the player is invincible, so the assignment always
-				// sets isTrigger to false.
-				collider.isTrigger = !PlayerControl.self.invincible;
-			}
+			collider.isTrigger = PlayerControl.self.invincible;
 		}
 	}
 }

@@ -271,6 +271,19 @@ public class HazardTests
     }
 
     [Fact]
+    public void ARevivedRunnerPassesRoad33sCartWhileInvincibleAndTheHunterComesAgainAtTheNextDeath()
+    {
+        GameRun game = LeftOn33("i curLife0=2");
+        dynamic player = game.Self("PlayerControl"), maps = game.Self("MapManager");
+        Assert.True(game.Until(() => game.Self("UIManager").RescurrectionUI.activeSelf, 20));
+        game.Run("wait 1.5", "press RescurrectionUI OnSave", "key A");
+        Assert.True(game.Until(() => maps.curMap.transform.InverseTransformPoint(player.transform.position).z > 85, 5));
+        Assert.Equal(2, player.life);
+        Assert.True(game.Until(() => game.Static("Master", "gameState") == "Die", 10));
+        Assert.True(game.Until(() => player.hunter.transform.localPosition.z >= -25f, 2));
+    }
+
+    [Fact]
     public void BossFlyIsBeatenByCatchingItsWeaponsBetweenItsBombsAndTheRunsEndCompletesTheAchievement()
     {
         GameRun game = LeftOn33("i curLife0=13");
