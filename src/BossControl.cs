@@ -21,6 +21,7 @@ public class BossControl : MonoBehaviour {
 	int bombNum;
 	int TotalBomb;
 	float attackGap;
+	bool fallen;
 	public GameObject flyer;
 	void Start () {
 	}
@@ -87,6 +88,9 @@ public class BossControl : MonoBehaviour {
 			break;
 		case State.Die:
 			transform.position = target.position - PlayerControl.self.curOffX*Vector3.Normalize(target.right) + target.up * 60f + target.forward * distance ;
+			if(fallen)
+				break;
+			fallen = true;
 			flyer.animation.Play("FallOff");
 			Destroy(gameObject,flyer.animation["FallOff"].length);
 			BossManager.self.EndBoss();

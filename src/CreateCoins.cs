@@ -45,7 +45,7 @@ public class CreateCoins : MonoBehaviour
 
 	public void CreateCoinsCoroutine()
 	{
-		coins = new GameObject[50];
+		coins = new GameObject[Mathf.Max(50, CoinNums)];
 		coinIndex = 0;
 		if(!isSplined)
 		{

@@ -386,8 +386,7 @@ public class PlayerControl : MonoBehaviour
 			invincibleTime -= Time.deltaTime;
 			if(invincibleTime < 0) {
 				StopPlayerBlink();
-			}
-			if(isInvisible) {
+			} else if(isInvisible) {
 				StartCoroutine("PlayerBlink");
 			}
 		}

@@ -194,6 +194,9 @@ public class PlayerCtrl : MonoBehaviour {
             normalLookHeight = m_headTransform.position.y;
             moveDirection.y = 0;
         }
+        applyJump();
+        applyDown();
+        applyAnimation();
         
         applyTurn();
         applyShift();

@@ -237,11 +237,11 @@ public class PropManager : MonoBehaviour {
 
 		case PropType.Magnet:
 			magnetNum++;
-			isMagnet=true;
+			StartMagnet();
 			break;
 		case PropType.DoubleCoin:
 			doubleCoinNum++;
-			isDoubleCoin=true;
+			StartDoubleCoin();
 			Debug.Log("Get Prop Double Coin!!!!");
 			break;
 		case PropType.Shield:
@@ -250,7 +250,7 @@ public class PropManager : MonoBehaviour {
 			break;
 		case PropType.Flyer:
 			flyerNum++;
-			isFlyer=true;
+			StartFlyer();
 			break;
 		}
 	}

@@ -19,7 +19,7 @@ public class WeaponMove : MonoBehaviour {
 		{
 			rigidbody.AddForce(-transform.up * 300f);
 
-			transform.Translate(transform.forward * 2f);
+			transform.Translate(transform.forward * 60f * Time.deltaTime, Space.World);
 		}
 	
 	}
