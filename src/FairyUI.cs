@@ -88,7 +88,8 @@ public class FairyUI : MonoBehaviour
 		string[] array = modelId.Split('_');
 		int num = int.Parse(array[0].ToString().Substring(array[0].ToString().Length - 1, 1));
 		model.transform.parent = petParentTrans;
-		model.transform.localPosition = new Vector3((num - 1) * DeltaMove, -24f, 211f);
+		// A model that arrives after the carousel has turned past its slot stands where its silhouette stands now.
+		model.transform.localPosition = new Vector3(FairyManager.self.jianyingPets[num - 1].localPosition.x, -24f, 211f);
 		model.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
 		model.transform.localScale = Vector3.one;
 		FairyControl.self.ChangeLayer(model.transform, "Pet");
@@ -216,7 +217,7 @@ public class FairyUI : MonoBehaviour
 		{
 			int num2 = petsList[0];
 			int num3 = petsList[petsList.Count - 1];
-			if (petEggManager.GetPetEgg(string.Empty + (num3 + 1)).is2Hatched == 1)
+			if (petEggManager.GetPetEgg(string.Empty + (num3 + 1)).is2Hatched == 1 && pets[num3] != null)
 			{
 				pets[num3].transform.localPosition = new Vector3(pets[num3].transform.localPosition.x - (float)(DeltaMove * pets.Length), pets[num3].transform.localPosition.y, pets[num3].transform.localPosition.z);
 			}
@@ -250,7 +251,7 @@ public class FairyUI : MonoBehaviour
 		{
 			int num2 = petsList[0];
 			int num3 = petsList[petsList.Count - 1];
-			if (petEggManager.GetPetEgg(string.Empty + (num2 + 1)).is2Hatched == 1)
+			if (petEggManager.GetPetEgg(string.Empty + (num2 + 1)).is2Hatched == 1 && pets[num2] != null)
 			{
 				pets[num2].transform.localPosition = new Vector3(pets[num2].transform.localPosition.x + (float)(DeltaMove * pets.Length), pets[num2].transform.localPosition.y, pets[num2].transform.localPosition.z);
 			}

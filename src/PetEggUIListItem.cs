@@ -192,9 +192,8 @@ public class PetEggUIListItem : MonoBehaviour {
                     obj.SetActive(false);
                 }
             }
-            string[] arr = System.DateTime.Now.ToString().Split('/', ' ', ':');
-            float sec = float.Parse(arr[1]) * 24f * 60f * 60f + float.Parse(arr[3]) * 60f * 60f + float.Parse(arr[4]) * 60f + float.Parse(arr[5]);
-            float hatchSec = petEgg.hatchTime * 60 - (sec - (float.Parse(MD5Code.Decode(PlayerPrefs.GetString("TimeCount" + (id + 1), MD5Code.Encode("0"))))));
+            double sec = System.DateTime.UtcNow.Ticks / System.TimeSpan.TicksPerSecond;
+            float hatchSec = (float)(petEgg.hatchTime * 60 - (sec - (double.Parse(MD5Code.Decode(PlayerPrefs.GetString("TimeCount" + (id + 1), MD5Code.Encode("0")))))));
             Debug.Log(hatchSec);
             hatchSec = hatchSec < 0 ? 0 : hatchSec;
 			transform.FindChild("bar").GetComponent<BarManager>().SetHatchTime(hatchSec);

@@ -312,8 +312,7 @@ public class PetUI : MonoBehaviour
             petEggManager.Hatch(id + "");
             string leftHatchTimeMD5 = MD5Code.Encode(petEggManager.GetPetEgg(id + "").hatchTime * 60 + "");
             PlayerPrefs.SetString("leftHatchTime" + id, leftHatchTimeMD5);
-            string[] str = DateTime.Now.ToString().Split('/', ' ', ':');
-            float value = (float.Parse(str[1])) * 24 * 60 * 60 + (float.Parse(str[3]) * 60 * 60) + (float.Parse(str[4]) * 60) + (float.Parse(str[5]));
+            double value = DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond;
             PlayerPrefs.SetString("TimeCount" + id, MD5Code.Encode(value + ""));
             obj.transform.parent.GetComponent<PetEggUIListItem>().Refresh(false);
         }
@@ -409,11 +408,11 @@ public class PetUI : MonoBehaviour
             if (ItemDropMgr.GetFoodApple() > 0)
             {
                 StartCoroutine(FeedEffect(obj.transform.parent));
-                ItemDropMgr.SetFoodApple(ItemDropMgr.GetFoodApple() - 1);
-                appleLabel.text = ItemDropMgr.GetFoodApple() + "";
                 int id = int.Parse(obj.transform.parent.name);
                 if (petEggManager.GetPetEgg(id + "").maxLevel > petEggManager.GetPetEgg(id + "").level)
                 {
+                    ItemDropMgr.SetFoodApple(ItemDropMgr.GetFoodApple() - 1);
+                    appleLabel.text = ItemDropMgr.GetFoodApple() + "";
                     petEggManager.UpLevel(id + "");
                     obj.transform.parent.GetComponent<PetEggUIListItem>().Refresh(false);
                     if (petEggManager.GetPetEgg(id + "").upGradeAppleUsed == petEggManager.GetPetEgg(id + "").upGradeApple)

@@ -2,6 +2,7 @@
 // shop and details, and the egg dropped after a run; and the branches they rest on: no food in stock, a timer that ends
 // while the game is closed, a server model not yet downloaded, the drop's first-egg and chance rules.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -114,6 +115,20 @@ public class PetTests
     }
 
     [Fact]
+    public void TheCarouselWrapsEitherWayOntoAServerPetWhoseModelIsStillLoading()
+    {
+        // Pet 4's model comes from the content server a frame after the carousel asks for it, and the carousel turns on.
+        foreach ((int start, string step) in new[] { (1, "last"), (5, "next") })
+        {
+            var game = Saved(Stage(4, Hatched).Append("i currentPetIndex=" + start).ToArray());
+            string screen = game.Run(new[] { "wait 10", "press MainUI OnRole", "press RoleUI OnFairyClick" }
+                .Concat(Enumerable.Repeat("press FairyInfoUI " + step, 4)).Concat(new[] { "wait 1", "screen" }).ToArray());
+            Assert.Contains(A + "FairyInfoUI/nameLabel: Pet 4", screen);
+            Assert.Equal(LocalX(game, "petParentTrans/jianying4"), LocalX(game, "petParentTrans/pet4(Clone)"));
+        }
+    }
+
+    [Fact]
     public void FairyInfoDeletesTheFairyForCoinsThenForDiamonds()
     {
         var game = new GameRun();
@@ -178,14 +193,26 @@ public class PetTests
     {
         var game = Saved(Stage(1, "IsCollected"));
         Assert.Contains(Eggs + "1/TimeShow: 00:0", game.Run("wait 10", "press MainUI OnPet", "press NewPetUI Hatch itemParent/1/Hatch", "screen"));
-        // The game stays closed for a minute: the hatch's saved start (seconds into the month) lies 60 s further back.
+        // The game stays closed for a minute: the hatch's saved start (in seconds) lies 60 s further back.
         Type prefs = game.Type("UnityEngine.PlayerPrefs");
         string start = game.Decode((string)prefs.GetMethod("GetString").Invoke(null, new object[] { "TimeCount1", "" }));
-        prefs.GetMethod("SetString").Invoke(null, new object[] { "TimeCount1", game.Encode((float.Parse(start) - 60).ToString()) });
+        prefs.GetMethod("SetString").Invoke(null, new object[] { "TimeCount1", game.Encode((double.Parse(start) - 60).ToString()) });
         var again = new GameRun(game.Data);
         string screen = again.Run("wait 10", "press MainUI OnPet", "wait 1", "screen");
         Assert.DoesNotContain(Eggs + "1/TimeShow", screen);
         Assert.Contains("Is1HatchEnd1=" + game.Encode("1"), again.Prefs);
+    }
+
+    [Fact]
+    public void AnEggHatchesOnItsTimerOnAPhoneThatWritesTheDateWithDots()
+    {
+        var game = Saved(Stage(1, "IsCollected"));
+        game.Run("wait 10", "press MainUI OnPet");
+        // The phone writes the time as 28.04.2026 14:05:07.
+        var dotted = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        dotted.DateTimeFormat.ShortDatePattern = "dd.MM.yyyy";
+        CultureInfo.CurrentCulture = dotted;
+        Assert.Contains(Eggs + "1/TimeShow: 00:00:5", game.Run("press NewPetUI Hatch itemParent/1/Hatch", "wait 2", "screen"));
     }
 
     [Fact]
