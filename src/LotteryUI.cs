@@ -51,9 +51,14 @@ public class LotteryUI : MonoBehaviour
     {
         lagan1.SetActive(true);
         lagan2.SetActive(false);
-        // Only startRot is cleared here, and lagan1 is shown with lagan2 hidden, the same pair
-        // GetAward restores after a prize.
-        startRot = false;
+        // lagan1 is shown with lagan2 hidden, the same pair GetAward restores after a prize. A spin
+        // that closing the panel cut short goes on: Update turns the needle while startRot holds,
+        // and the needle's adjustment, whose coroutine the close stopped, starts again, so the paid
+        // prize is granted and OnStart accepts the next spin.
+        if (isAdjust)
+        {
+            StartCoroutine("AdjustNeedle");
+        }
     }
     void Update()
     {
@@ -95,14 +100,15 @@ public class LotteryUI : MonoBehaviour
     IEnumerator AdjustNeedle()
     {
         isAdjust = true;
-        // The stop angle sits in the target slot with a random offset. For example, targetAward 3
-        // and a roll of 10 give 72 + 10 − 15 = 67, which GetAward maps to index (67+18)/36 = 2,
-        // the third award.
-        float rot = (targetAward - 1) * 36 + Random.Range(0, 36) - 15;
+        // The stop angle sits in the target slot with a random offset of −15 to 15 degrees, so that
+        // the needle, which stops up to 1 degree above it, stays inside the slot's ±18. For example,
+        // targetAward 3 and a roll of 10 give 72 + 10 − 15 = 67, which GetAward maps to index
+        // (67+18)/36 = 2, the third award.
+        float rot = (targetAward - 1) * 36 + Random.Range(0, 31) - 15;
         float speed = Mathf.Abs(needle.transform.localRotation.eulerAngles.z - rot) / 5f;
 
         // The % 360 treats angles a full turn apart as equal. eulerAngles.z is always in 0..360,
-        // while rot can be negative: targetAward 1 gives −15 to 20.
+        // while rot can be negative: targetAward 1 gives −15 to 15.
         while (Mathf.Abs(needle.transform.localRotation.eulerAngles.z - rot) % 360 > 1)
         {
             speed = Mathf.Abs(needle.transform.localRotation.eulerAngles.z - rot) % 360 / 5f;

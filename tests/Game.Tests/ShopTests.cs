@@ -131,9 +131,25 @@ public class ShopTests
     public void LotterySpinsForCoinsThenFallsBackToBilling()
     {
         var game = new GameRun();
-        string screen = game.Run("wait 10", "press MainUI OnLottery", "press LotteryUI OnStart", "wait 8", "screen");
+        game.Run("wait 10", "press MainUI OnLottery");
+        // Random is seeded as the spin starts: it rolls the diamond's slot, and a stop angle near that slot's edge.
+        game.Seed(29);
+        string screen = game.Run("press LotteryUI OnStart", "wait 8", "screen");
         Assert.Contains(A + "LotteryUI/coinNum: 0", screen);
-        Assert.Matches(A + "LotteryUI/awardInfo: .+\\+\\d+", screen);
+        Assert.Contains(A + "LotteryUI/awardInfo: 钻石+1", screen);
+        game.Run("press LotteryUI OnStart", "wait 2");
+        Assert.Contains("PaymentJoy charge 12 failed", game.Log.ToString());
+    }
+
+    [Fact]
+    public void ALotterySpinCutShortByClosingThePanelPaysWhenItOpensAgain()
+    {
+        var game = new GameRun();
+        game.Run("wait 10", "press MainUI OnLottery");
+        game.Seed(29);
+        // The panel closes while the needle creeps round to the diamond's slot, and opens again.
+        string screen = game.Run("press LotteryUI OnStart", "wait 3.8", "press LotteryUI OnClose", "press MainUI OnLottery", "wait 5", "screen");
+        Assert.Contains(A + "LotteryUI/awardInfo: 钻石+1", screen);
         game.Run("press LotteryUI OnStart", "wait 2");
         Assert.Contains("PaymentJoy charge 12 failed", game.Log.ToString());
     }
