@@ -62,6 +62,7 @@ public class SevenDayRewardUI : MonoBehaviour {
 		string[] dataArr = loginDayStr.Split("_"[0]);
 		
 		loginDay = int.Parse(dataArr[1]);
+		isGet = true;
 		
 		if(int.Parse(dataArr[0]) != System.DateTime.Now.Day)
 		{
