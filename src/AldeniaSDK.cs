@@ -576,7 +576,7 @@ public class AldeniaSDK : MonoBehaviour
         {
             return;
         }
-        Destroy(activityImg);
+        Destroy(activityImage);
         if (activity.data.type == 1 || activity.data.type == 2)
         {
             PlatformSDKManager.instance.activityCallback(activity.data.type);
@@ -671,13 +671,13 @@ public class AldeniaSDK : MonoBehaviour
                 cdkey.status = int.Parse(json["status"] + string.Empty);
                 JsonData jsonData = json["data"];
                 
-                if (jsonData != null && jsonData.IsObject)
+                if (jsonData != null && (jsonData.IsArray || jsonData.IsObject))
                 {
                     cdkey.items = new AldeniaCDKeyItem[jsonData.Count];
                     AldeniaCDKeyItem item = null;
                     int i = 0;
                     Debug.Log("PrintItemList:========Start=======");
-                    foreach (JsonData jd in (IDictionary)jsonData)
+                    foreach (JsonData jd in jsonData.IsArray ? (IList)jsonData : ((IDictionary)jsonData).Values)
                     {
                         Debug.Log("type:" + jd["type"] + "|goodId:" + jd["goodId"] + "|num:" + jd["num"]);
                         item = new AldeniaCDKeyItem();                      
@@ -730,6 +730,7 @@ public class AldeniaSDK : MonoBehaviour
         JsonData json = JsonMapper.ToObject(data);
         if (json["status"] + string.Empty == "0")
         {
+           PetUpdateController.self.checkUpdate();
            return;
         }
         dropActId = int.Parse(json["dropid"] + string.Empty);
@@ -994,7 +995,7 @@ public class AldeniaSDK : MonoBehaviour
         {
             return;
         }
-        string logStr = "{\"logid\":\"" + logId + "\",\"score\":\"" + score + "\",\"distance\":\"" + distance + "\",\"revieveCount\":\"" + revieveCount + "\",\"itemCosts\":\"" + JsonMapper.ToJson(logItems) + "\"}";
+        string logStr = "{\"logid\":\"" + logId + "\",\"score\":\"" + score + "\",\"distance\":\"" + distance + "\",\"revieveCount\":\"" + revieveCount + "\",\"itemCosts\":\"" + JsonMapper.ToJson(logItems).Replace("\"", "\\\"") + "\"}";
         Debug.Log("sendPlayLog:" + logStr);
         mJavaClass.CallStatic("addRechargeLogT", new object[] { logStr, string.Empty });
     }

@@ -113,6 +113,11 @@ public class PetUpdateController : MonoBehaviour
 		WWW www = new WWW(this.configServerUrl);
 		yield return www;
 		Debug.Log(www.text);
+		if (www.error != null)
+		{
+			www.Dispose();
+			yield break;
+		}
 		string data = www.text;
 		www.Dispose();
 		this.saveDataToLocal(data);

@@ -266,10 +266,11 @@ public class PlatformSDKManager : MonoBehaviour {
 
     public void showAlert(string info) {
         if (isEditor == false) {
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            jo.Call("unityCallShowAlert", info);
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")) {
+                    jo.Call("unityCallShowAlert", info);
+                }
+            }
         }
     }
 

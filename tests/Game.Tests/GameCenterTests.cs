@@ -2,6 +2,8 @@
 // the game-center stand-in answers from its data file, which a test may write before the start.
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
 using Xunit;
 
 public class GameCenterTests
@@ -55,6 +57,19 @@ public class GameCenterTests
         Assert.Null(game.Saved("gamePackage_"));
         Assert.DoesNotContain("[inputUI]", screen);
         Assert.DoesNotContain("[shotLoadingUI]", screen);
+    }
+
+    [Fact]
+    public void ACdKeyReplyGivesItsItemsAsAListOrKeyed()
+    {
+        var game = new GameRun();
+        game.Run("wait 10");
+        dynamic sdk = ((dynamic)game.Type("PlatformSDKManager").GetField("instance").GetValue(null)).aldeniaSdk;
+        System.Type type = game.Type("AldeniaSDK");
+        type.GetField("isEditor", BindingFlags.NonPublic | BindingFlags.Instance).SetValue((object)sdk, true);
+        Assert.Equal(200, (int)sdk.getCDKey("BEAR-2014").items[1].num);
+        type.GetField("getCDKeyStr_editor", BindingFlags.NonPublic | BindingFlags.Instance).SetValue((object)sdk, "{'status':1,'data':{'3':{'type':2,'goodId':1,'num':300}}}");
+        Assert.Equal(300, (int)sdk.getCDKey("BEAR-2014").items[0].num);
     }
 
     [Fact]
@@ -144,5 +159,11 @@ public class GameCenterTests
         Assert.Contains("SdkAPI page: share 3 news", game.Log.ToString());
         Assert.Contains("Taobao link http://t.example/a", game.Log.ToString());
         Assert.Contains("{\\\"logid\\\":\\\"2\\\",\\\"itemId\\\":\\\"100\\\"}", File.ReadAllText(Path.Combine(game.Data, "gamecenter.json")));
+        dynamic sdk = game.Type("PlatformSDKManager").GetField("instance").GetValue(null);
+        sdk.useItem(801);
+        sdk.useItem(801);
+        sdk.onGameOver(10, 20, 0);
+        JsonArray logs = JsonNode.Parse(File.ReadAllText(Path.Combine(game.Data, "gamecenter.json")))["logs"].AsArray();
+        Assert.Equal("[\"801_2\"]", (string)JsonNode.Parse((string)logs[logs.Count - 1])["itemCosts"]);
     }
 }

@@ -114,6 +114,16 @@ public class PetTests
     }
 
     [Fact]
+    public void AFailedDownloadOfNewerPetDataKeepsTheLocalCopy()
+    {
+        var game = new GameRun(before: g => File.WriteAllText(Path.Combine(g.Data, "gamecenter.json"), "{\"param\": {\"car\": 0, \"petConfig\": 2}}"));
+        game.Run("wait 10");
+        Assert.Contains("loadServerConfig.", game.Log.ToString());
+        Assert.True(new FileInfo(Path.Combine(game.Data, "petConfig.txt")).Length > 100);
+        Assert.DoesNotContain("Exception", game.Log.ToString());
+    }
+
+    [Fact]
     public void FairyInfoDeletesTheFairyForCoinsThenForDiamonds()
     {
         var game = new GameRun();
