@@ -51,10 +51,10 @@ public class LotteryUI : MonoBehaviour
     {
         lagan1.SetActive(true);
         lagan2.SetActive(false);
-        // lagan1 is shown with lagan2 hidden, the same pair GetAward restores after a prize. A spin
-        // that closing the panel cut short goes on: Update turns the needle while startRot holds,
-        // and the needle's adjustment, whose coroutine the close stopped, starts again, so the paid
-        // prize is granted and OnStart accepts the next spin.
+        // Only startRot is cleared here, and lagan1 is shown with lagan2 hidden, the same pair
+        // GetAward restores after a prize. A needle's adjustment, whose coroutine closing the panel
+        // stopped, starts again, so the paid prize is granted and OnStart accepts the next spin.
+        startRot = false;
         if (isAdjust)
         {
             StartCoroutine("AdjustNeedle");
