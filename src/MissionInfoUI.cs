@@ -204,6 +204,8 @@ public class MissionInfoUI : MonoBehaviour {
 	{
 		PlayerData.self.AddItem((ItemType)curMission.awardType,curMission.awardNum);
 		
+		MissionManager.self.GotoNextMission();
+		
 		yield return new WaitForSeconds(1f);
 		
 		StartCoroutine("ChangeMissions");
@@ -212,8 +214,6 @@ public class MissionInfoUI : MonoBehaviour {
 	IEnumerator ChangeMissions()
 	{
 		Debug.LogWarning(" Mission UI ChangeMission");
-		
-		MissionManager.self.GotoNextMission();
 		
 		curMission=MissionManager.self.curMission;
 		

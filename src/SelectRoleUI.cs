@@ -46,6 +46,7 @@ public class SelectRoleUI : MonoBehaviour {
 		
 		if (curRoleId < MaxRoles) 
 		{
+			StopAllCoroutines();
 			StartCoroutine("SwitchToNextRole");		
 		}
 	}
@@ -69,6 +70,7 @@ public class SelectRoleUI : MonoBehaviour {
 	{
 		if (curRoleId > 1) 
 		{
+			StopAllCoroutines();
 			StartCoroutine("SwitchToPreRole");
 		}
 	}

@@ -63,6 +63,17 @@ public class ProgressTests
     }
 
     [Fact]
+    public void TheAwardIsPaidOnceWhenTheMissionScreenClosesAsItIsPaid()
+    {
+        var game = new GameRun();
+        string screen = game.Run("wait 10", "press UIManager SwitchToMission", "wait 1.5", "press missionPanel JumpMission mission1/jumpBtn",
+            "press missionPanel JumpMission mission2/jumpBtn", "press missionPanel JumpMission mission3/jumpBtn", "press MissionUI OnBack",
+            "wait 3", "press UICamera ShowMissionUI", "wait 3", "screen");
+        Assert.Contains("MainUI/BuyCoinPanel/coin: 1100", screen);
+        Assert.Contains("missionPanel/mission1/detail2: Start 2 runs(0/2)", screen);
+    }
+
+    [Fact]
     public void AMissionMetAsARunStartsIsCompletedWithATip()
     {
         var game = new GameRun(before: g => g.Save("i isGuide=1", "i curMissionId=2", "i playtime=1"));

@@ -101,10 +101,12 @@ public class ShopTests
         string screen = new GameRun(game.Data).Run("wait 10", "press MainUI OnPlay", "screen");
         Assert.Contains("[paymentTipUI]", screen);
         Assert.Contains("[MainUI]", screen);
-        // The house shop, browsed to its last role (7, locked) before the role panel ever opened, selects that one.
+        // The house shop, browsed to its last role (7, locked; the last step pressed twice) before the role panel ever
+        // opened, selects that one.
         game = new GameRun();
         game.Run("wait 10");
-        for (int role = 1; role <= 7; role++) game.Run("press selectRole OnNext", "wait 1.5");
+        for (int role = 1; role <= 6; role++) game.Run("press selectRole OnNext", "wait 1.5");
+        game.Run("press selectRole OnNext", "press selectRole OnNext", "wait 1.5");
         screen = game.Run("press selectRole OnSelect", "press UICamera ShowShopUI", "press ShopUI OnBack", "wait 2", "press MainUI OnPlay", "screen");
         Assert.True(game.Find("3DUIHouse/Roles/8").activeSelf);
         Assert.Contains("[paymentTipUI]", screen);
