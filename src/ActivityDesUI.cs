@@ -48,7 +48,7 @@ public class ActivityDesUI : MonoBehaviour {
 
             Debug.Log("desStr:"+desStr);
          
-            if (info["uid"] != null && "" + info["uid"] + "" != "0" && "" + info["uid"] + "" != string.Empty)
+            if (info.ContainsKey("uid") && info["uid"] != null && "" + info["uid"] + "" != "0" && "" + info["uid"] + "" != string.Empty)
             {
                 gameIdLabel.text = "游戏ID:" + info["uid"] + "";
             }

@@ -15,11 +15,15 @@ public class ActivityPanel : MonoBehaviour {
     void onEmptyClick() {
         gameObject.SetActive(false);
         Destroy(gameObject);
+        UIManager.self.isShowingPopWin = false;
+        UIManager.self.showPopWindows();
     }
 
     void onImageClick() {
         PlatformSDKManager.instance.aldeniaSdk.onActivityClick();
         Destroy(gameObject);
+        UIManager.self.isShowingPopWin = false;
+        UIManager.self.showPopWindows();
     }
 
     void OnCancel() {

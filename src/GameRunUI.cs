@@ -58,7 +58,7 @@ public class GameRunUI : MonoBehaviour
         
         
         Color c = hurtSp.color;
-        c.a = 255;
+        c.a = 1;
         hurtSp.color = c;
         for(int i = 0; i < 200;i++)
         {

@@ -54,6 +54,7 @@ public class JieYingUI : MonoBehaviour {
 	private void SetCollectedEggProperties(PetEggNode petEgg){
 		// The label is rewritten from scratch, with a line added only for each nonzero bonus.
 		transform.FindChild("PropertyLabel").GetComponent<UILabel>().text = "属性\n";
+		transform.FindChild("PropertyLabel").GetComponent<UILabel>().color = new Vector4(1,1,1,1);
 		if(petEgg.defend!=0){
 			transform.FindChild("PropertyLabel").GetComponent<UILabel>().text += "抵挡受伤一次\n";
 		}

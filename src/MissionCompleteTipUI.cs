@@ -17,16 +17,16 @@ public class MissionCompleteTipUI : MonoBehaviour
     public void ShowTip(MissionInfo missionInfo)
     {
         int index = 0;
-        // The counter ends the loop after ten passes, since the delayed Destroy leaves childCount
-        // unchanged while it runs.
-        while (this.transform.childCount > 0)
+        // The counter walks the children, since the delayed Destroy leaves each of them in place
+        // while it runs; it stops after ten.
+        while (index < this.transform.childCount)
         {
             index++;
             if (index > 10)
             {
                 break;
             }
-            Destroy(this.transform.GetChild(0).gameObject, 0.4f);
+            Destroy(this.transform.GetChild(index - 1).gameObject, 0.4f);
         }
         mct = Instantiate(MissionCompleteTip) as GameObject;
         mct.transform.FindChild("detail").GetComponent<UILabel>().text = "任务:" + missionInfo.detail + " 完成";

@@ -99,7 +99,7 @@ public class ScollFriendList : MonoBehaviour
     /// </summary>
     private void ShowNextPage()
     {
-        if (curPage < friendList.Length / PageCount)
+        if (curPage < (friendList.Length - 1) / PageCount)
         {
             curPage = curPage + 1;
             ShowPage(curPage);

@@ -20,6 +20,7 @@ public class ScoreBoard : MonoBehaviour {
 	{
 
 		PlayerData.self.AddCoin(Mathf.FloorToInt(PlayerControl.self.PlayCoin * (1 + RoleManager.self.GetCoinAdd()) * (1 + FairyManager.self.coinAdd)));
+		ExpManager.self.AddExp(PlayerControl.self.Distance);
 		if (PlayerData.self.singleSurvivalCount > 30) {
 			RankManager.self.AddRankData (RoleManager.self.roleId.ToString (), PetManager.self.PetId.ToString (), Mathf.FloorToInt(PlayerControl.self.Score * (1 + (ExpManager.self.curLevel / 100.0f)) * (1 + FairyManager.self.scoreAdd)));
 		}
@@ -43,7 +44,6 @@ public class ScoreBoard : MonoBehaviour {
 		coin.text = string.Empty;
 		distance.text = string.Empty;
 		scoreAddLabel.text = string.Empty;		
-		ExpManager.self.AddExp(PlayerControl.self.Distance);
 		float totalScore = PlayerControl.self.Score * (1 + (ExpManager.self.curLevel / 100.0f)) * (1 + FairyManager.self.scoreAdd);
 		float curScore = PlayerControl.self.Score;
 		float stepf = (totalScore - curScore) * 0.05f;	
@@ -73,7 +73,7 @@ public class ScoreBoard : MonoBehaviour {
 		
 		level.text = ExpManager.self.curLevel + "";
 		exp.transform.localScale = new Vector3(375.2406f * ExpManager.self.GetCurLevelPercent(), 43.81f, 0);
-		scoreAddLabel.text = "加成\n+" + Mathf.FloorToInt(PlayerControl.self.Score * (ExpManager.self.curLevel / 100.0f) * (1 + FairyManager.self.scoreAdd)) + "";
-		coinAddLabel.text = "加成\n+" + Mathf.FloorToInt(PlayerControl.self.PlayCoin * (RoleManager.self.GetCoinAdd()) * (1 + FairyManager.self.coinAdd)) + "";
+		scoreAddLabel.text = "加成\n+" + Mathf.FloorToInt(totalScore - PlayerControl.self.Score) + "";
+		coinAddLabel.text = "加成\n+" + Mathf.FloorToInt(PlayerControl.self.PlayCoin * ((1 + RoleManager.self.GetCoinAdd()) * (1 + FairyManager.self.coinAdd) - 1)) + "";
 	}
 }

@@ -83,7 +83,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox {
 				{
 					itemId += "_1";
 				}
-				else if(items[1]>300 && items[1] < 500)
+				else if(items[1]>=300 && items[1] < 500)
 				{
 					itemId += "_2";
 				}
