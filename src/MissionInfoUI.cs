@@ -202,10 +202,6 @@ public class MissionInfoUI : MonoBehaviour {
 	
 	IEnumerator GetAward()
 	{
-		PlayerData.self.AddItem((ItemType)curMission.awardType,curMission.awardNum);
-		
-		MissionManager.self.GotoNextMission();
-		
 		yield return new WaitForSeconds(1f);
 		
 		StartCoroutine("ChangeMissions");
@@ -214,6 +210,10 @@ public class MissionInfoUI : MonoBehaviour {
 	IEnumerator ChangeMissions()
 	{
 		Debug.LogWarning(" Mission UI ChangeMission");
+		
+		PlayerData.self.AddItem((ItemType)curMission.awardType,curMission.awardNum);
+		
+		MissionManager.self.GotoNextMission();
 		
 		curMission=MissionManager.self.curMission;
 		
