@@ -202,8 +202,6 @@ public class MissionInfoUI : MonoBehaviour {
 	
 	IEnumerator GetAward()
 	{
-		PlayerData.self.AddItem((ItemType)curMission.awardType,curMission.awardNum);
-		
 		yield return new WaitForSeconds(1f);
 		
 		StartCoroutine("ChangeMissions");
@@ -212,6 +210,8 @@ public class MissionInfoUI : MonoBehaviour {
 	IEnumerator ChangeMissions()
 	{
 		Debug.LogWarning(" Mission UI ChangeMission");
+		
+		PlayerData.self.AddItem((ItemType)curMission.awardType,curMission.awardNum);
 		
 		MissionManager.self.GotoNextMission();
 		
