@@ -69,7 +69,7 @@ public class ExpManager : MonoBehaviour
 		this.ReadData();
 		int num = this.expConfig[this.curLevel];
 		this.curExp += Mathf.FloorToInt(exp);
-		while (this.curExp >= num)
+		while (this.curExp >= num && this.curLevel < this.expConfig.Length - 1 && this.expConfig[this.curLevel + 1] > 0)
 		{
 			this.curLevel++;
 			this.curExp -= num;

@@ -168,6 +168,15 @@ public class HazardTests
     }
 
     [Fact]
+    public void AtTheLastLevelARunsExperienceGathersWithoutRaisingTheLevel()
+    {
+        GameRun game = Dead("i roleLevel0=99", "i roleExp0=5050");
+        string screen = game.Run("press RescurrectionUI OnClose", "wait 4", "screen");
+        Assert.Contains(A + "ScoreCountUI/level: 99", screen);
+        Assert.Equal("i roleExp0=" + (5050 + Number(screen, "ScoreCountUI/distance")), game.Saved("roleExp0"));
+    }
+
+    [Fact]
     public void ExperienceGoesToTheRoleThatRanAndTheChestAddsToANewPlayersThousandCoins()
     {
         var game = new GameRun(before: g => g.Save("i isGuide=1", "i boughtRole2=1", "i roleExp0=50", "i roleExp2=30"));
