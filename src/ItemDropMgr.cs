@@ -205,6 +205,7 @@ public class ItemDropMgr
         new int[] { 20, 90, 70 },
         new int[] { 9999, 100, 70 },
     };
+    private static int[][] normalGoodsDropTable = goodsDropTable;
     /// <summary>
     /// Same layout as goodsDropTable: {highest chest number for the row, percent chance of a goods
     /// roll, percent chance that the roll is a card attempt rather than the other reward}. Rows are
@@ -240,7 +241,7 @@ public class ItemDropMgr
         new int[] { 4, 50, 100 },
         new int[] { 8, 100, 300 },
         new int[] { 12, 300, 500 },
-        new int[] { 15, 500, 100 },
+        new int[] { 15, 500, 1000 },
         new int[] { 9999, 1000, 2000 },
     };
     //动画名称表
@@ -275,11 +276,15 @@ public class ItemDropMgr
     public static void InitActivity(int idVal)
     {
         // A positive id also replaces goodsDropTable with the event table. A later call with 0 or
-        // less leaves goodsDropTable as the event table.
+        // less puts the normal table back.
         activityId = idVal;
         if (activityId > 0)
         {
             goodsDropTable = activityGoodsDropTable;
+        }
+        else
+        {
+            goodsDropTable = normalGoodsDropTable;
         }
     }
 

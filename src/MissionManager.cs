@@ -133,8 +133,11 @@ public class MissionManager : MonoBehaviour {
 	private void CheckMission(MissionInfo mission)
 	{
 		// Each case completes the mission once its counter reaches quantity, casting targetId to
-		// ItemType where one item is counted. isComplete is not consulted, so a met mission is
-		// completed again on every check, clearing its counters and saving each time.
+		// ItemType where one item is counted. A mission already complete is not checked again.
+		if(mission.isComplete)
+		{
+			return;
+		}
 		switch(mission.type)
 		{
 		case MissionType.RunDistance:			//跑完某段距离，

@@ -228,6 +228,7 @@ public class PlayerData : MonoBehaviour {
         return playtime;
     }
     public void DeletePlayTime() {
+        playtime = 0;
         PlayerPrefs.DeleteKey("playtime");
     }
 
@@ -247,6 +248,7 @@ public class PlayerData : MonoBehaviour {
         return doLotteryNum;
     }
     public void DeleteDoLotteryNum() {
+        doLotteryNum = 0;
         PlayerPrefs.DeleteKey("doLotteryNum");
     }
 
@@ -258,6 +260,7 @@ public class PlayerData : MonoBehaviour {
         return defeatBoss;
     }
     public void DeleteDefeatBoss() {
+        defeatBoss = 0;
         PlayerPrefs.DeleteKey("defeatBoss");
     }
 
@@ -377,16 +380,16 @@ public class PlayerData : MonoBehaviour {
                 AddApple(num);
                 break;
             case ItemType.Magnet:
-                PropManager.self.AddPropNum(PropType.Magnet, 1);
+                PropManager.self.AddPropNum(PropType.Magnet, num);
                 break;
             case ItemType.Daijinjuan15:
-                ItemDropMgr.SetTicket(15, ItemDropMgr.GetTicket(15) + 1);
+                ItemDropMgr.SetTicket(15, ItemDropMgr.GetTicket(15) + num);
                 break;
             case ItemType.Melcon:
-                ItemDropMgr.SetMelon(ItemDropMgr.GetMelon() + 1);
+                ItemDropMgr.SetMelon(ItemDropMgr.GetMelon() + num);
                 break;
             case ItemType.Peach:
-                ItemDropMgr.SetPeach(ItemDropMgr.GetPeach() + 1);
+                ItemDropMgr.SetPeach(ItemDropMgr.GetPeach() + num);
                 break;
             default:
                 break;

@@ -82,7 +82,7 @@ public class ProgressTests
         var game = new GameRun(before: g => g.Save("i curMissionId=2", "s completeIdsStr=4", "i playtime=2"));
         Assert.Contains("mission1/detail2: Start 2 runs(2/2)", game.Run("wait 10", "press UICamera ShowMissionUI", "screen"));
         Assert.Equal("s completeIdsStr=4", game.Saved("completeIdsStr"));
-        Assert.Null(game.Saved("playtime"));
+        Assert.Equal("i playtime=2", game.Saved("playtime"));
         Assert.Equal(0, game.Self("MissionCompleteTipUI").transform.childCount);
     }
 
@@ -91,6 +91,9 @@ public class ProgressTests
     {
         var game = new GameRun(before: g => g.Save("i curMissionId=4"));
         Assert.Contains("mission2/detail2: Spin the lottery once(0/1)", game.Run("wait 10", "press UICamera ShowMissionUI", "screen"));
+        // A spin before the stage begins does not count toward it.
+        game = new GameRun(before: g => g.Save("i curMissionId=3", "s completeIdsStr=7,8,9", "i doLotteryNum=1"));
+        Assert.Contains("mission2/detail2: Spin the lottery once(0/1)", game.Run("wait 10", "press UICamera ShowMissionUI", "wait 3", "screen"));
         game = new GameRun(before: g => g.Save("i curMissionId=2", "i playtime=1"));
         game.Run("wait 10", "press PlayerData AddSlideObstacle", "press UICamera ShowMissionUI");
         Assert.Equal("s completeIdsStr=5", game.Saved("completeIdsStr"));
@@ -193,6 +196,17 @@ public class ProgressTests
         Assert.Contains("[MainUI]", screen);
         Assert.Contains("PuzzleUI/group_", screen);
         Assert.True(game.Self("UIManager").MainUI.GetComponent(game.Type("MainUI")).moneyPanel.activeSelf);
+    }
+
+    [Fact]
+    public void TheThirteenthChestOfARunGivesFiveHundredCoinsOrMore()
+    {
+        GameRun game = Ended(new GameRun(before: g => g.Save("i isGuide=1")), g =>
+        {
+            g.Seed(1);
+            for (int i = 0; i < 12; i++) g.Type("ItemDropMgr").GetMethod("AddBox").Invoke(null, null);
+        });
+        Assert.InRange(int.Parse(game.Run("screen").Split("ScoreCountUI/reward_1/num: x")[1].Split('\n')[0]), 500, 999);
     }
 
     [Fact]
