@@ -27,10 +27,10 @@ public class EXCELREADER : MonoBehaviour {
 		Debug.Log(connectionString);
 	    string commandText      = "SELECT * FROM [Sheet1$]";
 
-	    OdbcConnection olecon    = new OdbcConnection(@connectionString);
+	    using OdbcConnection olecon    = new OdbcConnection(@connectionString);
 	    OdbcCommand    olecomm   = new OdbcCommand(commandText, olecon);	    
 	    olecon.Open();
-	    OdbcDataReader oleReader = olecomm.ExecuteReader();
+	    using OdbcDataReader oleReader = olecomm.ExecuteReader();
 
 	    dtYourData.Load(oleReader);
 	    oleReader.Close();
@@ -87,6 +87,7 @@ public class EXCELREADER : MonoBehaviour {
             
 
 		}
+		sr.Close();
 	}
 
 	string UnicodeToString(string unicodeStr) {

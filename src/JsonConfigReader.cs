@@ -39,6 +39,7 @@ public class JsonConfigReader : MonoBehaviour {
 			Debug.Log(str2);
 			Debug.Log(uncode(str2));
         }
+        strStream.Close();
     }
 	
 	string UnicodeToString(string unicodeStr)

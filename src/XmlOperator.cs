@@ -1,9 +1,10 @@
 /*
  * Test screen that saves and loads a UserData record as XML in a text file under
- * Application.dataPath. Start writes one default record only when the file does not exist yet. The
- * save button rewrites the file with the same record on ten lines. The load button reads up to ten
- * lines, deserializes each as a UserData, and shows the first. Each record must fit on one line,
- * because Load treats every line as a whole XML document.
+ * Application.persistentDataPath, the folder a phone lets the game write. Start writes one default
+ * record only when the file does not exist yet. The save button rewrites the file with the same
+ * record on ten lines. The load button reads up to ten lines, deserializes each as a UserData, and
+ * shows the first. Each record must fit on one line, because Load treats every line as a whole XML
+ * document.
  */
 using System.Text;
 using System.IO;
@@ -29,7 +30,7 @@ public class XmlOperator : MonoBehaviour
     void Awake()
     {
         // Set in Awake so the path is ready before Start runs FirstSave.
-        _FileLocation = Application.dataPath;
+        _FileLocation = Application.persistentDataPath;
     }
 
     void Start()

@@ -55,13 +55,15 @@ public class ToolsTests
     [Fact]
     public void XmlOperatorWritesItsDefaultRecordOnlyWithoutAFileThenSavesAndLoads()
     {
-        string assets = Assets(""), xml = Path.Combine(assets, "CeshiData.xml");
-        Tools(assets).Run("wait 0.1");
+        // The file lies in the device folder, as on a phone, where the Assets folder is read-only.
+        string assets = Assets(""), data = Directory.CreateTempSubdirectory("game").FullName, xml = Path.Combine(data, "CeshiData.xml");
+        Func<GameRun> tools = () => new GameRun(data, "Tools", g => g.Set("UnityEngine.Application", "dataPath", assets));
+        tools().Run("wait 0.1");
         Assert.Single(File.ReadAllLines(xml), line => line.Contains("<Ceshi1>中文测试</Ceshi1>"));
         File.WriteAllText(xml, "kept");
-        Tools(assets).Run("wait 0.1");
+        tools().Run("wait 0.1");
         Assert.Equal("kept", File.ReadAllText(xml));
-        string screen = Tools(assets).Run("click save", "click load", "screen");
+        string screen = tools().Run("click save", "click load", "screen");
         Assert.Equal(10, File.ReadAllLines(xml).Length);
         Assert.Contains("[OnGUI]\nceshi1\n测试2\n1.23\n50\n", screen);
     }
