@@ -50,7 +50,7 @@ public class AssetManager: MonoBehaviour
 
 		int i = 0;
 		curveRoadNames = new Dictionary<string, List<string>>();
-		for (i = 1; i <= 3; i++) {
+		for (i = 1; i <= countInTheme.Length; i++) {
 			List<string> list = new List<string> ();
 			curveRoadNames.Add (i.ToString (), list);
 		}

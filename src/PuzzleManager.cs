@@ -5,7 +5,7 @@ public class PuzzleManager : MonoBehaviour
     public GameObject puzzle;
 	public static PuzzleManager self;
 	public PuzzleData[] puzzleDatas;
-    public int MaxPuzzle = 6;
+    public int MaxPuzzle = 4;
     public int awardPuzzleId = -1;
     public string[] puzzleNames = new string[] {"6016", "6017", "6018", "6019", "6020", "6021", "6022", "6023", "6024", "6025", "6026", "6027",
                                                 "6035", "6036", "6037", "6038"};
