@@ -228,7 +228,6 @@ public class PlayerData : MonoBehaviour {
         return playtime;
     }
     public void DeletePlayTime() {
-        playtime = 0;
         PlayerPrefs.DeleteKey("playtime");
     }
 
@@ -248,7 +247,6 @@ public class PlayerData : MonoBehaviour {
         return doLotteryNum;
     }
     public void DeleteDoLotteryNum() {
-        doLotteryNum = 0;
         PlayerPrefs.DeleteKey("doLotteryNum");
     }
 
@@ -260,7 +258,6 @@ public class PlayerData : MonoBehaviour {
         return defeatBoss;
     }
     public void DeleteDefeatBoss() {
-        defeatBoss = 0;
         PlayerPrefs.DeleteKey("defeatBoss");
     }
 

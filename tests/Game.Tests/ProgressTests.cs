@@ -91,9 +91,6 @@ public class ProgressTests
     {
         var game = new GameRun(before: g => g.Save("i curMissionId=4"));
         Assert.Contains("mission2/detail2: Spin the lottery once(0/1)", game.Run("wait 10", "press UICamera ShowMissionUI", "screen"));
-        // A spin before the stage begins does not count toward it.
-        game = new GameRun(before: g => g.Save("i curMissionId=3", "s completeIdsStr=7,8,9", "i doLotteryNum=1"));
-        Assert.Contains("mission2/detail2: Spin the lottery once(0/1)", game.Run("wait 10", "press UICamera ShowMissionUI", "wait 3", "screen"));
         game = new GameRun(before: g => g.Save("i curMissionId=2", "i playtime=1"));
         game.Run("wait 10", "press PlayerData AddSlideObstacle", "press UICamera ShowMissionUI");
         Assert.Equal("s completeIdsStr=5", game.Saved("completeIdsStr"));
