@@ -377,16 +377,16 @@ public class PlayerData : MonoBehaviour {
                 AddApple(num);
                 break;
             case ItemType.Magnet:
-                PropManager.self.AddPropNum(PropType.Magnet, 1);
+                PropManager.self.AddPropNum(PropType.Magnet, num);
                 break;
             case ItemType.Daijinjuan15:
-                ItemDropMgr.SetTicket(15, ItemDropMgr.GetTicket(15) + 1);
+                ItemDropMgr.SetTicket(15, ItemDropMgr.GetTicket(15) + num);
                 break;
             case ItemType.Melcon:
-                ItemDropMgr.SetMelon(ItemDropMgr.GetMelon() + 1);
+                ItemDropMgr.SetMelon(ItemDropMgr.GetMelon() + num);
                 break;
             case ItemType.Peach:
-                ItemDropMgr.SetPeach(ItemDropMgr.GetPeach() + 1);
+                ItemDropMgr.SetPeach(ItemDropMgr.GetPeach() + num);
                 break;
             default:
                 break;

@@ -93,7 +93,7 @@ public class ProgressTests
         var game = new GameRun(before: g => g.Save("i curMissionId=2", "s completeIdsStr=4", "i playtime=2"));
         Assert.Contains("mission1/detail2: Start 2 runs(2/2)", game.Run("wait 10", "press UICamera ShowMissionUI", "screen"));
         Assert.Equal("s completeIdsStr=4", game.Saved("completeIdsStr"));
-        Assert.Null(game.Saved("playtime"));
+        Assert.Equal("i playtime=2", game.Saved("playtime"));
         Assert.Equal(0, game.Self("MissionCompleteTipUI").transform.childCount);
     }
 
@@ -204,6 +204,17 @@ public class ProgressTests
         Assert.Contains("[MainUI]", screen);
         Assert.Contains("PuzzleUI/group_", screen);
         Assert.True(game.Self("UIManager").MainUI.GetComponent(game.Type("MainUI")).moneyPanel.activeSelf);
+    }
+
+    [Fact]
+    public void TheThirteenthChestOfARunGivesFiveHundredCoinsOrMore()
+    {
+        GameRun game = Ended(new GameRun(before: g => g.Save("i isGuide=1")), g =>
+        {
+            g.Seed(1);
+            for (int i = 0; i < 12; i++) g.Type("ItemDropMgr").GetMethod("AddBox").Invoke(null, null);
+        });
+        Assert.InRange(int.Parse(game.Run("screen").Split("ScoreCountUI/reward_1/num: x")[1].Split('\n')[0]), 500, 999);
     }
 
     [Fact]
