@@ -50,10 +50,10 @@ public class PetEggManager {
 					    return i;
 				    }
                 }else{
-                    // The roll is 0 to 99 and succeeds when it is at most dropProply, so a
-                    // dropProply of 30 succeeds on 31 of 100 rolls.
+                    // The roll is 0 to 99 and succeeds when it is below dropProply, so a
+                    // dropProply of 30 succeeds on 30 of 100 rolls.
                     random = Random.Range(0, 100); // 0-100
-				    if(random <= petEgg.dropProply){
+				    if(random < petEgg.dropProply){
 					    return i;
 				    }
                 }

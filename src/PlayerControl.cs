@@ -71,7 +71,7 @@ public class PlayerControl : MonoBehaviour
 	public PlayerState playerState;
     
 	private Hashtable avoidObstacles;
-	private Hashtable reachItems;
+	private Hashtable reachItems = new Hashtable();
 	
 	private Transform tr;
 	private SkinnedMeshRenderer[] skinnedMeshRenderers;

@@ -146,9 +146,9 @@ public class ResurrectionUI : MonoBehaviour {
 
 	void OnClose()
 	{
-		RankManager.self.AddRankData(RoleManager.self.roleId.ToString(), PetManager.self.PetId.ToString(), Mathf.FloorToInt(PlayerControl.self.Score * (1 + (ExpManager.self.curLevel / 100.0f)) * (1 + FairyManager.self.scoreAdd)));
 		UIManager.self.ShowPanel(UIManager.self.RescurrectionUI, false);
 		UIManager.self.ShowPanel(UIManager.self.ScoreCountUI, true);
+		RankManager.self.AddRankData(RoleManager.self.roleId.ToString(), PetManager.self.PetId.ToString(), Mathf.FloorToInt(PlayerControl.self.Score * (1 + (ExpManager.self.curLevel / 100.0f)) * (1 + FairyManager.self.scoreAdd)));
 		ScoreCountPanel.self.UpdatePlayerData();
     }
 

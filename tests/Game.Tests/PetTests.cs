@@ -266,7 +266,7 @@ public class PetTests
     public void AnEggDropsOnItsChanceOnceThePlayerHasOne()
     {
         // Random is seeded as the run's end opens the chest and rolls the eggs' chances: no roll passes, then egg 3's.
-        foreach ((int seed, string drop) in new[] { (1, null), (2, "Pet 3") })
+        foreach ((int seed, string drop) in new[] { (1, null), (4, "Pet 3") })
         {
             var game = Saved(Stage(1, "IsCollected").Append("i isGuide=1").ToArray());
             Die(game);

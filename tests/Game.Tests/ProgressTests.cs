@@ -98,6 +98,14 @@ public class ProgressTests
     }
 
     [Fact]
+    public void AMarkerStageShowsOnTheMissionScreenBeforeAnyRun()
+    {
+        var game = new GameRun(before: g => g.Save("i curMissionId=3"));
+        Assert.Contains("mission2/detail2: Pass marker 1", game.Run("wait 10", "press UICamera ShowMissionUI", "screen"));
+        Assert.DoesNotContain("Exception", game.Log.ToString());
+    }
+
+    [Fact]
     public void TheLotteryRowCountsSpinsAndTheSlideMissionClearsOnlyItsOwnCount()
     {
         var game = new GameRun(before: g => g.Save("i curMissionId=4"));
