@@ -13,7 +13,7 @@ public class FlyBullet : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		time += Time.deltaTime;
-		transform.Translate(new Vector3(0,0,speed*Time.deltaTime + time*acc),Space.Self);
+		transform.Translate(new Vector3(0,0,speed*Time.deltaTime + time*acc*30*Time.deltaTime),Space.Self);
 		if(time > 3)
 		{
 			Destroy(gameObject);

@@ -43,7 +43,6 @@ public class GameManager : MonoBehaviour
 		{
 			restart = false;
 			StartCoroutine("RestartGame");
-			ResumeGame();
 		}
 	}
 

@@ -53,7 +53,6 @@ public class HunterControl : MonoBehaviour {
 						animation.CrossFade("OnPlayerDie");
 						break;
 					}
-					timer += Time.deltaTime;
 					if(timer > 3)
 					{
 						hunterState = HunterState.BackoutScreen;

@@ -1174,6 +1174,7 @@ public class PlayerControl : MonoBehaviour
 	
 	public void StartHighJump(float speed, float gravity)
 	{
+		Master.preGameMode = Master.gameMode;
 		EndHighJump();
 		
 		modeCtrl.ani.Stop();
@@ -1182,7 +1183,6 @@ public class PlayerControl : MonoBehaviour
 		upTime = 0;
 		isSlide = false;
 		isHighJump = true;
-		Master.preGameMode = Master.gameMode;
 		Master.gameMode = GameMode.HighJump;
 		modeCtrl.playHighJump();
 	}

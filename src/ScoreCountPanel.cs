@@ -462,13 +462,19 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox {
 				temp = imgs[i];
 			}
 			
-			if(i < imgs.Length - 1)
+			if(formRight && i < imgs.Length - 1)
 			{
 				imgs[i] = imgs[i+1];
-			}else
+			}else if(formRight)
 			{
 				imgs[i] = temp;
 			}
+		}
+		if(!formRight)
+		{
+			temp = imgs[imgs.Length - 1];
+			System.Array.Copy(imgs, 0, imgs, 1, imgs.Length - 1);
+			imgs[0] = temp;
 		}
 	}
 	
