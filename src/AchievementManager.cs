@@ -184,7 +184,7 @@ public class AchievementManager : MonoBehaviour {
 		string[] roles = allContent.Split(new char[]{'\r'});
 		achievementList = new AchievementInfo[roles.Length-1];
 		for(int i =0 ;i < roles.Length -1;i ++){
-			content = roles[i] as string;
+			content = roles[i];
 			JsonData jd = JsonMapper.ToObject(ProjectUtil.self.uncode(content));
 			AchievementInfo am = new AchievementInfo();
 			am.id = int.Parse(jd["id"] + "");
