@@ -181,10 +181,10 @@ public class AchievementManager : MonoBehaviour {
 	private void readConfigData(){
 		string content;
 		string allContent = achievementTxt.text;
-		string[] roles = allContent.Split(new char[]{'\r'});
-		achievementList = new AchievementInfo[roles.Length-1];
-		for(int i =0 ;i < roles.Length -1;i ++){
-			content = roles[i];
+		string[] lines = allContent.Split(new char[]{'\r'});
+		achievementList = new AchievementInfo[lines.Length-1];
+		for(int i =0 ;i < lines.Length -1;i ++){
+			content = lines[i];
 			JsonData jd = JsonMapper.ToObject(ProjectUtil.self.uncode(content));
 			AchievementInfo am = new AchievementInfo();
 			am.id = int.Parse(jd["id"] + "");

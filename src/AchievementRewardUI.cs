@@ -143,9 +143,9 @@ public class AchievementRewardUI : MonoBehaviour {
 
     void checkRewardItem()
     {
-        int a = rewardItems.Length;
+        int count = rewardItems.Length;
 
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < count; i++)
         {
             rewardItems[i].FindChild("shineSp").gameObject.SetActive(false);
             rewardItems[i].FindChild("gotRewardSp").gameObject.SetActive(AchievementManager.self.isGotReward(i));

@@ -26,9 +26,9 @@ public class AchievementUI : MonoBehaviour
 
 	void Awake(){
 		GameObject obj ;
-		int q = AchievementManager.self.achievementList.Length;
-		itemList = new GameObject[q];
-		for(int i = 0;i < q;i ++){
+		int itemCount = AchievementManager.self.achievementList.Length;
+		itemList = new GameObject[itemCount];
+		for(int i = 0;i < itemCount;i ++){
 			obj = Instantiate(item) as GameObject;
 			obj.transform.parent = itemParent.transform;
 			obj.transform.localPosition = new Vector3(0,-itemHeight*i - startY,0);
@@ -68,8 +68,8 @@ public class AchievementUI : MonoBehaviour
             numTipLabel.text = canget + string.Empty;
         }
 
-        int Q = AchievementManager.self.achievementList.Length;
-        for (int a = 0; a < Q; a++)
+        int itemCount = AchievementManager.self.achievementList.Length;
+        for (int a = 0; a < itemCount; a++)
         {
             itemList[a].GetComponent<AchievementListItem>().refresh(a);
         }

@@ -92,11 +92,11 @@ public class ActivityDesUI : MonoBehaviour {
     private string getTicketStr()
     {
         string str = string.Empty;
-        int s1 = ItemDropMgr.GetTicket(5);
-        int s2 = ItemDropMgr.GetTicket(15);
-        int s3 = ItemDropMgr.GetTicket(30);
+        int tickets5 = ItemDropMgr.GetTicket(5);
+        int tickets15 = ItemDropMgr.GetTicket(15);
+        int tickets30 = ItemDropMgr.GetTicket(30);
         // With 2, 0 and 7 tickets for 5, 15 and 30, the result is 5_2,15_0,30_7.
-        str = "5_"+s1+",15_"+s2+",30_"+s3;
+        str = "5_"+tickets5+",15_"+tickets15+",30_"+tickets30;
         return str;
     }
 

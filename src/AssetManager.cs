@@ -159,11 +159,11 @@ public class AssetManager: MonoBehaviour
 		}
 
 		int len = MapList.Length;
-		int num = 0;
+		int copyCount = 0;
 		for (int j = 0; j < len; ++j) {
 			MapNode node = MapList [j].GetComponent<MapNode> ();
-			num = InstantiateNum (node);
-			for (int k = 0; k < num; ++k) {
+			copyCount = InstantiateNum (node);
+			for (int k = 0; k < copyCount; ++k) {
 				GameObject obj = GameObject.Instantiate (MapList [j], initLocation, Quaternion.identity) as GameObject;
 				yield return 1;
 				addObject (obj);

@@ -132,9 +132,9 @@ public class BossControl : MonoBehaviour {
 			path = p==0? 0 : 1;
 		}
 
-		GameObject obj2 = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
-		obj2.transform.parent = MapManager.self.curMap.transform;
-		obj2.transform.localRotation = Quaternion.identity;
+		GameObject sideBomb = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
+		sideBomb.transform.parent = MapManager.self.curMap.transform;
+		sideBomb.transform.localRotation = Quaternion.identity;
 
 		if(Random.Range(0,10)<3)
 		CreateWeapon();
@@ -157,16 +157,16 @@ public class BossControl : MonoBehaviour {
 			path = p==0? 0 : 1;
 		}
 		
-		GameObject obj2 = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
-		obj2.transform.parent = MapManager.self.curMap.transform;
-		obj2.transform.localRotation = Quaternion.identity;
+		GameObject sideBomb = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
+		sideBomb.transform.parent = MapManager.self.curMap.transform;
+		sideBomb.transform.localRotation = Quaternion.identity;
 		if(Random.Range(0,10)<7)
 		CreateWeapon();
 	}
 	
 	void CreateWeapon(){
-		int tt = Random.Range(0,3) - 1;
-		GameObject obj = (GameObject)Instantiate(weapon,gameObject.transform.position + tt* PlayerControl.self.MaxShift * Vector3.Normalize(target.right)+transform.forward*50,Quaternion.identity);
+		int lane = Random.Range(0,3) - 1;
+		GameObject obj = (GameObject)Instantiate(weapon,gameObject.transform.position + lane* PlayerControl.self.MaxShift * Vector3.Normalize(target.right)+transform.forward*50,Quaternion.identity);
 		obj.transform.parent = MapManager.self.curMap.transform;
 		obj.transform.localRotation = Quaternion.identity;
 	}

@@ -24,12 +24,12 @@ public class BossManager : MonoBehaviour {
 			Transform target = PlayerControl.self.transform;
 			if(MapManager.self.themeId == 1){
 				boss = (GameObject)Instantiate(BossFly,target.position+target.up*50f-target.forward*20f,target.rotation);
-				BossControl be = boss.GetComponent<BossControl>();
-				be.FlyIntoScreen();
+				BossControl bossControl = boss.GetComponent<BossControl>();
+				bossControl.FlyIntoScreen();
 			}else if(MapManager.self.themeId == 2){
 				boss = (GameObject)Instantiate(BossShan,target.position-target.forward*20f,target.rotation);
-				BossShanControl be = boss.GetComponent<BossShanControl>();
-				be.FlyIntoScreen();
+				BossShanControl shanControl = boss.GetComponent<BossShanControl>();
+				shanControl.FlyIntoScreen();
 			}
 			break;
 		}

@@ -98,9 +98,9 @@ public class BossShanControl : MonoBehaviour {
 			path = p==0? 0 : 1;
 		}
 		
-		GameObject obj2 = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
-		obj2.transform.parent = MapManager.self.curMap.transform;
-		obj2.transform.localRotation = Quaternion.identity;
+		GameObject sideBomb = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
+		sideBomb.transform.parent = MapManager.self.curMap.transform;
+		sideBomb.transform.localRotation = Quaternion.identity;
 	}
 	
 	IEnumerator CreateBomb3()
@@ -120,8 +120,8 @@ public class BossShanControl : MonoBehaviour {
 			path = p==0? 0 : 1;
 		}
 		
-		GameObject obj2 = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
-		obj2.transform.parent = MapManager.self.curMap.transform;
-		obj2.transform.localRotation = Quaternion.identity;
+		GameObject sideBomb = (GameObject)Instantiate(bomb,gameObject.transform.position + path * PlayerControl.self.MaxShift * Vector3.Normalize(target.right),Quaternion.identity);
+		sideBomb.transform.parent = MapManager.self.curMap.transform;
+		sideBomb.transform.localRotation = Quaternion.identity;
 	}
 }

@@ -281,19 +281,19 @@ public class CreateCoins : MonoBehaviour
 	{
 		SplineController[] sc = gameObject.GetComponents<SplineController>();
 		
-		SplineController mesh = null;
+		SplineController spline = null;
 		if (splineControllers == null)
 			return;
 		for(int k = 0; k < splineControllers.Length; k ++)
 		{
-			mesh = splineControllers[k];
-			if (mesh)
+			spline = splineControllers[k];
+			if (spline)
 			{
 				int c = CoinNums;
 				for (int i = 0; i < c; i++)
 				{
 					float perc = i * 1.0f / (c - 1);
-					Vector3 point = mesh.getPointAtPercent(perc);
+					Vector3 point = spline.getPointAtPercent(perc);
 					Gizmos.DrawIcon(point , "coin.jpg");
 				}
 			}

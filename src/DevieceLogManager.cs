@@ -12,11 +12,11 @@ public class DevieceLogManager  {
 			return;
 		}
 		Debug.Log("sendStepLog:" + step + "|" + SystemInfo.deviceUniqueIdentifier.ToString() + "|" + SystemInfo.deviceModel  + "|" + SystemInfo.systemMemorySize + "M");
-		GameObject o = new GameObject();
-		o.name = "sendLogObj" + step;
+		GameObject logObj = new GameObject();
+		logObj.name = "sendLogObj" + step;
 
-		NetLoader man =  o.AddComponent<NetLoader> ();
-		man.startSendLog(step);
+		NetLoader loader =  logObj.AddComponent<NetLoader> ();
+		loader.startSendLog(step);
 
 	}
 

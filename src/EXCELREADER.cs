@@ -42,12 +42,12 @@ public class EXCELREADER : MonoBehaviour {
 			// so every line holds exactly the attributes keys.
 			JsonData jd = new JsonData();
 
-			FileInfo t = new FileInfo(Application.dataPath + "/Resources/Config/" + fileName + ".txt");
-			if(t.Exists)
+			FileInfo file = new FileInfo(Application.dataPath + "/Resources/Config/" + fileName + ".txt");
+			if(file.Exists)
 			{
-				t.Delete();
+				file.Delete();
 			}
-			StreamWriter sw = t.CreateText();
+			StreamWriter sw = file.CreateText();
 			for(int i=0;i<dtYourData.Rows.Count;i++)
 			{
 				for(int j = 0 ;j < attributes.Length;j++)
@@ -74,9 +74,9 @@ public class EXCELREADER : MonoBehaviour {
 
 	void readJson(string filePath)
 	{
-		FileInfo t = new FileInfo(filePath);
-		if(!t.Exists) return;
-		StreamReader sr = t.OpenText();
+		FileInfo file = new FileInfo(filePath);
+		if(!file.Exists) return;
+		StreamReader sr = file.OpenText();
         string content;
 		while((content = sr.ReadLine()) != null)
 		{
