@@ -9,20 +9,20 @@ using UnityEngine;
 public class CFX3_AutoStopLoopedEffect : MonoBehaviour
 {
     public float effectDuration = 2.5f;
-    float d;
+    float timeLeft;
 
     void OnEnable()
     {
-        d = effectDuration;
+        timeLeft = effectDuration;
     }
 
     void Update()
     {
-        if (d > 0)
+        if (timeLeft > 0)
         {
-            d -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
 
-            if (d <= 0)
+            if (timeLeft <= 0)
             {
                 particleSystem.Stop(true);
                 CFX3_Demo_Translate trans = gameObject.GetComponent<CFX3_Demo_Translate>();
