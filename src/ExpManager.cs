@@ -37,16 +37,16 @@ public class ExpManager : MonoBehaviour
 	{
 		int i = 0;
 		this.expConfig = new int[100];
-		string text = this.exp.text;
+		string configText = this.exp.text;
 		char[] separator = new char[]
 		{
 			"\r"[0]
 		};
-		string[] array = text.Split(separator);
+		string[] lines = configText.Split(separator);
 		i = 0;
-		while (i < array.Length)
+		while (i < lines.Length)
 		{
-			JsonData jsonData = JsonMapper.ToObject(this.uncode(array[i]));
+			JsonData jsonData = JsonMapper.ToObject(this.uncode(lines[i]));
 			this.expConfig[i / 2] = int.Parse(jsonData["exps"].ToString());
 			i += 2;
 		}
@@ -67,13 +67,13 @@ public class ExpManager : MonoBehaviour
 	public void AddExp(float exp)
 	{
 		this.ReadData();
-		int num = this.expConfig[this.curLevel];
+		int levelExp = this.expConfig[this.curLevel];
 		this.curExp += Mathf.FloorToInt(exp);
-		while (this.curExp >= num && this.curLevel < this.expConfig.Length - 1 && this.expConfig[this.curLevel + 1] > 0)
+		while (this.curExp >= levelExp && this.curLevel < this.expConfig.Length - 1 && this.expConfig[this.curLevel + 1] > 0)
 		{
 			this.curLevel++;
-			this.curExp -= num;
-			num = this.expConfig[this.curLevel];
+			this.curExp -= levelExp;
+			levelExp = this.expConfig[this.curLevel];
 		}
 		PlayerPrefs.SetInt("roleLevel" + RoleManager.self.roleId, this.curLevel);
 		PlayerPrefs.SetInt("roleExp" + RoleManager.self.roleId, this.curExp);
@@ -81,7 +81,7 @@ public class ExpManager : MonoBehaviour
 
 	public float GetCurLevelPercent()
 	{
-		float num = (float)this.expConfig[this.curLevel];
-		return Mathf.Min(1f, (float)this.curExp / num);
+		float levelExp = (float)this.expConfig[this.curLevel];
+		return Mathf.Min(1f, (float)this.curExp / levelExp);
 	}
 }

@@ -57,8 +57,8 @@ public class FairyUI : MonoBehaviour
 		jianyingPets = FairyManager.self.jianyingPets;
 		petParentTrans.gameObject.SetActive(true);
 		petsList.Clear();
-		int num = FairyManager.self.pets.Length;
-		for (int i = 0; i < num; i++)
+		int petCount = FairyManager.self.pets.Length;
+		for (int i = 0; i < petCount; i++)
 		{
 			FairyManager.self.jianyingPets[i].localPosition = new Vector3(i * DeltaMove, FairyManager.self.jianyingPets[i].localPosition.y, FairyManager.self.jianyingPets[i].localPosition.z);
 			petsList.Add(i);
@@ -71,8 +71,8 @@ public class FairyUI : MonoBehaviour
 
 	private void OnDisable()
 	{
-		int num = FairyManager.self.pets.Length;
-		for (int i = 0; i < num; i++)
+		int petCount = FairyManager.self.pets.Length;
+		for (int i = 0; i < petCount; i++)
 		{
 			if (FairyManager.self.pets[i] != null)
 			{
@@ -85,15 +85,15 @@ public class FairyUI : MonoBehaviour
 
 	private void OnGetModel(string modelId, GameObject model)
 	{
-		string[] array = modelId.Split('_');
-		int num = int.Parse(array[0].ToString().Substring(array[0].ToString().Length - 1, 1));
+		string[] parts = modelId.Split('_');
+		int petNumber = int.Parse(parts[0].ToString().Substring(parts[0].ToString().Length - 1, 1));
 		model.transform.parent = petParentTrans;
 		// A model that arrives after the carousel has turned past its slot stands where its silhouette stands now.
-		model.transform.localPosition = new Vector3(FairyManager.self.jianyingPets[num - 1].localPosition.x, -24f, 211f);
+		model.transform.localPosition = new Vector3(FairyManager.self.jianyingPets[petNumber - 1].localPosition.x, -24f, 211f);
 		model.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
 		model.transform.localScale = Vector3.one;
 		FairyControl.self.ChangeLayer(model.transform, "Pet");
-		FairyManager.self.pets[num - 1] = model.transform;
+		FairyManager.self.pets[petNumber - 1] = model.transform;
 	}
 
 	private void CheckPet(int petId)
@@ -164,16 +164,16 @@ public class FairyUI : MonoBehaviour
 	private void updatePetInfo()
 	{
 		nameLabel.text = petEggManager.GetPetEgg(curSelectPet + 1 + string.Empty).name;
-		string text = string.Empty;
-		string text2 = string.Empty;
-		string text3 = string.Empty;
-		string text4 = string.Empty;
+		string defendText = string.Empty;
+		string reviveText = string.Empty;
+		string goldText = string.Empty;
+		string scoreText = string.Empty;
 		PetEggNode petEgg = petEggManager.GetPetEgg(curSelectPet + 1 + string.Empty);
-		text = ((petEgg.defend != 0) ? "抵挡一次受伤\n" : string.Empty);
-		text2 = ((petEgg.revive != 0) ? "免费复活一次\n" : string.Empty);
-		text3 = ((petEgg.gold != 0) ? ("金币加成" + (petEgg.gold + petEgg.level) + "%\n") : string.Empty);
-		text4 = ((petEgg.score != 0) ? ("积分加成" + (petEgg.score + petEgg.level) + "%") : string.Empty);
-		skillLabel1.text = text + text2 + text3 + text4;
+		defendText = ((petEgg.defend != 0) ? "抵挡一次受伤\n" : string.Empty);
+		reviveText = ((petEgg.revive != 0) ? "免费复活一次\n" : string.Empty);
+		goldText = ((petEgg.gold != 0) ? ("金币加成" + (petEgg.gold + petEgg.level) + "%\n") : string.Empty);
+		scoreText = ((petEgg.score != 0) ? ("积分加成" + (petEgg.score + petEgg.level) + "%") : string.Empty);
+		skillLabel1.text = defendText + reviveText + goldText + scoreText;
 		if (petEggManager.GetPetEgg(string.Empty + (curSelectPet + 1)).is2Hatched == 1)
 		{
 			bool active = FairyManager.self.getPetVisible(curSelectPet);
@@ -203,29 +203,29 @@ public class FairyUI : MonoBehaviour
 		{
 			return;
 		}
-		int num;
+		int targetPet;
 		if (curSelectPet <= 0)
 		{
-			num = pets.Length - 1;
+			targetPet = pets.Length - 1;
 		}
 		else
 		{
-			num = curSelectPet - 1;
+			targetPet = curSelectPet - 1;
 		}
-		CheckPet(num);
+		CheckPet(targetPet);
 		if (curSelectPet == petsList[0])
 		{
-			int num2 = petsList[0];
-			int num3 = petsList[petsList.Count - 1];
-			if (petEggManager.GetPetEgg(string.Empty + (num3 + 1)).is2Hatched == 1 && pets[num3] != null)
+			int firstPet = petsList[0];
+			int lastPet = petsList[petsList.Count - 1];
+			if (petEggManager.GetPetEgg(string.Empty + (lastPet + 1)).is2Hatched == 1 && pets[lastPet] != null)
 			{
-				pets[num3].transform.localPosition = new Vector3(pets[num3].transform.localPosition.x - (float)(DeltaMove * pets.Length), pets[num3].transform.localPosition.y, pets[num3].transform.localPosition.z);
+				pets[lastPet].transform.localPosition = new Vector3(pets[lastPet].transform.localPosition.x - (float)(DeltaMove * pets.Length), pets[lastPet].transform.localPosition.y, pets[lastPet].transform.localPosition.z);
 			}
-			jianyingPets[num3].transform.localPosition = new Vector3(jianyingPets[num2].transform.localPosition.x - (float)DeltaMove, jianyingPets[num3].transform.localPosition.y, jianyingPets[num3].transform.localPosition.z);
-			petsList.Insert(0, num3);
+			jianyingPets[lastPet].transform.localPosition = new Vector3(jianyingPets[firstPet].transform.localPosition.x - (float)DeltaMove, jianyingPets[lastPet].transform.localPosition.y, jianyingPets[lastPet].transform.localPosition.z);
+			petsList.Insert(0, lastPet);
 			petsList.RemoveAt(petsList.Count - 1);
 		}
-		curSelectPet = num;
+		curSelectPet = targetPet;
 		FairyManager.self.saveCurPet(curSelectPet);
 		PetModels.self.Last();
 		updatePetInfo();
@@ -237,29 +237,29 @@ public class FairyUI : MonoBehaviour
 		{
 			return;
 		}
-		int num;
+		int targetPet;
 		if (curSelectPet >= pets.Length - 1)
 		{
-			num = 0;
+			targetPet = 0;
 		}
 		else
 		{
-			num = curSelectPet + 1;
+			targetPet = curSelectPet + 1;
 		}
-		CheckPet(num);
+		CheckPet(targetPet);
 		if (curSelectPet == petsList[petsList.Count - 1])
 		{
-			int num2 = petsList[0];
-			int num3 = petsList[petsList.Count - 1];
-			if (petEggManager.GetPetEgg(string.Empty + (num2 + 1)).is2Hatched == 1 && pets[num2] != null)
+			int firstPet = petsList[0];
+			int lastPet = petsList[petsList.Count - 1];
+			if (petEggManager.GetPetEgg(string.Empty + (firstPet + 1)).is2Hatched == 1 && pets[firstPet] != null)
 			{
-				pets[num2].transform.localPosition = new Vector3(pets[num2].transform.localPosition.x + (float)(DeltaMove * pets.Length), pets[num2].transform.localPosition.y, pets[num2].transform.localPosition.z);
+				pets[firstPet].transform.localPosition = new Vector3(pets[firstPet].transform.localPosition.x + (float)(DeltaMove * pets.Length), pets[firstPet].transform.localPosition.y, pets[firstPet].transform.localPosition.z);
 			}
-			jianyingPets[num2].transform.localPosition = new Vector3(jianyingPets[num3].transform.localPosition.x + (float)DeltaMove, jianyingPets[num2].transform.localPosition.y, jianyingPets[num2].transform.localPosition.z);
+			jianyingPets[firstPet].transform.localPosition = new Vector3(jianyingPets[lastPet].transform.localPosition.x + (float)DeltaMove, jianyingPets[firstPet].transform.localPosition.y, jianyingPets[firstPet].transform.localPosition.z);
 			petsList.Add(petsList[0]);
 			petsList.RemoveAt(0);
 		}
-		curSelectPet = num;
+		curSelectPet = targetPet;
 		FairyManager.self.saveCurPet(curSelectPet);
 		PetModels.self.Next();
 		updatePetInfo();

@@ -166,11 +166,11 @@ public class FairyUI_old : MonoBehaviour
 
 	private void GetAward()
 	{
-		int num = (int)((needle.transform.localRotation.eulerAngles.z + 18f) / 36f);
+		int index = (int)((needle.transform.localRotation.eulerAngles.z + 18f) / 36f);
 		UnityEngine.Debug.Log(needle.transform.localRotation.eulerAngles.z);
-		string[] array = awards[num % awards.Length].Split('_');
-		FairyManager.self.fairyMode = (FairyMode)int.Parse(array[0]);
-		FairyManager.self.fairyNum = int.Parse(array[1]);
+		string[] parts = awards[index % awards.Length].Split('_');
+		FairyManager.self.fairyMode = (FairyMode)int.Parse(parts[0]);
+		FairyManager.self.fairyNum = int.Parse(parts[1]);
 		FairyManager.self.SetFairyPrefs();
 		FairyManager.self.ShowFairyInfo();
 	}
@@ -183,19 +183,19 @@ public class FairyUI_old : MonoBehaviour
 
 	private void CalculateAward()
 	{
-		int num = UnityEngine.Random.Range(0, 100);
-		float num2 = 0f;
-		UnityEngine.Debug.Log("p:" + num + " totalPro:" + num2);
-		int num3 = 0;
-		for (num3 = 0; num3 < probabilitys.Length; num3++)
+		int probability = UnityEngine.Random.Range(0, 100);
+		float totalPro = 0f;
+		UnityEngine.Debug.Log("p:" + probability + " totalPro:" + totalPro);
+		int index = 0;
+		for (index = 0; index < probabilitys.Length; index++)
 		{
-			if (num < num2)
+			if (probability < totalPro)
 			{
 				break;
 			}
-			num2 += probabilitys[num3];
+			totalPro += probabilitys[index];
 		}
-		targetAward = num3;
-		UnityEngine.Debug.Log("targetAward:" + num3);
+		targetAward = index;
+		UnityEngine.Debug.Log("targetAward:" + index);
 	}
 }

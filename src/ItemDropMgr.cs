@@ -534,10 +534,10 @@ public class ItemDropMgr
     private static void DropActivity()
     {
         // At activityCountMax nothing is added and no animation is queued.
-        int num = ItemDropMgr.GetActivity(activityId);
-        if (num < activityCountMax)
+        int count = ItemDropMgr.GetActivity(activityId);
+        if (count < activityCountMax)
         {
-            ItemDropMgr.SetActivity(activityId, num + 1);
+            ItemDropMgr.SetActivity(activityId, count + 1);
             AddAnim(12, 1, ItemDropMgr.GetActivity(activityId));
         }
     }

@@ -75,8 +75,8 @@ public class ItemTipUI : MonoBehaviour
         version = _version;
         UIManager.self.ShowPanel(UIManager.self.itemTipUI.gameObject, true);
         curType = ItemNameType.ItemName_GETINGPETTIPS;
-        string[] ss = _modelId.Split('_');
-        modelId = ss[0];
+        string[] parts = _modelId.Split('_');
+        modelId = parts[0];
     }
 
     void OnClose()

@@ -31,13 +31,13 @@ public class JsonConfigReader : MonoBehaviour {
         }
         StreamReader strStream = fileinfo.OpenText();
 		
-        string str2;
+        string line;
 		
-        while ((str2 = strStream.ReadLine()) != null)
+        while ((line = strStream.ReadLine()) != null)
         {
-        	str+=uncode(str2)+"\n";
-			Debug.Log(str2);
-			Debug.Log(uncode(str2));
+        	str+=uncode(line)+"\n";
+			Debug.Log(line);
+			Debug.Log(uncode(line));
         }
         strStream.Close();
     }

@@ -23,9 +23,9 @@ public class LoadLevelAsset : MonoBehaviour
 	{
 		for (int i = 0; i < mapList.Length; i++)
 		{
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate(mapList[i], new Vector3(1000f, 0f, 0f), Quaternion.identity);
+			GameObject map = (GameObject)UnityEngine.Object.Instantiate(mapList[i], new Vector3(1000f, 0f, 0f), Quaternion.identity);
 			yield return 1;
-			AssetManager.self.addObject(obj);
+			AssetManager.self.addObject(map);
 		}
 		SceneLoadManager.self.OnSceneMapLoaded();
 	}

@@ -9,76 +9,76 @@ public class MD5Code
 	public static string Encode(string source)
 	{
 		byte[] bytes = Encoding.Default.GetBytes(source);
-		byte[] array;
+		byte[] encoded;
 		if (bytes.Length % 3 == 0)
 		{
-			array = new byte[bytes.Length * 4 / 3];
+			encoded = new byte[bytes.Length * 4 / 3];
 		}
 		else
 		{
-			array = new byte[bytes.Length * 4 / 3 + 1];
+			encoded = new byte[bytes.Length * 4 / 3 + 1];
 		}
-		byte[] array2 = new byte[1];
+		byte[] groupByte = new byte[1];
 		BitArray bitArray = new BitArray(bytes);
-		BitArray bitArray2 = new BitArray(6);
-		BitArray bitArray3 = new BitArray(bitArray.Length);
+		BitArray groupBits = new BitArray(6);
+		BitArray reversedBits = new BitArray(bitArray.Length);
 		int byteCount = bitArray.Length / 8;
-		for (int num = 0; num < byteCount; num++)
+		for (int byteIndex = 0; byteIndex < byteCount; byteIndex++)
 		{
-			for (int num5 = 7; num5 >= 0; num5--)
+			for (int bit = 7; bit >= 0; bit--)
 			{
-				bitArray3[num * 8 + num5] = bitArray[num * 8 + 7 - num5];
+				reversedBits[byteIndex * 8 + bit] = bitArray[byteIndex * 8 + 7 - bit];
 			}
 		}
 		int groupCount = bitArray.Length / 6;
-		for (int num6 = 0; num6 < groupCount; num6++)
+		for (int group = 0; group < groupCount; group++)
 		{
-			for (int num10 = 0; num10 < 6; num10++)
+			for (int bit = 0; bit < 6; bit++)
 			{
-				bitArray2[5 - num10] = bitArray3[num6 * 6 + num10];
+				groupBits[5 - bit] = reversedBits[group * 6 + bit];
 			}
-			bitArray2.CopyTo(array2, 0);
-			array[num6] = array2[0];
+			groupBits.CopyTo(groupByte, 0);
+			encoded[group] = groupByte[0];
 		}
 		if (bytes.Length % 3 == 1)
 		{
-			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 6) >> 2);
+			encoded[encoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 6) >> 2);
 		}
 		else if (bytes.Length % 3 == 2)
 		{
-			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 4) >> 2);
+			encoded[encoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 4) >> 2);
 		}
-		for (int num11 = 0; num11 < array.Length; num11++)
+		for (int i = 0; i < encoded.Length; i++)
 		{
-			array[num11] = (byte)(array[num11] + 60);
+			encoded[i] = (byte)(encoded[i] + 60);
 		}
-		return Encoding.Default.GetString(array);
+		return Encoding.Default.GetString(encoded);
 	}
 
 	public static string Decode(string source)
 	{
 		byte[] bytes = Encoding.Default.GetBytes(source);
-		byte[] array = new byte[bytes.Length * 3 / 4];
+		byte[] decoded = new byte[bytes.Length * 3 / 4];
 		for (int i = 0; i < bytes.Length; i++)
 		{
 			bytes[i] = (byte)(bytes[i] - 60);
 		}
 		int groupCount = bytes.Length / 4;
-		for (int num = 0; num < groupCount; num++)
+		for (int group = 0; group < groupCount; group++)
 		{
-			array[num * 3] = (byte)((byte)(bytes[num * 4] << 2) + (byte)(bytes[num * 4 + 1] >> 4));
-			array[num * 3 + 1] = (byte)((byte)(bytes[num * 4 + 1] << 4) + (byte)(bytes[num * 4 + 2] >> 2));
-			array[num * 3 + 2] = (byte)((byte)(bytes[num * 4 + 2] << 6) + bytes[num * 4 + 3]);
+			decoded[group * 3] = (byte)((byte)(bytes[group * 4] << 2) + (byte)(bytes[group * 4 + 1] >> 4));
+			decoded[group * 3 + 1] = (byte)((byte)(bytes[group * 4 + 1] << 4) + (byte)(bytes[group * 4 + 2] >> 2));
+			decoded[group * 3 + 2] = (byte)((byte)(bytes[group * 4 + 2] << 6) + bytes[group * 4 + 3]);
 		}
-		if (array.Length % 3 == 2)
+		if (decoded.Length % 3 == 2)
 		{
-			array[array.Length - 2] = (byte)((byte)(bytes[bytes.Length - 3] << 2) + (byte)(bytes[bytes.Length - 2] >> 4));
-			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 4) + (byte)(bytes[bytes.Length - 1] >> 2));
+			decoded[decoded.Length - 2] = (byte)((byte)(bytes[bytes.Length - 3] << 2) + (byte)(bytes[bytes.Length - 2] >> 4));
+			decoded[decoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 4) + (byte)(bytes[bytes.Length - 1] >> 2));
 		}
-		else if (array.Length % 3 == 1)
+		else if (decoded.Length % 3 == 1)
 		{
-			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 2) + (byte)(bytes[bytes.Length - 1] >> 4));
+			decoded[decoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 2) + (byte)(bytes[bytes.Length - 1] >> 4));
 		}
-		return Encoding.Default.GetString(array);
+		return Encoding.Default.GetString(decoded);
 	}
 }
