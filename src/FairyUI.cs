@@ -106,10 +106,10 @@ public class FairyUI : MonoBehaviour
 				new GameObject().AddComponent<NetLoader>().getModel(petEgg.petModelId, petEgg.petVersion, OnGetModel);
 			}
 		}
-		else if (((Component)FairyManager.self.jianyingPets[petId]).renderer.material.mainTexture == null)
+		else if (FairyManager.self.jianyingPets[petId].renderer.material.mainTexture == null)
 		{
-			((Component)FairyManager.self.jianyingPets[petId]).renderer.enabled = true;
-			((Component)FairyManager.self.jianyingPets[petId]).renderer.material.mainTexture = (Texture)Resources.Load("PetEggs/petjianying" + (petId + 1));
+			FairyManager.self.jianyingPets[petId].renderer.enabled = true;
+			FairyManager.self.jianyingPets[petId].renderer.material.mainTexture = (Texture)Resources.Load("PetEggs/petjianying" + (petId + 1));
 		}
 	}
 
