@@ -68,7 +68,7 @@ public class FairyUI_old : MonoBehaviour
 			rotTime += Time.deltaTime;
 			if (rotTime > 0.5f)
 			{
-				speed = 25f * Mathf.Cos(Mathf.Min(rotTime * 0.5f - 0.5f, (float)Math.PI / 2f));
+				speed = 25f * Mathf.Cos(Mathf.Min(rotTime * 0.5f - 0.5f, Mathf.PI / 2f));
 				if (speed < 5f)
 				{
 					EndRotate();
@@ -77,7 +77,7 @@ public class FairyUI_old : MonoBehaviour
 			}
 			else
 			{
-				speed = 25f * Mathf.Sin(Mathf.Min((float)Math.PI / 2f, rotTime));
+				speed = 25f * Mathf.Sin(Mathf.Min(Mathf.PI / 2f, rotTime));
 			}
 			needle.transform.RotateAround(needle.transform.position, needle.transform.forward, 0f - speed);
 			awardBlock.transform.localRotation = Quaternion.Euler(0f, 0f, (int)((needle.transform.localRotation.eulerAngles.z + 18f) / 36f) * 36);
