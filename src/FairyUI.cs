@@ -86,7 +86,7 @@ public class FairyUI : MonoBehaviour
 	private void OnGetModel(string modelId, GameObject model)
 	{
 		string[] parts = modelId.Split('_');
-		int petNumber = int.Parse(parts[0].ToString().Substring(parts[0].ToString().Length - 1, 1));
+		int petNumber = int.Parse(parts[0].Substring(parts[0].Length - 1, 1));
 		model.transform.parent = petParentTrans;
 		// A model that arrives after the carousel has turned past its slot stands where its silhouette stands now.
 		model.transform.localPosition = new Vector3(FairyManager.self.jianyingPets[petNumber - 1].localPosition.x, -24f, 211f);

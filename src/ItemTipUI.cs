@@ -46,7 +46,7 @@ public class ItemTipUI : MonoBehaviour
                 index = 3;
                 break;
             case ItemNameType.ItemName_ACTIVITY:
-                itemTipLabel.text = tipsStr[4].ToString().Split('_')[PlatformSDKManager.instance.aldeniaSdk.dropActId] + string.Empty;
+                itemTipLabel.text = tipsStr[4].Split('_')[PlatformSDKManager.instance.aldeniaSdk.dropActId] + string.Empty;
                 return;
             case ItemNameType.ItemName_EGG:
                 index = 5;
@@ -64,7 +64,7 @@ public class ItemTipUI : MonoBehaviour
                 index = 9;
                 break;
             default:
-                itemTipLabel.text = tipsStr[4].ToString().Split('_')[0] + string.Empty;
+                itemTipLabel.text = tipsStr[4].Split('_')[0] + string.Empty;
                 return;
         }
         itemTipLabel.text = tipsStr[index] + tipStr;
