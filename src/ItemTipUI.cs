@@ -46,7 +46,7 @@ public class ItemTipUI : MonoBehaviour
                 index = 3;
                 break;
             case ItemNameType.ItemName_ACTIVITY:
-                itemTipLabel.text = tipsStr[4].ToString().Split('_')[PlatformSDKManager.instance.aldeniaSdk.dropActId] + string.Empty;
+                itemTipLabel.text = tipsStr[4].Split('_')[PlatformSDKManager.instance.aldeniaSdk.dropActId] + string.Empty;
                 return;
             case ItemNameType.ItemName_EGG:
                 index = 5;
@@ -64,7 +64,7 @@ public class ItemTipUI : MonoBehaviour
                 index = 9;
                 break;
             default:
-                itemTipLabel.text = tipsStr[4].ToString().Split('_')[0] + string.Empty;
+                itemTipLabel.text = tipsStr[4].Split('_')[0] + string.Empty;
                 return;
         }
         itemTipLabel.text = tipsStr[index] + tipStr;
@@ -75,8 +75,8 @@ public class ItemTipUI : MonoBehaviour
         version = _version;
         UIManager.self.ShowPanel(UIManager.self.itemTipUI.gameObject, true);
         curType = ItemNameType.ItemName_GETINGPETTIPS;
-        string[] ss = _modelId.Split('_');
-        modelId = ss[0];
+        string[] parts = _modelId.Split('_');
+        modelId = parts[0];
     }
 
     void OnClose()
