@@ -151,8 +151,8 @@ public class MapManager : MonoBehaviour
         next.transform.rotation = Quaternion.Euler( endPoint.localEulerAngles + map1.transform.rotation.eulerAngles - map2.StartPoint.localEulerAngles);
 		pos = endPoint.position;
 
-		Vector3 d = map2.StartPoint.position;
-		next.transform.position = next.transform.position + pos - d;
+		Vector3 startPos = map2.StartPoint.position;
+		next.transform.position = next.transform.position + pos - startPos;
         InitMapComponent(next);
 		if( themeId == 1 && map1.ID >= 26 && map1.ID <= 28)
 		{

@@ -323,10 +323,10 @@ public class MissionManager : MonoBehaviour {
 		string completeIdsStr = PlayerPrefs.GetString("completeIdsStr",string.Empty);
 		if(completeIdsStr != string.Empty)
 		{
-			string[] nn = completeIdsStr.Split(',');
-			for (int i = 0;i < nn.Length;i++)
+			string[] savedIds = completeIdsStr.Split(',');
+			for (int i = 0;i < savedIds.Length;i++)
 			{
-				completeIds.Add(int.Parse(nn[i]));
+				completeIds.Add(int.Parse(savedIds[i]));
 			}
 		}
 	}

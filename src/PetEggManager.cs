@@ -226,13 +226,13 @@ public class PetEggManager {
 		}
 	}
 	
-	public void UpLeveled(string petId,int num){
+	public void UpLeveled(string petId,int levels){
 		PetEggNode petEgg;
 		petEggDic.TryGetValue(petId, out petEgg);
 		if (petEgg != null) {
-			// Adds num levels and clears the apple counter, so the next level starts from zero
+			// Adds levels and clears the apple counter, so the next level starts from zero
 			// apples.
-			petEgg.level += num;
+			petEgg.level += levels;
 			PlayerPrefs.SetString("Level"+petId,MD5Code.Encode(petEgg.level+""));
 			PlayerPrefs.SetString("UpGradeAppleUsed"+petId,MD5Code.Encode("0"));
 			petEgg.upGradeAppleUsed = int.Parse(MD5Code.Decode(PlayerPrefs.GetString("UpGradeAppleUsed"+petId,MD5Code.Encode("0"))));

@@ -411,15 +411,15 @@ public class PetEggUIListItem : MonoBehaviour {
     }
     private string Deal(int i)
     {
-        string pp = "";
+        string padded = "";
         if (i.ToString().Length == 1)
         {
-            pp = "0" + i.ToString();
+            padded = "0" + i.ToString();
         }
         else
         {
-            pp = i.ToString();
+            padded = i.ToString();
         }
-        return pp;
+        return padded;
     }
 }
