@@ -74,7 +74,7 @@ public class MissionManager : MonoBehaviour {
 		string[] strs = result.Split("\r"[0]);
 		for(int i=0;i<strs.Length - 1;i++)
 		{
-			 str = strs[i].ToString();
+			 str = strs[i];
 			JsonData values = LitJson.JsonMapper.ToObject(uncode(str));
 			MissionInfo minfo = new MissionInfo();
 			minfo.id = int.Parse(values["id"].ToString());

@@ -112,7 +112,7 @@ public class PetEggUIListItem : MonoBehaviour {
     {
         PetEggManager ins = PetEggManager.GetInstance();
 
-        PetEggNode petEgg = ins.GetPetEgg(((id + 1) + "").ToString());
+        PetEggNode petEgg = ins.GetPetEgg((id + 1) + "");
 
         collectBtn.SetActive(petEgg.isCollected == 0);
 
