@@ -121,9 +121,9 @@ public class PetUI : MonoBehaviour
     public void refresh()
     {
         UnityEngine.Debug.Log("petUIRefresh");
-        foreach (GameObject gameObject in panelsList)
+        foreach (GameObject panel in panelsList)
         {
-            gameObject.GetComponent<PetEggUIListItem>().Refresh(true);
+            panel.GetComponent<PetEggUIListItem>().Refresh(true);
         }
     }
     void CreatePetEggs(int num)
@@ -443,11 +443,11 @@ public class PetUI : MonoBehaviour
 
     public void onGotEgg2Model(string id, GameObject obj)
     {
-        GameObject object2 = GameObject.Find("biHeDan" +curLoadPetModelId+ "(Clone)");
-        if (object2)
+        GameObject closedEgg = GameObject.Find("biHeDan" +curLoadPetModelId+ "(Clone)");
+        if (closedEgg)
         {
-            object2.animation.Stop();
-            Destroy(object2);
+            closedEgg.animation.Stop();
+            Destroy(closedEgg);
         }
         showModels.Add(obj);
         obj.transform.parent = curSelectTrans;
@@ -529,11 +529,11 @@ public class PetUI : MonoBehaviour
 
 	public void onGotPetModel(string modelId, GameObject role)
     {
-        GameObject object2 = GameObject.Find("fenKaiDan" + curLoadPetModelId + "(Clone)");
-        if (object2)
+        GameObject openedEgg = GameObject.Find("fenKaiDan" + curLoadPetModelId + "(Clone)");
+        if (openedEgg)
         {
-            object2.animation.Stop();
-            Destroy(object2);
+            openedEgg.animation.Stop();
+            Destroy(openedEgg);
         }
 
         showModels.Add(role);

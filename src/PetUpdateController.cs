@@ -42,11 +42,11 @@ public class PetUpdateController : MonoBehaviour
 	{
 		if (this.loaderDics.Count > 0)
 		{
-			GameObject gameObject;
-			this.loaderDics.TryGetValue(modelId, out gameObject);
-			if (gameObject != null)
+			GameObject loader;
+			this.loaderDics.TryGetValue(modelId, out loader);
+			if (loader != null)
 			{
-				float loadPercent = gameObject.GetComponent<NetLoader>().getLoadPecent();
+				float loadPercent = loader.GetComponent<NetLoader>().getLoadPecent();
 				return loadPercent;
 			}
 		}
@@ -128,17 +128,17 @@ public class PetUpdateController : MonoBehaviour
 	private string decodeToJson(string data)
 	{
 		string source = data;
-		string text = string.Empty;
+		string base64 = string.Empty;
 		for (int i = 0; i < source.Length; i += 4)
 		{
 			if (i + 3 > source.Length)
 			{
-				text += source.Substring(i, source.Length - i);
+				base64 += source.Substring(i, source.Length - i);
 				break;
 			}
-			text += source.Substring(i, 3);
+			base64 += source.Substring(i, 3);
 		}
-		byte[] bytes = Convert.FromBase64String(text);
+		byte[] bytes = Convert.FromBase64String(base64);
 		return Encoding.UTF8.GetString(bytes);
 	}
 
