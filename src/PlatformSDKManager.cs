@@ -224,9 +224,9 @@ public class PlatformSDKManager : MonoBehaviour {
     public void AddItem(string item){
         string[] _items = item.Split(',');
         for (int i = 0; i < _items.Length; i++) {
-            string[] _item = _items[i].ToString().Split('_');
-            string itemId = _item[0].ToString();
-            string itemCount = _item[1].ToString();
+            string[] _item = _items[i].Split('_');
+            string itemId = _item[0];
+            string itemCount = _item[1];
             PlayerData.self.AddItemForSDK(int.Parse(itemId),int.Parse(itemCount));
         }
     }
