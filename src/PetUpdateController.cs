@@ -144,8 +144,7 @@ public class PetUpdateController : MonoBehaviour
 
 	private void decodeData(string data)
 	{
-		string text = this.decodeToJson(data);
-		this.petConfigData = text;
+		this.petConfigData = this.decodeToJson(data);
 		PetEggManager.GetInstance().init();
 		FairyManager.self.init();
 	}
@@ -198,7 +197,6 @@ public class PetUpdateController : MonoBehaviour
 
 	public string uncode(string str)
 	{
-		string text = string.Empty;
 		Regex regex = new Regex("(?i)\\\\u([0-9a-f]{4})");
 		return regex.Replace(str, (Match m1) => ((char)Convert.ToInt32(m1.Groups[1].Value, 16)).ToString());
 	}
