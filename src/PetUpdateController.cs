@@ -42,11 +42,11 @@ public class PetUpdateController : MonoBehaviour
 	{
 		if (this.loaderDics.Count > 0)
 		{
-			GameObject gameObject;
-			this.loaderDics.TryGetValue(modelId, out gameObject);
-			if (gameObject != null)
+			GameObject loader;
+			this.loaderDics.TryGetValue(modelId, out loader);
+			if (loader != null)
 			{
-				float loadPercent = gameObject.GetComponent<NetLoader>().getLoadPecent();
+				float loadPercent = loader.GetComponent<NetLoader>().getLoadPecent();
 				return loadPercent;
 			}
 		}
@@ -128,24 +128,23 @@ public class PetUpdateController : MonoBehaviour
 	private string decodeToJson(string data)
 	{
 		string source = data;
-		string text = string.Empty;
+		string base64 = string.Empty;
 		for (int i = 0; i < source.Length; i += 4)
 		{
 			if (i + 3 > source.Length)
 			{
-				text += source.Substring(i, source.Length - i);
+				base64 += source.Substring(i, source.Length - i);
 				break;
 			}
-			text += source.Substring(i, 3);
+			base64 += source.Substring(i, 3);
 		}
-		byte[] bytes = Convert.FromBase64String(text);
+		byte[] bytes = Convert.FromBase64String(base64);
 		return Encoding.UTF8.GetString(bytes);
 	}
 
 	private void decodeData(string data)
 	{
-		string text = this.decodeToJson(data);
-		this.petConfigData = text;
+		this.petConfigData = this.decodeToJson(data);
 		PetEggManager.GetInstance().init();
 		FairyManager.self.init();
 	}
@@ -198,7 +197,6 @@ public class PetUpdateController : MonoBehaviour
 
 	public string uncode(string str)
 	{
-		string text = string.Empty;
 		Regex regex = new Regex("(?i)\\\\u([0-9a-f]{4})");
 		return regex.Replace(str, (Match m1) => ((char)Convert.ToInt32(m1.Groups[1].Value, 16)).ToString());
 	}
