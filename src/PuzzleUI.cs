@@ -142,8 +142,8 @@ public class PuzzleUI : MonoBehaviour {
 		for(int i = 0;i<pd.MaxType;i++)
 		{
 			GameObject go = puzzle.FindChild((i+1).ToString()).gameObject;
-			int num = pd.GetPuzzleNum(i);
-			if(num > 0)
+			int pieceCount = pd.GetPuzzleNum(i);
+			if(pieceCount > 0)
 			{
 				go.SetActive(true);
 			}

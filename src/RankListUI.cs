@@ -47,12 +47,12 @@ public class RankListUI : MonoBehaviour {
 		//datas存放 role,stage,score
 		
 		string[] datas=PlayerPrefs.GetString("rank"+rank,defalutRankData).Split('_');
-		string r=datas[0];
-		string s=datas[1];
-		string sc=datas[2];
-		rankObject.transform.FindChild("RoleIcon").GetComponent<UISprite>().spriteName="role"+r;
+		string role=datas[0];
+		string stage=datas[1];
+		string score=datas[2];
+		rankObject.transform.FindChild("RoleIcon").GetComponent<UISprite>().spriteName="role"+role;
 		
-		rankObject.transform.FindChild("score").GetComponent<UILabel>().text=sc;
+		rankObject.transform.FindChild("score").GetComponent<UILabel>().text=score;
 		rankObject.transform.FindChild("rank").GetComponent<UILabel>().text="第"+rank.ToString()+"名";
 	}
 	

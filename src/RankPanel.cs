@@ -176,7 +176,7 @@ public class RankPanel : MonoBehaviour {
         if (formRight) {
             //下一个
             Vector3 itemDistance = new Vector3(200, 0, 0);
-            GameObject item1 = null;
+            GameObject firstImg = null;
             for (int i = 0; i < imgs.Length; i++) {
                 if (Mathf.Abs(i - 2) <= 2) {
                     TweenPosition.Begin(imgs[i], 0.3f, itemDistance * (i - 2) * 1.2f);
@@ -184,13 +184,13 @@ public class RankPanel : MonoBehaviour {
                     imgs[i].transform.localPosition = new Vector3(Screen.width * 2, 0, 0);
                 }
 
-                if (item1 == null)
-                    item1 = imgs[i];
+                if (firstImg == null)
+                    firstImg = imgs[i];
 
                 if (i < imgs.Length - 1) {
                     imgs[i] = imgs[i + 1];
                 } else {
-                    imgs[i] = item1;
+                    imgs[i] = firstImg;
                 }
             }
         }

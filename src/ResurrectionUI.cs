@@ -117,18 +117,18 @@ public class ResurrectionUI : MonoBehaviour {
 		 Debug.Log("onGotBeatOver.");
 		 if(info!= null && info.Length > 0)
 		 {
-		 	string[] temp = info.Split('_');
-			if(temp.Length > 1)
+		 	string[] parts = info.Split('_');
+			if(parts.Length > 1)
 			{
-				if(int.Parse(temp[1]) <= 0)
+				if(int.Parse(parts[1]) <= 0)
 				{
 					detail.text = "恭喜你成功打败全国[ff0000]所有玩家[-].\n成为第一名！";
 				}
 				else{
-					detail.text = "你已经超过了全国[ff0000]"+ temp[0] + "[-]的玩家.\n距离第一名还差" + temp[1] + "积分.";
+					detail.text = "你已经超过了全国[ff0000]"+ parts[0] + "[-]的玩家.\n距离第一名还差" + parts[1] + "积分.";
 				}
 				
-				setBeatInfo(int.Parse(temp[0].Replace("%",string.Empty)),int.Parse(temp[1]));
+				setBeatInfo(int.Parse(parts[0].Replace("%",string.Empty)),int.Parse(parts[1]));
 			}
 		 }
 	}

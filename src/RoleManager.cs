@@ -176,13 +176,13 @@ public class RoleManager : MonoBehaviour {
 	}
 
 	public int GetRoleUnloack(){
-		int num=1;
+		int unlockedCount=1;
 		for(int i=1;i<MaxRoleNum;i++){
 			if(boughtRoles[i]){
-				num++;
+				unlockedCount++;
 			}
 		}
-		return num;
+		return unlockedCount;
 	}
 
 	public float GetCoinAdd(){
