@@ -26,9 +26,9 @@ public class SceneLoadManager : MonoBehaviour
 		while(k <= sceneMapNum[themeId-1])
         {
             GameObject prefab = (GameObject)Resources.Load("scene"+ themeId +"/Road_"+ themeId +"_"+ k, typeof(GameObject));
-            GameObject obj = (GameObject)Instantiate(prefab);
+            GameObject road = (GameObject)Instantiate(prefab);
             yield return 1;
-            AssetManager.self.addObject(obj);
+            AssetManager.self.addObject(road);
             k++;
         }
         

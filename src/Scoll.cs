@@ -30,15 +30,15 @@ public class Scoll : MonoBehaviour {
 				PlayerControl.self.SetGestureId(Gesture.right);
 			}
 			
-			int c = Input.touchCount;
-			if(c == 0)
+			int touchCount = Input.touchCount;
+			if(touchCount == 0)
 			{
 				mouse = Vector2.zero;
 				active = true;
 				return;
 			}
 			
-			if(c == 1 && active)
+			if(touchCount == 1 && active)
 			{
 				Touch t = Input.GetTouch(0);
 				if(mouse != Vector2.zero)

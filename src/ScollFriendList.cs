@@ -43,8 +43,8 @@ public class ScollFriendList : MonoBehaviour
             if (mouse != Vector2.zero)
             {
                 Vector2 temPos = touch.position;
-                float v = Vector2.Dot(mouseUp, (temPos - mouse).normalized);
-                if (v >= angleValue)
+                float dot = Vector2.Dot(mouseUp, (temPos - mouse).normalized);
+                if (dot >= angleValue)
                 {
                     if (temPos.y - mouse.y >= length)
                     {
@@ -53,7 +53,7 @@ public class ScollFriendList : MonoBehaviour
                         return;
                     }
                 }
-                else if (v <= -angleValue)
+                else if (dot <= -angleValue)
                 {
                     if (mouse.y - temPos.y >= length)
                     {
@@ -62,7 +62,7 @@ public class ScollFriendList : MonoBehaviour
                         return;
                     }
                 }
-                else if (v > -angleValue && v < angleValue)
+                else if (dot > -angleValue && dot < angleValue)
                 {
                     if (mouse.x - temPos.x >= length)
                     {
