@@ -44,11 +44,11 @@ public class RankListUI : MonoBehaviour {
 	
 	void SetRankData(GameObject rankObject,int rank)
 	{
-		//datas存放 role,stage,score
+		//datas存放 role,pet,score,day
 		
 		string[] datas=PlayerPrefs.GetString("rank"+rank,defalutRankData).Split('_');
 		string role=datas[0];
-		string stage=datas[1];
+		string pet=datas[1];
 		string score=datas[2];
 		rankObject.transform.FindChild("RoleIcon").GetComponent<UISprite>().spriteName="role"+role;
 		
