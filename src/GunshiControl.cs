@@ -28,8 +28,8 @@ public class GunshiControl : MonoBehaviour {
 	void Update(){
 		if(Master.gameState == GameState.Running){
 			gunshi.animation.Play("Idle");
-			float playerDistance = Vector3.Distance(transform.position, PlayerControl.self.transform.position);
-			if(playerDistance < distance){
+			float dd = Vector3.Distance(transform.position, PlayerControl.self.transform.position);
+			if(dd < distance){
 				upTime += Time.deltaTime * 2;
 				transform.Translate(speed * transform.forward * Time.deltaTime,Space.World);
 			}

@@ -36,8 +36,8 @@ public class ItemControl : MonoBehaviour {
 	
 	public void UpdateItem(){
 		if(Master.gameState == GameState.Running && active){
-			float playerDistance = Vector3.Distance(transform.position, PlayerControl.self.transform.position);
-			if(playerDistance < distance){
+			float dd = Vector3.Distance(transform.position, PlayerControl.self.transform.position);
+			if(dd < distance){
 				transform.Translate(speed * transform.forward * Time.deltaTime,Space.World);
 				// The dot product turns positive once the item is ahead of the player along its
 				// own forward axis; this stops the item only when distance exceeds 300.

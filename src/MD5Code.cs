@@ -9,76 +9,76 @@ public class MD5Code
 	public static string Encode(string source)
 	{
 		byte[] bytes = Encoding.Default.GetBytes(source);
-		byte[] encoded;
+		byte[] array;
 		if (bytes.Length % 3 == 0)
 		{
-			encoded = new byte[bytes.Length * 4 / 3];
+			array = new byte[bytes.Length * 4 / 3];
 		}
 		else
 		{
-			encoded = new byte[bytes.Length * 4 / 3 + 1];
+			array = new byte[bytes.Length * 4 / 3 + 1];
 		}
-		byte[] groupByte = new byte[1];
+		byte[] array2 = new byte[1];
 		BitArray bitArray = new BitArray(bytes);
-		BitArray groupBits = new BitArray(6);
-		BitArray reversedBits = new BitArray(bitArray.Length);
+		BitArray bitArray2 = new BitArray(6);
+		BitArray bitArray3 = new BitArray(bitArray.Length);
 		int byteCount = bitArray.Length / 8;
-		for (int byteIndex = 0; byteIndex < byteCount; byteIndex++)
+		for (int num = 0; num < byteCount; num++)
 		{
-			for (int bit = 7; bit >= 0; bit--)
+			for (int num5 = 7; num5 >= 0; num5--)
 			{
-				reversedBits[byteIndex * 8 + bit] = bitArray[byteIndex * 8 + 7 - bit];
+				bitArray3[num * 8 + num5] = bitArray[num * 8 + 7 - num5];
 			}
 		}
 		int groupCount = bitArray.Length / 6;
-		for (int group = 0; group < groupCount; group++)
+		for (int num6 = 0; num6 < groupCount; num6++)
 		{
-			for (int bit = 0; bit < 6; bit++)
+			for (int num10 = 0; num10 < 6; num10++)
 			{
-				groupBits[5 - bit] = reversedBits[group * 6 + bit];
+				bitArray2[5 - num10] = bitArray3[num6 * 6 + num10];
 			}
-			groupBits.CopyTo(groupByte, 0);
-			encoded[group] = groupByte[0];
+			bitArray2.CopyTo(array2, 0);
+			array[num6] = array2[0];
 		}
 		if (bytes.Length % 3 == 1)
 		{
-			encoded[encoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 6) >> 2);
+			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 6) >> 2);
 		}
 		else if (bytes.Length % 3 == 2)
 		{
-			encoded[encoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 4) >> 2);
+			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 1] << 4) >> 2);
 		}
-		for (int i = 0; i < encoded.Length; i++)
+		for (int num11 = 0; num11 < array.Length; num11++)
 		{
-			encoded[i] = (byte)(encoded[i] + 60);
+			array[num11] = (byte)(array[num11] + 60);
 		}
-		return Encoding.Default.GetString(encoded);
+		return Encoding.Default.GetString(array);
 	}
 
 	public static string Decode(string source)
 	{
 		byte[] bytes = Encoding.Default.GetBytes(source);
-		byte[] decoded = new byte[bytes.Length * 3 / 4];
+		byte[] array = new byte[bytes.Length * 3 / 4];
 		for (int i = 0; i < bytes.Length; i++)
 		{
 			bytes[i] = (byte)(bytes[i] - 60);
 		}
 		int groupCount = bytes.Length / 4;
-		for (int group = 0; group < groupCount; group++)
+		for (int num = 0; num < groupCount; num++)
 		{
-			decoded[group * 3] = (byte)((byte)(bytes[group * 4] << 2) + (byte)(bytes[group * 4 + 1] >> 4));
-			decoded[group * 3 + 1] = (byte)((byte)(bytes[group * 4 + 1] << 4) + (byte)(bytes[group * 4 + 2] >> 2));
-			decoded[group * 3 + 2] = (byte)((byte)(bytes[group * 4 + 2] << 6) + bytes[group * 4 + 3]);
+			array[num * 3] = (byte)((byte)(bytes[num * 4] << 2) + (byte)(bytes[num * 4 + 1] >> 4));
+			array[num * 3 + 1] = (byte)((byte)(bytes[num * 4 + 1] << 4) + (byte)(bytes[num * 4 + 2] >> 2));
+			array[num * 3 + 2] = (byte)((byte)(bytes[num * 4 + 2] << 6) + bytes[num * 4 + 3]);
 		}
-		if (decoded.Length % 3 == 2)
+		if (array.Length % 3 == 2)
 		{
-			decoded[decoded.Length - 2] = (byte)((byte)(bytes[bytes.Length - 3] << 2) + (byte)(bytes[bytes.Length - 2] >> 4));
-			decoded[decoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 4) + (byte)(bytes[bytes.Length - 1] >> 2));
+			array[array.Length - 2] = (byte)((byte)(bytes[bytes.Length - 3] << 2) + (byte)(bytes[bytes.Length - 2] >> 4));
+			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 4) + (byte)(bytes[bytes.Length - 1] >> 2));
 		}
-		else if (decoded.Length % 3 == 1)
+		else if (array.Length % 3 == 1)
 		{
-			decoded[decoded.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 2) + (byte)(bytes[bytes.Length - 1] >> 4));
+			array[array.Length - 1] = (byte)((byte)(bytes[bytes.Length - 2] << 2) + (byte)(bytes[bytes.Length - 1] >> 4));
 		}
-		return Encoding.Default.GetString(decoded);
+		return Encoding.Default.GetString(array);
 	}
 }

@@ -89,8 +89,8 @@ public class PaymentSDK : MonoBehaviour
 				using (AndroidJavaObject currentActivity = actClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
 				
-					bool haveInternet = mJavaClass.CallStatic<bool>("IsHaveInternet",currentActivity);
-					return haveInternet;
+					bool flag = mJavaClass.CallStatic<bool>("IsHaveInternet",currentActivity);
+					return flag;
 				}
 			}
 		}
