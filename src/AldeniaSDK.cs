@@ -830,7 +830,7 @@ public class AldeniaSDK : MonoBehaviour
         JsonData jd = JsonMapper.ToObject(data);
         if (jd["data"].IsArray)
         {
-            string showStr = string.Empty;
+            string mId = string.Empty;
             for (int i = 0; i < jd["data"].Count; i++)
             {
                 string _data = jd["data"][i] + string.Empty;
@@ -848,38 +848,38 @@ public class AldeniaSDK : MonoBehaviour
                         }
                         if (_arrData[1] + string.Empty == "1")//头盔
                         {
-                            showStr += "恭喜你获得安全帽x" + _arrData[2] + "\n";
+                            mId += "恭喜你获得安全帽x" + _arrData[2] + "\n";
                             PropManager.self.AddPropNum(PropType.Helmet, int.Parse(_arrData[2] + string.Empty));
                         }
                         else if (_arrData[1] + string.Empty == "2")//吸铁石
                         {
-                            showStr += "恭喜你获得吸铁石x" + _arrData[2] + "\n";
+                            mId += "恭喜你获得吸铁石x" + _arrData[2] + "\n";
                             PropManager.self.AddPropNum(PropType.Magnet, int.Parse(_arrData[2] + string.Empty));
                         }
                         else if (_arrData[1] + string.Empty == "3")//开始飞行器
                         {
-                            showStr += "恭喜你获得开场飞行x" + _arrData[2] + "\n";
+                            mId += "恭喜你获得开场飞行x" + _arrData[2] + "\n";
                             PropManager.self.AddPropNum(PropType.StartFlyer, int.Parse(_arrData[2] + string.Empty));
                         }
                         break;
                     case "2": //金币
-                        showStr += "恭喜你获得金币x" + _arrData[1] + "\n";
+                        mId += "恭喜你获得金币x" + _arrData[1] + "\n";
                         PlayerData.self.AddCoin(int.Parse(_arrData[1] + string.Empty));
                         break;
                     case "3"://钻石
-                        showStr += "恭喜你获得钻石x" + _arrData[1] + "\n";
+                        mId += "恭喜你获得钻石x" + _arrData[1] + "\n";
                         PlayerData.self.AddDiamond(int.Parse(_arrData[1] + string.Empty));
                         break;
                     case "4"://角色
-                        showStr += "恭喜你解锁了新的角色 " + getRoleName(_arrData[1]) + "\n";
+                        mId += "恭喜你解锁了新的角色 " + getRoleName(_arrData[1]) + "\n";
                         PlayerData.self.onBuyRoleSuccess(int.Parse(_arrData[1] + string.Empty));
                         break;
                     case "5"://完整版
-                        showStr += "恭喜获取免费完整版游戏 所有功能免费开放\n";
+                        mId += "恭喜获取免费完整版游戏 所有功能免费开放\n";
                         PaymentManagerDemo.instance.paymentSdk.getFreeVersion();
                         break;
                     case "6"://角色免费升级
-                        showStr += "恭喜获得当前角色升一级\n";
+                        mId += "恭喜获得当前角色升一级\n";
                         RoleManager.self.UpCurLife(RoleManager.self.roleId);
                         break;
                     case "7": //解锁宠物
@@ -888,24 +888,24 @@ public class AldeniaSDK : MonoBehaviour
                         {
                             break;
                         }
-                        showStr += "恭喜你解锁了" + FairyManager.self.petInfos[petIndex].petName + "\n";
+                        mId += "恭喜你解锁了" + FairyManager.self.petInfos[petIndex].petName + "\n";
                         FairyManager.self.unLockPet(petIndex);
                         break;
                     case "8": //解锁宠物蛋
-                        showStr += "恭喜你获得了" + PetEggManager.GetInstance().GetPetEgg(_arrData[1] + string.Empty).name + "\n";
+                        mId += "恭喜你获得了" + PetEggManager.GetInstance().GetPetEgg(_arrData[1] + string.Empty).name + "\n";
                         PetEggManager.GetInstance().onGotPetEgg(int.Parse(_arrData[1] + string.Empty));
                         break;
 				    case "9":
-                        showStr += "恭喜你获得了苹果x" + _arrData[1] + "\n";
+                        mId += "恭喜你获得了苹果x" + _arrData[1] + "\n";
                         ItemDropMgr.SetFoodApple(ItemDropMgr.GetFoodApple() + int.Parse(_arrData[1] + string.Empty));
                         break;
                     case "10":
-                        showStr += "恭喜你获得了蜂蜜x" + _arrData[1] + "\n";
+                        mId += "恭喜你获得了蜂蜜x" + _arrData[1] + "\n";
                         ItemDropMgr.SetFoodHoney(ItemDropMgr.GetFoodHoney() + int.Parse(_arrData[1] + string.Empty));
                         break;
                 }
             }
-            UIManager.self.showAlertTip(showStr);
+            UIManager.self.showAlertTip(mId);
         }
     }
 

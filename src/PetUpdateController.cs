@@ -128,17 +128,17 @@ public class PetUpdateController : MonoBehaviour
 	private string decodeToJson(string data)
 	{
 		string source = data;
-		string base64 = string.Empty;
+		string text = string.Empty;
 		for (int i = 0; i < source.Length; i += 4)
 		{
 			if (i + 3 > source.Length)
 			{
-				base64 += source.Substring(i, source.Length - i);
+				text += source.Substring(i, source.Length - i);
 				break;
 			}
-			base64 += source.Substring(i, 3);
+			text += source.Substring(i, 3);
 		}
-		byte[] bytes = Convert.FromBase64String(base64);
+		byte[] bytes = Convert.FromBase64String(text);
 		return Encoding.UTF8.GetString(bytes);
 	}
 
