@@ -537,7 +537,6 @@ public class AldeniaSDK : MonoBehaviour
     /// </summary>
     public void getActivity()
     {
-        string dStr = string.Empty;
         if (isEditor)
         {
             onGotActivityData(activityStr_editor);

@@ -54,7 +54,6 @@ public class ExpManager : MonoBehaviour
 
 	public string uncode(string str)
 	{
-		string text = string.Empty;
 		Regex regex = new Regex("(?i)\\\\u([0-9a-f]{4})");
 		return regex.Replace(str, (Match m1) => ((char)Convert.ToInt32(m1.Groups[1].Value, 16)).ToString());
 	}
@@ -81,7 +80,7 @@ public class ExpManager : MonoBehaviour
 
 	public float GetCurLevelPercent()
 	{
-		float levelExp = (float)this.expConfig[this.curLevel];
-		return Mathf.Min(1f, (float)this.curExp / levelExp);
+		float levelExp = this.expConfig[this.curLevel];
+		return Mathf.Min(1f, this.curExp / levelExp);
 	}
 }

@@ -219,9 +219,9 @@ public class FairyUI : MonoBehaviour
 			int lastPet = petsList[petsList.Count - 1];
 			if (petEggManager.GetPetEgg(string.Empty + (lastPet + 1)).is2Hatched == 1 && pets[lastPet] != null)
 			{
-				pets[lastPet].transform.localPosition = new Vector3(pets[lastPet].transform.localPosition.x - (float)(DeltaMove * pets.Length), pets[lastPet].transform.localPosition.y, pets[lastPet].transform.localPosition.z);
+				pets[lastPet].transform.localPosition = new Vector3(pets[lastPet].transform.localPosition.x - DeltaMove * pets.Length, pets[lastPet].transform.localPosition.y, pets[lastPet].transform.localPosition.z);
 			}
-			jianyingPets[lastPet].transform.localPosition = new Vector3(jianyingPets[firstPet].transform.localPosition.x - (float)DeltaMove, jianyingPets[lastPet].transform.localPosition.y, jianyingPets[lastPet].transform.localPosition.z);
+			jianyingPets[lastPet].transform.localPosition = new Vector3(jianyingPets[firstPet].transform.localPosition.x - DeltaMove, jianyingPets[lastPet].transform.localPosition.y, jianyingPets[lastPet].transform.localPosition.z);
 			petsList.Insert(0, lastPet);
 			petsList.RemoveAt(petsList.Count - 1);
 		}
@@ -253,9 +253,9 @@ public class FairyUI : MonoBehaviour
 			int lastPet = petsList[petsList.Count - 1];
 			if (petEggManager.GetPetEgg(string.Empty + (firstPet + 1)).is2Hatched == 1 && pets[firstPet] != null)
 			{
-				pets[firstPet].transform.localPosition = new Vector3(pets[firstPet].transform.localPosition.x + (float)(DeltaMove * pets.Length), pets[firstPet].transform.localPosition.y, pets[firstPet].transform.localPosition.z);
+				pets[firstPet].transform.localPosition = new Vector3(pets[firstPet].transform.localPosition.x + DeltaMove * pets.Length, pets[firstPet].transform.localPosition.y, pets[firstPet].transform.localPosition.z);
 			}
-			jianyingPets[firstPet].transform.localPosition = new Vector3(jianyingPets[lastPet].transform.localPosition.x + (float)DeltaMove, jianyingPets[firstPet].transform.localPosition.y, jianyingPets[firstPet].transform.localPosition.z);
+			jianyingPets[firstPet].transform.localPosition = new Vector3(jianyingPets[lastPet].transform.localPosition.x + DeltaMove, jianyingPets[firstPet].transform.localPosition.y, jianyingPets[firstPet].transform.localPosition.z);
 			petsList.Add(petsList[0]);
 			petsList.RemoveAt(0);
 		}

@@ -79,7 +79,6 @@ public class GameCenterUI : MonoBehaviour
     {
         if (isHaveImg == true)
             return;
-        string path = string.Empty;
         if (!PlatformSDKManager.instance.aldeniaSdk.isUseLocalImg)
         {
             StartCoroutine("loadNetImg", PlatformSDKManager.instance.aldeniaSdk.packageImgPath + string.Empty);

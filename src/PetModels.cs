@@ -36,13 +36,13 @@ public class PetModels : MonoBehaviour
 
 	public void Next()
 	{
-		targetPos = new Vector3(targetPos.x - (float)FairyUI.self.DeltaMove, targetPos.y, targetPos.z);
+		targetPos = new Vector3(targetPos.x - FairyUI.self.DeltaMove, targetPos.y, targetPos.z);
 		TweenPosition.Begin(base.gameObject, 0.5f, targetPos);
 	}
 
 	public void Last()
 	{
-		targetPos = new Vector3(targetPos.x + (float)FairyUI.self.DeltaMove, targetPos.y, targetPos.z);
+		targetPos = new Vector3(targetPos.x + FairyUI.self.DeltaMove, targetPos.y, targetPos.z);
 		TweenPosition.Begin(base.gameObject, 0.5f, targetPos);
 	}
 }

@@ -46,7 +46,6 @@ public class RoleManager : MonoBehaviour {
 	}
 
 	void ReadConfigData(){
-		int num=0;
 
 		string s;
 		string[] ss=rolesConfig.text.Split('\r');
